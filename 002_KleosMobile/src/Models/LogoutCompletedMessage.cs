@@ -1,0 +1,12 @@
+namespace Kleos.Mobile.Models
+{
+    /// <summary>
+    /// Messaging payload with no data; only its type matters.
+    /// </summary>
+    public class LogoutCompletedMessage
+    {
+        public LogoutCompletedMessage()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace TelroVo.Legal.Mobile.Models
+{
+    /// <summary>
+    /// Adds an open-only switch to the shared paging, text, sort and advanced filter parameters.
+    /// </summary>
+    public class CaseSearchParameters : SearchParameters
+    {
+        public bool OnlyOpened { get; set; }        
+
+        public CaseSearchParameters(bool onlyOpened, int currentPage, int offset, string fullTextFilter = null, IList<SortCondition> sortConditions = null, Dictionary<string, string> advancedFilterConditions = null)
+            : base(currentPage, offset, fullTextFilter, sortConditions, advancedFilterConditions)
+        {
+            this.OnlyOpened = onlyOpened;
+        }
+    }
+}

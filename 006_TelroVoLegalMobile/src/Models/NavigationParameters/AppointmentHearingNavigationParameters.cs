@@ -1,0 +1,29 @@
+namespace TelroVo.Legal.Mobile.Models.NavigationParameters
+{
+    /// <summary>
+    /// Parameters for opening the appointment or hearing screen. A null AppointmentId means no
+    /// existing appointment was passed.
+    /// </summary>
+    public class AppointmentHearingNavigationParameters
+    {
+        #region Properties
+
+        public long? AppointmentId { get; }
+
+        public Case Case { get; }
+
+        public WKCalendarCategory? CalendarCategory { get; }
+
+        #endregion
+
+        #region Constructors
+
+        public AppointmentHearingNavigationParameters(WKCalendarCategory? calendarCategory, Case @case, long? appointmentId = default)
+        {
+            CalendarCategory = calendarCategory;
+            Case = @case;
+            AppointmentId = appointmentId;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TelroVo.Legal.Mobile.Models
+{
+    /// <summary>
+    /// LastEdit = 0 is the default sort.
+    /// </summary>
+    public enum SortPropertyOrder
+    {
+        [Display(Name = "General.OrderBy.LastEdit")]
+        LastEdit = 0,
+        [Display(Name = "General.OrderBy.Name")]
+        Name = 1
+    }
+}

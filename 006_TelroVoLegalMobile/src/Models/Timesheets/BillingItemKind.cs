@@ -1,0 +1,14 @@
+namespace TelroVo.Legal.Mobile.Models.Timesheets
+{
+    /// <summary>
+    /// Starts at 1.
+    /// </summary>
+    public enum BillingItemKind
+    {
+        Fee = 1,
+        Expense = 2,
+        Disbursement = 3,
+        Provision = 4,
+        Deposit = 5
+    }
+}

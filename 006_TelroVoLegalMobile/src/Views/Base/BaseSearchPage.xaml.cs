@@ -1,0 +1,17 @@
+using Xamarin.Forms.Xaml;
+
+namespace TelroVo.Legal.Mobile.Views.Base
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BaseSearchPage 
+    {
+        /// <summary>
+        /// Base class comes from the XAML root element, WKContentPageBase.
+        /// </summary>
+        public BaseSearchPage()
+        {
+            // Builds the XAML tree; bindings resolve against the BindingContext set later.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using TelroVo.Core.Mobile.Abstractions.Annotations;
+using TelroVo.Core.Mobile.Abstractions.Views;
+using TelroVo.Legal.Mobile.ViewModels;
+
+namespace TelroVo.Legal.Mobile.Views
+{
+    [WKViewAttribute("CaseOverview", typeof(CaseOverviewViewModel))]
+    public partial class CaseOverviewPage : WKContentPageBase
+    {
+    }
+}

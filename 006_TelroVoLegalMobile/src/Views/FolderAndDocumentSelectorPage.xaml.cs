@@ -1,0 +1,28 @@
+using Microsoft.Extensions.DependencyInjection;
+using TelroVo.Core.Mobile.Abstractions.Annotations;
+using TelroVo.Core.Mobile.Abstractions.Utilities;
+using TelroVo.Core.Mobile.Abstractions.ViewModels;
+using TelroVo.Core.Mobile.Abstractions.Views;
+using TelroVo.Core.Mobile.Utilities;
+using TelroVo.Legal.Mobile.ViewModels;
+using TelroVo.Legal.Mobile.ViewModels.Workbench;
+using Xamarin.Forms;
+
+
+namespace TelroVo.Legal.Mobile.Views
+{
+    [WKView("FolderAndDocumentSelector", typeof(FolderAndDocumentSelectorViewModel))]
+    public partial class FolderAndDocumentSelectorPage : WKContentPageBase
+    {
+		/// <summary>
+		/// Registered under the "FolderAndDocumentSelector" view key with its view model, so
+		/// navigation can open this page by key rather than by type.
+		/// </summary>
+		public FolderAndDocumentSelectorPage()
+		{
+			// Builds the layout from the markup file, so named elements are only usable after this
+			// call.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using TelroVo.Core.Disclosures;
+using TelroVo.Core.Mobile.Abstractions.Annotations;
+using TelroVo.Core.Mobile.Abstractions.Dialogs;
+using TelroVo.Core.Mobile.Abstractions.Navigation;
+using TelroVo.Core.Mobile.Abstractions.Services;
+using TelroVo.Core.Mobile.Abstractions.Views;
+using TelroVo.Legal.Mobile.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TelroVo.Legal.Mobile.Views {
+    [WKView("NotificationCenter", typeof(NotificationCenterViewModel))]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NotificationCenterPage : WKContentPageBase {
+    }
+}

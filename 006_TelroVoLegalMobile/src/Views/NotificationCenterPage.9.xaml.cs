@@ -1,0 +1,56 @@
+using Syncfusion.XForms.ListView;
+using TelroVo.Core.Mobile.Abstractions.Annotations;
+using TelroVo.Core.Mobile.Abstractions.Extensions;
+using TelroVo.Core.Mobile.Abstractions.Views;
+using TelroVo.Legal.Mobile.Controls;
+using TelroVo.Legal.Mobile.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TelroVo.Legal.Mobile.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [WKView(nameof(ViewModels.NotificationCenter), typeof(NotificationCenterViewModel))]
+    public partial class NotificationCenterPage : WKContentPageBase
+    {
+        /// <summary>
+        /// Builds the empty-state view for the notification list; it is shown only while the bound
+        /// Notifications list is null or empty.
+        /// </summary>
+        private DataTemplate CreateNoDataTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var emptyItem = new NoDateEmptyItem();
+                emptyItem.SetValue(Layout.PaddingProperty, new Thickness(0, 20, 0, 0));
+                // The path goes through BindingContext because the template's own context is not
+                // the page view model.
+                emptyItem.SetBinding(
+                    VisualElement.IsVisibleProperty,
+                    new Binding("BindingContext.Notifications", converter: (IValueConverter)FindResource("ListIsNullOrEmptyConverter")));
+                emptyItem.Subtitle = (string)((IMarkupExtension)new TranslateExtension { Text = "NotificationCenter.NoDataMessage" }).ProvideValue(null);
+                return emptyItem;
+            });
+        }
+
+        /// <summary>
+        /// Looks up the page resources first, then the application resources, so a page-level
+        /// converter overrides an app-wide one with the same key.
+        /// </summary>
+        private object FindResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+            {
+                return value;
+            }
+
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+            {
+                return value;
+            }
+
+            // Returns null when neither dictionary has the key.
+            return null;
+        }
+    }
+}

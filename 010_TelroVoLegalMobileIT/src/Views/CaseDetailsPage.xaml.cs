@@ -1,0 +1,19 @@
+using TelroVo.Core.Mobile.Abstractions.Annotations;
+using TelroVo.Legal.Mobile.ViewModels;
+using Xamarin.Forms;
+
+namespace TelroVo.Legal.Mobile.IT.Views;
+
+[WKView("CaseDetails")]
+public partial class CaseDetailsPage : TelroVo.Legal.Mobile.Views.CaseDetailsPage
+{
+	public CaseDetailsPage()
+	{
+		InitializeComponent();
+
+		// Swaps the shared sub-case and court-card templates for Italian ones; this runs after
+		// InitializeComponent so the page's resources exist.
+		ReplaceStyle(StyleService.For("SubCaseItemStyle"), "ItalianSubCaseItemTemplate");
+		ReplaceStyle(StyleService.For("CaseDetailsCourtInfoCardViewStyle"), "ItalianCaseDetailsCourtInfoCardViewItemTemplate");
+	}
+}

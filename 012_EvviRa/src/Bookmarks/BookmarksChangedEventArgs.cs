@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace EvviRa.Bookmarks {
+	/// <summary>
+	/// Carries the list passed to onBookmarksChanged. The list is stored privately and no accessor
+	/// exposes it.
+	/// </summary>
+	public class BookmarksChangedEventArgs : global::System.EventArgs {
+		IList<Bookmark> p0;
+
+		public BookmarksChangedEventArgs (IList<Bookmark> p0)
+		{
+			this.p0 = p0;
+		}
+	}
+}
