@@ -7,7 +7,6 @@ using TinyHelpers.Threading;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Translate = TelroVo.Core.Mobile.Abstractions.Resources.Translations;
 
 namespace TelroVo.Core.Mobile.Abstractions.ViewModels
 {

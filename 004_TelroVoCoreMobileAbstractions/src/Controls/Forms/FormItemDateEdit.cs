@@ -1,9 +1,7 @@
 using DevExpress.XamarinForms.Editors;
 using Microsoft.Toolkit.Mvvm.Input;
 using System;
-using TelroVo.Core.Mobile.Abstractions.Controls.Pickers;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Core.Mobile.Abstractions.TranslateExtension;
 using TelroVo.Core.Mobile.Abstractions.Validation;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;

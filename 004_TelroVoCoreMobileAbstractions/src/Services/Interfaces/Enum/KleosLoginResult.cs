@@ -8,5 +8,9 @@ namespace TelroVo.Core.Mobile.Abstractions.Services.Interfaces.Enum
         Success,
         GenericError,
         MinimumVersionError,
+        // The names the sign-in code uses for the same two results
+        Error = GenericError,
+        NeedToUpdateApp = MinimumVersionError,
+        InvalidClientVersion = MinimumVersionError,
     }
 }

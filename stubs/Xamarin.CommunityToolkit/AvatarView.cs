@@ -1,0 +1,25 @@
+// Stand-in for Xamarin.CommunityToolkit.UI.Views.AvatarView: a circle with initials, shown as its
+// text.
+using Xamarin.Forms;
+
+namespace Xamarin.CommunityToolkit.UI.Views
+{
+    public class AvatarView : ContentView
+    {
+        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(AvatarView));
+        public static readonly BindableProperty ColorProperty = BindableProperty.Create(nameof(Color), typeof(Color), typeof(AvatarView), Color.Default);
+        public static readonly BindableProperty FontSizeProperty = BindableProperty.Create(nameof(FontSize), typeof(double), typeof(AvatarView), -1d);
+
+        public AvatarView()
+        {
+            var label = new Label();
+            label.SetBinding(Label.TextProperty, new Binding(nameof(Text), source: this));
+            Content = label;
+        }
+
+        public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public Color Color { get => (Color)GetValue(ColorProperty); set => SetValue(ColorProperty, value); }
+        [TypeConverter(typeof(FontSizeConverter))]
+        public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
+    }
+}
