@@ -15,11 +15,11 @@ namespace Microsoft.Toolkit.Mvvm.ComponentModel
         {
         }
 
-        protected ObservableRecipient(CommunityToolkit.Mvvm.Messaging.IMessenger messenger)
+        protected ObservableRecipient(IMessenger messenger)
         {
             Messenger = messenger;
         }
 
-        protected CommunityToolkit.Mvvm.Messaging.IMessenger Messenger { get; }
+        protected IMessenger Messenger { get; }
     }
 }

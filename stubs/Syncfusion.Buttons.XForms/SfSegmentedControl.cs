@@ -19,6 +19,7 @@ namespace Syncfusion.XForms.Buttons
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string IconFont { get => (string)GetValue(IconFontProperty); set => SetValue(IconFontProperty, value); }
+        public string AutomationId { get; set; }
     }
 
     public class SfSegmentedControl : ContentView

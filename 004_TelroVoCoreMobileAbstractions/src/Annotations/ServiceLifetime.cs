@@ -6,6 +6,7 @@ namespace TelroVo.Core.Mobile.Abstractions.Annotations
     public enum ServiceLifetime
     {
         Singleton,
-        Transient
+        Transient,
+        Scoped
     }
 }

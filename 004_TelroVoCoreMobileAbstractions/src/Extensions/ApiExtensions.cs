@@ -12,7 +12,7 @@ namespace TelroVo.Core.Mobile.Abstractions.Extensions
 {
     public static class ApiExtensions
     {
-        static readonly JsonSerializerOptions jsonSerializerOptions;
+        internal static readonly JsonSerializerOptions jsonSerializerOptions;
 
         static ApiExtensions()
         {

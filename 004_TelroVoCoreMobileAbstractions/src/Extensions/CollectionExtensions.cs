@@ -25,6 +25,19 @@ namespace TelroVo.Core.Mobile.Abstractions.Extensions
             return null;
         }
 
+        /// <summary>
+        /// Index of the first item that matches, or -1.
+        /// </summary>
+        public static int FindIndex<T>(this ObservableCollection<T> collection, System.Predicate<T> match)
+        {
+            for (int i = 0; i < collection.Count; i++)
+            {
+                if (match(collection[i]))
+                    return i;
+            }
+            return -1;
+        }
+
         public static void UpdateWith<T>(this ObservableCollection<T> collection, IEnumerable<T> list, bool clear = false) where T : ListItemBase
         {
             if (clear)

@@ -267,7 +267,7 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
 
             return ShowErrorAsync(error,title, goBack);
         }
-          protected Task ShowTranslatedErrorAsync(string messageKey, Exception error = null, bool goBack = false)
+          protected Task ShowTranslatedErrorAsync(string messageKey, Exception error, bool goBack = false)
         {
             return ShowTranslatedErrorAsync(messageKey,null,error,goBack);
         }

@@ -5,6 +5,6 @@ namespace TelroVo.Legal.Mobile.Messaging {
 	/// Recipients are matched by message type, so other string messages don't reach these handlers.
 	/// </summary>
 	public class CaseFollowupDocumentCreatedMessage : ValueChangedMessage<string> {
-		public CaseFollowupDocumentCreatedMessage(string content) : base(content) { }
+		public CaseFollowupDocumentCreatedMessage(string content = null) : base(content) { }
 	}
 }

@@ -6,6 +6,6 @@ namespace TelroVo.Legal.Mobile.Messaging {
 	/// handlers.
 	/// </summary>
 	public class SaveAppointmentHearingMessage : ValueChangedMessage<string> {
-		public SaveAppointmentHearingMessage(string content) : base(content) { }
+		public SaveAppointmentHearingMessage(string content = null) : base(content) { }
 	}
 }

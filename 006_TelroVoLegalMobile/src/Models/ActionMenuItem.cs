@@ -124,9 +124,10 @@ namespace TelroVo.Legal.Mobile.Models
         public T Action { get; set; }
 
         /// <summary>
-        /// Unlike the base constructor, icon font and visibility must be given explicitly here.
+        /// As in the base constructor, the icon font defaults to the app icon font and the item is
+        /// visible unless told otherwise.
         /// </summary>
-        public ActionMenuItem(T action, string automationId, string key, string description, string icon, string iconFontFamily, bool isVisible, bool isVisibleIcon = true)
+        public ActionMenuItem(T action, string automationId, string key, string description, string icon, string iconFontFamily = "wk-icons.ttf", bool isVisible = true, bool isVisibleIcon = true)
             : base(automationId, key, description, icon, iconFontFamily, isVisible, isVisibleIcon)
         {
             Action = action;

@@ -1,3 +1,4 @@
+using TelroVo.Legal.Mobile.Models.Calendar;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,6 +1,6 @@
+using TelroVo.Legal.Mobile.Models.Calendar;
 using System;
 using Xamarin.Forms;
-using TelroVo.Legal.Mobile.SDK.Results;
 using TelroVo.Core.Mobile.Abstractions.Helpers;
 
 namespace TelroVo.Legal.Mobile.Models
@@ -17,7 +17,7 @@ namespace TelroVo.Legal.Mobile.Models
         public string Subject { get; set; }
         public int LabelId { get; set; }
         public string Location { get; set; }
-        public Color Color { get; set; }
+        public Xamarin.Forms.Color Color { get; set; }
         public string ColorHex { get; set; }
         public string Caption { get; set; }
         public bool? AllDay { get; set; }
@@ -34,7 +34,7 @@ namespace TelroVo.Legal.Mobile.Models
             LabelId = labelId;
             // This constructor falls back to WkGray4 for an empty color, while the one built from
             // an Appointment uses WkGray3.
-            Color = !string.IsNullOrEmpty(colorHex) ? Color.FromHex(colorHex) : Utilities.GetColorFromStyleKey("WkGray4");
+            Color = !string.IsNullOrEmpty(colorHex) ? Xamarin.Forms.Color.FromHex(colorHex) : Utilities.GetColorFromStyleKey("WkGray4");
             ColorHex = colorHex;
             Location = location ?? string.Empty;
             this.AllDay = AllDay;
@@ -55,7 +55,7 @@ namespace TelroVo.Legal.Mobile.Models
             Subject = appointment.Subject;
             // Appointment.ColorHex is never empty, so this branch always parses the stored or
             // fallback hex.
-            Color = !string.IsNullOrEmpty(appointment.ColorHex) ? Color.FromHex(appointment.ColorHex) : Utilities.GetColorFromStyleKey("WkGray3");
+            Color = !string.IsNullOrEmpty(appointment.ColorHex) ? Xamarin.Forms.Color.FromHex(appointment.ColorHex) : Utilities.GetColorFromStyleKey("WkGray3");
             ColorHex = appointment.ColorHex;
             Location = appointment.Location ?? string.Empty;
             AllDay = appointment.AllDay;

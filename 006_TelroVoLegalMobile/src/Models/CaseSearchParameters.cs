@@ -9,10 +9,10 @@ namespace TelroVo.Legal.Mobile.Models
     {
         public bool OnlyOpened { get; set; }        
 
-        public CaseSearchParameters(bool onlyOpened, int currentPage, int offset, string fullTextFilter = null, IList<SortCondition> sortConditions = null, Dictionary<string, string> advancedFilterConditions = null)
-            : base(currentPage, offset, fullTextFilter, sortConditions, advancedFilterConditions)
+        public CaseSearchParameters(bool showOpenCases, int currentPage, int itemsForPage, string fullTextFilter = null, IList<SortCondition> sortConditions = null, Dictionary<string, string> advancedFilterConditions = null)
+            : base(currentPage, itemsForPage, fullTextFilter, sortConditions, advancedFilterConditions)
         {
-            this.OnlyOpened = onlyOpened;
+            this.OnlyOpened = showOpenCases;
         }
     }
 }

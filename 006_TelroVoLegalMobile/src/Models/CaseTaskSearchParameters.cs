@@ -19,7 +19,7 @@ namespace TelroVo.Legal.Mobile.Models
         /// </summary>
         public CaseTaskSearchParameters(
          int currentPage,
-         int offset,
+         int itemsForPage,
          TaskCategoryFilter categoryFilter = TaskCategoryFilter.All,
          StatusFilterTask statusFilter = StatusFilterTask.All,
          string fullTextFilter = null,
@@ -27,7 +27,7 @@ namespace TelroVo.Legal.Mobile.Models
          long? ownerId = null,
          long? caseId = null,
          DateTime? from = null,
-         DateTime? to = null) : base(currentPage, offset, fullTextFilter, sortConditions, null)
+         DateTime? to = null) : base(currentPage, itemsForPage, fullTextFilter, sortConditions, null)
         {
             this.Category = categoryFilter;
             this.Status = statusFilter;

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
 
 namespace TelroVo.Legal.Mobile.Models
 {
@@ -10,6 +11,9 @@ namespace TelroVo.Legal.Mobile.Models
         [Display(Name = "General.OrderBy.LastEdit")]
         LastEdit = 0,
         [Display(Name = "General.OrderBy.Name")]
-        Name = 1
+        Name = 1,
+        // No order chosen; left out of the order picker
+        [IgnoreDataMember]
+        None = -1
     }
 }

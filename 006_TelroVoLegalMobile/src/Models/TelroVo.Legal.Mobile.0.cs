@@ -1355,14 +1355,14 @@ namespace TelroVo.Legal.Mobile.Models
         /// <summary>
         /// Initializes a new instance of the SearchParameters class.
         /// </summary>
-        public SearchParameters(int currentPage, int offset, string fullTextFilter = null,
-                                IList<SortCondition> sortConditions = null, Dictionary<string, string> advancedFilterConditions = null)
+        public SearchParameters(int currentPage, int itemsForPage, string searchText = null,
+                                IList<SortCondition> sort = null, Dictionary<string, string> additionalParams = null)
         {
             this.CurrentPage = currentPage;
-            this.Offset = offset;
-            this.FullTextFilter = fullTextFilter;
-            this.SortConditions = sortConditions;
-            this.AdvancedFilterConditions = advancedFilterConditions;
+            this.Offset = itemsForPage;
+            this.FullTextFilter = searchText;
+            this.SortConditions = sort;
+            this.AdvancedFilterConditions = additionalParams;
         }
 
         /// <summary>

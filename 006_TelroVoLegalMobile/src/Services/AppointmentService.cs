@@ -7,7 +7,6 @@ namespace TelroVo.Legal.Mobile.Services
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using DevExpress.XamarinForms.Scheduler.Internal;
     using TinyHelpers.Threading;
     using Xamarin.Forms;
     using Xamarin.CommunityToolkit.ObjectModel;

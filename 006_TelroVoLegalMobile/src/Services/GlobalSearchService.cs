@@ -302,7 +302,7 @@ namespace TelroVo.Legal.Mobile.Services
             var sorts = new List<SortCondition>();
             sorts.Add(new SortCondition("DueDate", SortOrder.Descending, false));
 
-            var searchParameters = new SearchParameters(tasksDeadlinesCurrentPage++, tasksDeadlinesItemsPerPage, sortConditions: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(tasksDeadlinesCurrentPage++, tasksDeadlinesItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchTasksDeadlinesWithCaseAsync(searchParameters, cancellationToken)).GetPaginatedResult();
 
@@ -353,7 +353,7 @@ namespace TelroVo.Legal.Mobile.Services
             var sorts = new List<SortCondition>();
             sorts.Add(new SortCondition("StartingDateTime", SortOrder.Descending, false));
 
-            var searchParameters = new SearchParameters(calendarCurrentPage++, calendarItemsPerPage, sortConditions: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(calendarCurrentPage++, calendarItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchAllAppointmentsAsync(searchParameters, cancellationToken)).GetPaginatedResult();
 
@@ -407,7 +407,7 @@ namespace TelroVo.Legal.Mobile.Services
 
             var parameters = new Dictionary<string, string> { { "GlobalSearchGuid", documentGuid } };
 
-            var searchParameters = new SearchParameters(documentCurrentPage++, documentItemsPerPage, sortConditions: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(documentCurrentPage++, documentItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchAllDocumentsAsync(searchParameters, cancellationToken)).GetPaginatedResult();
 

@@ -7,13 +7,9 @@ using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Services;
 using TelroVo.Core.Mobile.Abstractions.Services.Remote;
-using TelroVo.Legal.Mobile.Helpers.Messaging;
 using TelroVo.Legal.Mobile.Models;
-using TelroVo.Legal.Mobile.Models.Bookmarks;
-using TelroVo.Legal.Mobile.Models.Home;
 using TelroVo.Legal.Mobile.Models.Settings;
 using TelroVo.Legal.Mobile.Services.Api;
-using TelroVo.Legal.Mobile.ViewModels.Base;
 
 namespace TelroVo.Legal.Mobile.Services;
 
@@ -74,8 +70,8 @@ public class NotificationService : WKServiceBase
                 // the next call asks for the following one; after a clear the first request is
                 // page 0, then 1.
                 var searchParameters = new SearchParameters(notificationsCurrentPage++, notificationsItemsForPage, null, null, parameters);
-                var notifications = await ApiClient.GetInstance()
-                    .SearchNotificationsAsync(searchParameters)
+                var notifications = (await ApiClient.GetInstance()
+                    .SearchNotificationsAsync(searchParameters))
                     .GetPaginatedResult<Notification>();
 
                 // The collection is cleared only after the request succeeds, so a failed refresh

@@ -5,14 +5,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DevExpress.XamarinForms.Scheduler;
-using TelroVo.Legal.Mobile.Framework.DependencyInjection;
-using TelroVo.Legal.Mobile.Framework.Extensions;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
+using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.Appointments;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Services;
-using TelroVo.Legal.Mobile.Services.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Syncfusion.SfCalendar.XForms;
@@ -282,7 +280,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             try
             {
-                SetIsDisableAndroidDeviceBackButtonPressed(disabled: false);
+                SetIsDisableAndroidDeviceBackButtonPressed(false);
 
                 this.appointmentService = appointmentService;
                 this.calendarService = calendarService;
@@ -758,7 +756,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 {
                     // OpenedAppointment must be set before this runs. The delete call reads its Id
                     // before the null check further down.
-                    CommondResultDTO response = await calendarService.DeleteAppointmentAsync(OpenedAppointment.Id);
+                    var response = await calendarService.DeleteAppointmentAsync(OpenedAppointment.Id);
                     if (response.Success)
                     {
                         OpenShowDeleteAppointments(false);

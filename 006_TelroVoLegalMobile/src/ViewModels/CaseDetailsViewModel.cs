@@ -11,6 +11,7 @@ using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Models.TabViewModel;
 using TelroVo.Legal.Mobile.Services;
 using Xamarin.Forms;
+using Color = Xamarin.Forms.Color;
 
 namespace TelroVo.Legal.Mobile.ViewModels
 {

@@ -7,6 +7,7 @@ using Syncfusion.XForms.Buttons;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Models;
+using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Services;
 using Xamarin.Essentials;
@@ -597,7 +598,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             if (selectedCase.ContainsSubCases)
             {
                 MenuItems.Add(new ActionMenuItem<RecentCaseAction>(RecentCaseAction.GoSubCases, "ActionMenu_ShowLinkedCases",
-                    string.Empty, TranslationService.GetString("Case.ShowLinkedCases"), IconFont.LegalOperations, "wk-icons.ttf"));
+                    string.Empty, TranslationService.GetString("Case.ShowLinkedCases"), Core.Mobile.Abstractions.Resources.WKIcons.Link, "wk-icons.ttf"));
             }
 
             OpenShowMenu(true);

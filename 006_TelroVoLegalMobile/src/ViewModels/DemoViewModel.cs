@@ -8,19 +8,14 @@ using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Models.Participant;
-using TelroVo.Legal.Mobile.Models.Triage.Participant;
 using TelroVo.Legal.Mobile.ViewModels.WKViewModels;
 using TinyHelpers.Extensions;
-using static TelroVo.Legal.Mobile.DataTemplateSelectors.TriageTaskDataTemplateSelector;
 using System.Collections.ObjectModel;
 using Microsoft.Toolkit.Mvvm.Messaging;
-using TelroVo.Legal.Mobile.Pages;
 using Xamarin.Forms;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
-using TelroVo.Legal.Mobile.Enums;
 using Xamarin.Essentials;
-using TelroVo.Legal.Mobile.Services.Interfaces;
-using TelroVo.Legal.Mobile.Models.FileAttachment;
+using MenuItem = TelroVo.Legal.Mobile.Models.MenuItem;
 
 
 namespace TelroVo.Legal.Mobile.ViewModels
@@ -345,7 +340,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             OpenedCaseSelector = true;
             await Task.Delay(200);
 
-            await NavigationService.NavigateToAsync(nameof(Pages.CaseSelector), true);
+            await NavigationService.NavigateToAsync(nameof(Features.CaseSelector), true);
             OpenedCaseSelector = false;
             IsBusy = false;
         }

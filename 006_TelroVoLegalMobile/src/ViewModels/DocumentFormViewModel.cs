@@ -4,7 +4,6 @@ using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
-using TelroVo.Legal.Mobile.Resources.Helpers;
 using TelroVo.Legal.Mobile.Services;
 using TelroVo.Legal.Mobile.ViewModels.WKViewModels;
 using Xamarin.Essentials;

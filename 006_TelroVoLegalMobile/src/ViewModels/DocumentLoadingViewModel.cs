@@ -1,8 +1,6 @@
 using System;
-using TelroVo.Core.Mobile.Abstractions.Services.Notifications;
+using NotificationService = TelroVo.Core.Mobile.Abstractions.Services.Notifications.NotificationService;
 using TelroVo.Legal.Mobile.Models;
-using TelroVo.Legal.Mobile.Models.Filters;
-using TelroVo.Legal.Mobile.Resources.Helpers;
 using TelroVo.Legal.Mobile.Services;
 using TelroVo.Legal.Mobile.ViewModels.WKViewModels;
 

@@ -8,7 +8,6 @@ using TelroVo.Core.Mobile.Abstractions.Services.Remote;
 using TelroVo.Core.Mobile.Abstractions.Validation;
 using TelroVo.Core.Mobile.Abstractions.Validation.Rules;
 using TelroVo.Legal.Mobile.Messaging;
-using TelroVo.Legal.Mobile.Messaging.SelectorMessages;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.Documents;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
@@ -233,7 +232,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             {
                 await OnLoadItemsAsync(parameter);
             },
-            isToTrackAnalytics: true, isForceHideSpinner: true);
+            hasSpinner: false);
 
             base.OnEntered(parameter);
         }

@@ -318,7 +318,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 await HideMenuDocumentAsync();
                 await NavigationService.NavigateToAsync("NewFollowUp", new FollowUpNavigationParameter(OpenedDocument, selectedCase, false));
-            }, allowConcurrent: true);
+            });
         }
 
         private async Task GoToSetAsCompletedFollowUp()
@@ -344,7 +344,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 await HideMenuDocumentAsync();
                 await NavigationService.NavigateToAsync("NewFollowUp", new FollowUpNavigationParameter(OpenedDocument, selectedCase, false));
-            }, allowConcurrent: true);
+            });
         }
 
         private async Task GoToPreviewFollowUpAsync()
@@ -357,7 +357,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 await HideMenuDocumentAsync();
                 await NavigationService.NavigateToAsync("NewFollowUp", new FollowUpNavigationParameter(OpenedDocument, selectedCase, true));
-            }, allowConcurrent: true);
+            });
         }
 
         private async Task GoToEditPropertiesAsync() 
@@ -372,7 +372,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 await HideMenuDocumentAsync();
                 await NavigationService.NavigateToAsync("DocumentPropertiesForm", new DocumentPropertiesFormNavigationParameters(OpenedDocument.Id));
-            }, allowConcurrent: true);
+            });
         }
 
         private async Task OpenDocumentAsync()

@@ -5,17 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.Messaging;
-using Syncfusion.SfListView.XForms;
-using TinyHelpers;
 using TinyHelpers.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
+using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Models.TabViewModel;
 using TelroVo.Legal.Mobile.Services;
-using TelroVo.Legal.Mobile.Templates;
-using TelroVo.Legal.Mobile.Utilities;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.ViewModels

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Toolkit.Mvvm.Input;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
-using TelroVo.Core.Mobile.Abstractions.Services.Implementations;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
@@ -75,7 +74,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             // The short delay lets the current tap and page finish before navigation starts.
             await Task.Delay(100);
-            await NavigationService.NavigateToAsync(nameof(IdentityForm), string.Empty);
+            await NavigationService.NavigateToAsync(nameof(Features.IdentityForm), string.Empty);
         }
 
         /// <summary>
@@ -163,7 +162,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
         protected override async Task OnOpenGlobalSearchAsync()
         {
-            await NavigationService.NavigateToAsync(nameof(GlobalSearch), new GlobalSearchNavigationParameters(this.SearchText));
+            await NavigationService.NavigateToAsync(nameof(Features.GlobalSearch), new GlobalSearchNavigationParameters(this.SearchText));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, showAsPopup: true);
+                await this.ShowErrorAsync(ex);
             }
 
             base.OnEntered(parameter);
@@ -80,9 +80,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 // Identity is a pass-through to the service, so the change must be raised by hand
                 // after loading.
                 this.OnPropertyChanged(nameof(Identity));
-            },
-            showLoadingView: true,
-            disableGoBack: true);
+            });
         }
 
         async Task ActionInfoAsync(ContactCommandData actionItem)

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Microsoft.Toolkit.Mvvm.Input;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Models;
-using TelroVo.Legal.Mobile.Models.MenuTrayModels;
+using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Services;
 using Xamarin.Essentials;

@@ -9,7 +9,6 @@ using Syncfusion.XForms.Buttons;
 using TinyHelpers.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Legal.Mobile.Dialogs;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.FollowUps;
@@ -131,12 +130,12 @@ namespace TelroVo.Legal.Mobile.ViewModels
             LoadMoreOfficeMembersCommand = new AsyncRelayCommand(async () => await ExecuteAsync(async () =>
             {
                 await LoadOfficeMembersAsync();
-            }, showBusy: false, showException: false));
+            }, hasSpinner: false));
 
             LoadMoreIdentityGroupsCommand = new AsyncRelayCommand(async () => await ExecuteAsync(async () =>
             {
                 await LoadIdentityGroupsAsync();
-            }, showBusy: false, showException: false));
+            }, hasSpinner: false));
 
             CategoryFiltersSegmentedCommand = new AsyncRelayCommand<SelectionChangedEventArgs>(CategoryFiltersSegmentedAsync);
 
@@ -232,7 +231,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 // The bool result is read as "more pages exist". The total count is raised
                 // afterwards because it is read straight from the service.
-                if (await caseService.SearchIdentitiesOnlyOfficeMembersAsync(searchText: SearchText, clear: clear) == true)
+                if (await caseService.SearchIdentitiesOnlyOfficeMembersAsync(fullTextFilter: SearchText, clear: clear) == true)
                     RemainingItemsOfficeMembersThreshold = 5;
                 else
                     RemainingItemsOfficeMembersThreshold = -1;
@@ -262,7 +261,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 IsBusyIdentityGroups = true;
 
-                if (await caseService.SearchGroupsAsync(searchText: SearchText, hideMe: false, clear: clear) == true)
+                if (await caseService.SearchGroupsAsync(fullTextFilter: SearchText, organizational: false, clear: clear) == true)
                     RemainingItemsIdentityGroupsThreshold = 5;
                 else
                     RemainingItemsIdentityGroupsThreshold = -1;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Legal.Mobile.Dialogs;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
@@ -127,7 +126,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 await Task.Delay(100);
                 if (obj is GeneralParticipant generalParticipant)
                 {
-                    if (generalParticipant.GeneralType == GeneralParticipantType.Person)
+                    if (generalParticipant.GeneralType == TypeGeneralPartecipant.Member)
                     {
                         if (SelectIdentities.Any(it => it.MemberIdentityId == generalParticipant.MemberIdentityId) == false)
                             SelectIdentities.Add(generalParticipant);

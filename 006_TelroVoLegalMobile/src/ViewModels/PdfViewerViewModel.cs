@@ -5,7 +5,6 @@ using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.Messaging;
 using TinyHelpers.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Legal.Mobile.Dialogs;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;

@@ -13,7 +13,6 @@ using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.Services.Remote;
 using TelroVo.Core.Mobile.Abstractions.Validation;
 using TelroVo.Core.Mobile.Abstractions.Validation.Rules;
-using TelroVo.Legal.Mobile.Configuration;
 using TelroVo.Legal.Mobile.Extensions;
 using TelroVo.Legal.Mobile.Helpers;
 using TelroVo.Legal.Mobile.Messaging;

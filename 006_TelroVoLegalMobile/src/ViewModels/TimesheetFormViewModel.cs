@@ -731,7 +731,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     }
                     else if (e.StatusCode == HttpStatusCode.InternalServerError)
                     {
-                        await ShowErrorAsync(e, showMessage: true);
+                        await ShowErrorAsync(e);
                     }
 
                 }

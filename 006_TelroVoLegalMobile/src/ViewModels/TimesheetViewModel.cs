@@ -468,7 +468,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     await Task.Delay(300);
                 }
 
-                await timesheetService.SearchDaysOfTimesheetsAsync(clear, startDate, string.Empty);
+                await timesheetService.SearchDaysOfTimesheetsAsync(clear, startDate, string.Empty, true);
 
                 // This short pause comes after the search and before the method returns to its
                 // caller.

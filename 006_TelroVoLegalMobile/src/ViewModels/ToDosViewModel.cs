@@ -19,7 +19,6 @@ using Microsoft.Toolkit.Mvvm.Input;
 using TelroVo.Legal.Mobile.Extensions;
 using Microsoft.Toolkit.Mvvm.Messaging;
 using TelroVo.Legal.Mobile.Messaging;
-using TelroVo.Core.Mobile.Helpers;
 
 namespace TelroVo.Legal.Mobile.ViewModels
 {
@@ -198,7 +197,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, countException: false);
+                await this.ShowErrorAsync(ex);
             }
             finally
             {
@@ -553,7 +552,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         private void CheckFiltersFollowUpsIsSet()
         {
             this.FollowUpsFiltered = this.SelectedFollowUpUrgentFilter?.Value != FollowUpUrgentFilter.All
-                || this.SelectedFollowUpStatusFilter?.Value != FollowUpStatusFilter.All;
+                || this.SelectedFollowUpStatusFilter?.Value != FollowUpStatusFilter.AllStatuses;
         }
 
         private async Task SetFiltersFollowUpsAsync()
@@ -569,7 +568,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             // one status.
             if (this.SelectedFollowUpUrgentFilter.Value != FollowUpUrgentFilter.All)
                 this.SelectedFiltersFollowUp.Add(this.SelectedFollowUpUrgentFilter);
-            if (this.SelectedFollowUpStatusFilter.Value != FollowUpStatusFilter.All)
+            if (this.SelectedFollowUpStatusFilter.Value != FollowUpStatusFilter.AllStatuses)
                 this.SelectedFiltersFollowUp.Add(this.SelectedFollowUpStatusFilter);
 
             this.VisibleFilterFollowUps = false;
@@ -647,7 +646,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     this.selectedFollowUpStatusFilter.Value,
                     this.selectedFollowUpUrgentFilter.Value,
                     FollowUpCategoryFilter.AssignedToMe,
-                    searchText: SearchText,
+                    fullTextFilter: SearchText,
                     clear: clear))
                 {
                     // A positive threshold re-enables incremental loading when the user scrolls
@@ -671,7 +670,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, countException: false);
+                await this.ShowErrorAsync(ex);
             }
 
         }
@@ -683,7 +682,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 if (await documentService.SearchFollowUpsCreateByMeAsync(this.selectedFollowUpStatusFilter.Value,
                     this.selectedFollowUpUrgentFilter.Value,
                     FollowUpCategoryFilter.CreatedByMe,
-                    searchText: SearchText,
+                    fullTextFilter: SearchText,
                     clear: clear))
                 {
                     this.RemainingItemsCreatedByMeThreshold = 5;
@@ -703,7 +702,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, countException: false);
+                await this.ShowErrorAsync(ex);
             }
 
         }
@@ -886,7 +885,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                             // The closed item is dropped from the list only when the status filter
                             // is All, and the service total drops with it. Under any other status
                             // filter it stays in place with its status set to Closed.
-                            if (this.SelectedFollowUpStatusFilter.Value == FollowUpStatusFilter.All)
+                            if (this.SelectedFollowUpStatusFilter.Value == FollowUpStatusFilter.AllStatuses)
                             {
                                 this.FollowUpAssignedToMe.Remove(followUpItemAssignedToMe);
                                 this.documentService.TotalFollowsAssignedToMe--;
@@ -899,7 +898,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         if (followUpCreatedByMe != null)
                         {
                             followUpCreatedByMe.Status = FollowUpStatus.Closed;
-                            if (this.SelectedFollowUpStatusFilter.Value == FollowUpStatusFilter.All)
+                            if (this.SelectedFollowUpStatusFilter.Value == FollowUpStatusFilter.AllStatuses)
                             {
                                 this.FollowUpCreatedByMe.Remove(followUpCreatedByMe);
                                 this.documentService.TotalFollowsCreateByMe--;
@@ -1367,9 +1366,9 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 }
 
                 if (await this.caseService.SearchTasksDeadlinesGeneralAsync(
-                    identityId: this.IdentityService?.User?.IdentityId,
-                    taskCategoryFilter: this.SelectedTaskCategoryFilter,
-                    statusFilter: this.SelectedTaskStatusFilter,
+                    ownerId: this.IdentityService?.User?.IdentityId,
+                    filterCategoryTask: this.SelectedTaskCategoryFilter,
+                    filterStatusTask: this.SelectedTaskStatusFilter,
                     searchText: this.SearchText,
                     clear: clear))
                 {
@@ -1387,7 +1386,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             }
             catch (Exception ex)
             {
-                await base.ShowErrorAsync(ex, countException: false);
+                await base.ShowErrorAsync(ex);
             }
             finally
             {
@@ -1421,7 +1420,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             // and its status change alone is shown.
             if (this.OpenedTask != null && this.OpenedTask.Status == TaskStatusState.Completed && SelectedTaskStatusFilter.Value == StatusFilterTask.All)
             {
-                this.TasksDeadlines.Remove(this.OpenedTask);
+                this.TasksDeadlines.Remove(this.OpenedTask as SearchTask);
                 this.caseService.TasksDeadlinesGeneralTotalCount--;
                 this.OnPropertyChanged(nameof(this.TasksDeadlinesTotalCount));
             }

@@ -8,6 +8,8 @@ namespace TelroVo.Legal.Mobile.Models.Calendar
         Appointment = 1,
         Hearing = 2,
         Task = 3,
-        Deadline = 4
+        Deadline = 4,
+        // Linked task of a task or deadline
+        LKD = 5
     }
 }

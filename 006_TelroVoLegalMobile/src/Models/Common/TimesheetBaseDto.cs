@@ -2,7 +2,7 @@ using System;
 using System.Text.Json.Serialization;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
-using TelroVo.Core.Mobile.Abstractions.ServiceHost;
+using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using Xamarin.Forms;
 
@@ -20,7 +20,7 @@ namespace TelroVo.Legal.Mobile.Models.Common
         /// </summary>
         public TimesheetBaseDto() 
         {
-            localizationService = Services.Resolve<ILocalizationService>();
+            localizationService = ServiceHost.Services.Resolve<ILocalizationService>();
         }
         
 
@@ -58,6 +58,6 @@ namespace TelroVo.Legal.Mobile.Models.Common
         /// When Owner is null, the colour falls back to transparent and the initials to an empty
         /// string.
         /// </summary>
-        public string OwnerColorHex => Owner?.ColorHex ?? Color.Transparent.ToHex();
+        public string OwnerColorHex => Owner?.ColorHex ?? Xamarin.Forms.Color.Transparent.ToHex();
     }
 }

@@ -1,3 +1,5 @@
+using TelroVo.Legal.Mobile.Models.Calendar;
+
 namespace TelroVo.Legal.Mobile.Models.NavigationParameters
 {
     /// <summary>
@@ -18,10 +20,10 @@ namespace TelroVo.Legal.Mobile.Models.NavigationParameters
 
         #region Constructors
 
-        public AppointmentHearingNavigationParameters(WKCalendarCategory? calendarCategory, Case @case, long? appointmentId = default)
+        public AppointmentHearingNavigationParameters(WKCalendarCategory? calendarCategory, Case filingSelected = null, long? appointmentId = default)
         {
             CalendarCategory = calendarCategory;
-            Case = @case;
+            Case = filingSelected;
             AppointmentId = appointmentId;
         }
         #endregion

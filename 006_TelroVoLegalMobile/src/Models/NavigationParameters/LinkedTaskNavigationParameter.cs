@@ -42,15 +42,15 @@ namespace TelroVo.Legal.Mobile.Models.NavigationParameters
         /// Owner selection, the manual-owner flag and the new-linked flag are optional and default
         /// to null, false and false.
         /// </summary>
-        public LinkedTaskNavigationParameter(CalendarLinkedTaskDto linkedTask, long caseId, DateTime dueDate, OfficeMemberComboBoxSelection officeMemberComboBoxSelection = null, bool isManuallySetOwner = false, bool isNewLinked = false)
+        public LinkedTaskNavigationParameter(CalendarLinkedTaskDto linkedTask, long caseId, DateTime parentDueDateTask, OfficeMemberComboBoxSelection officeMemberComboBoxSelection = null, bool isManuallySetOwner = false, bool isNewTask = false)
         {
             LinkedTask = linkedTask;
             // The property name matches the parameter name, so "this" is needed to reach the
             // property.
             this.caseId = caseId;
-            DueDate = dueDate;
+            DueDate = parentDueDateTask;
             OfficeMemberComboBoxSelection = officeMemberComboBoxSelection;
-            IsNewLinked = isNewLinked;
+            IsNewLinked = isNewTask;
             IsManuallySetOwner = isManuallySetOwner;
         }
     }

@@ -1,3 +1,5 @@
+using TelroVo.Legal.Mobile.Models.Calendar;
+
 namespace TelroVo.Legal.Mobile.Models.NavigationParameters
 {
     /// <summary>
@@ -9,7 +11,7 @@ namespace TelroVo.Legal.Mobile.Models.NavigationParameters
         public Case Case { get; }
         public WKCalendarCategory? CalendarCategory { get; }
 
-        public TasksNavigationParameters(WKCalendarCategory? calendarCategory, Case @case, long? taskId = null)
+        public TasksNavigationParameters(WKCalendarCategory? calendarCategory, Case @case = null, long? taskId = null)
         {
             CalendarCategory = calendarCategory;
             Case = @case;

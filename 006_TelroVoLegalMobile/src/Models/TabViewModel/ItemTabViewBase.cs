@@ -4,6 +4,8 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Models.TabViewModel
 {
+    using Color = Xamarin.Forms.Color;
+
 
     /// <summary>
     /// Base class for tab headers. Styling properties raise change notifications through

@@ -30,7 +30,7 @@ namespace TelroVo.Legal.Mobile.Models.Task
         /// copy constructor.
         /// </summary>
         [JsonIgnore]
-        public GenericComboBoxSelection<Legal.Mobile.Case> CaseComboSelection { get; set; }
+        public GenericComboBoxSelection<Legal.Mobile.Models.Case> CaseComboSelection { get; set; }
 
         #endregion
 

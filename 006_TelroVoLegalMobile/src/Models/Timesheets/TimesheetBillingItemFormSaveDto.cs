@@ -194,7 +194,7 @@ namespace TelroVo.Legal.Mobile.Models.Timesheets
                     // modifica il ciclo di stato dei BillingStatus
                     this.BillingStatus = this.isBilling
                         ? BillingStatusEnum.NotBilled
-                        : BillingStatusEnum.NonBillable;
+                        : BillingStatusEnum.NotBillable;
                 }
             }
         }
@@ -407,7 +407,7 @@ namespace TelroVo.Legal.Mobile.Models.Timesheets
 
             // somma delle non billable al Enum per lo state
             this.BillingStatus = timesheetTypeBillingItemDto.BillingItemType.NotBillable == true
-                ? BillingStatusEnum.NonBillable
+                ? BillingStatusEnum.NotBillable
                 : BillingStatusEnum.NotBilled;
             // RateExternal is never set by this constructor, so every amount derived below is null
             // until a rate is assigned.

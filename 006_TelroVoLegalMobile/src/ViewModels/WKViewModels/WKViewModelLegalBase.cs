@@ -4,6 +4,7 @@ using Microsoft.Extensions.Logging;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Legal.Mobile.Models;
+using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.Services;
 using Xamarin.Forms;

@@ -12,6 +12,7 @@ namespace TelroVo.Legal.Mobile.ViewModels.WKViewModels
     using TelroVo.Core.Mobile.Abstractions;
     using TelroVo.Core.Mobile.Abstractions.Services;
     using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
+    using TelroVo.Legal.Mobile.Models.Calendar;
     using TelroVo.Core.Mobile.Abstractions.ViewModels;
     using TelroVo.Legal.Mobile.Models;
     using TelroVo.Legal.Mobile.Models.NavigationParameters;

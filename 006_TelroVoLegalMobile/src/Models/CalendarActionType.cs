@@ -1,0 +1,8 @@
+namespace TelroVo.Legal.Mobile.Models
+{
+    public enum CalendarActionType
+    {
+        AddAppointment,
+        AddHearing
+    }
+}
