@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Navigation;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
@@ -6,7 +7,7 @@ using TelroVo.Core.Mobile.Abstractions.Views;
 using Xamarin.Forms;
 using Xunit;
 
-namespace TelroVo.Core.Mobile.Abstractions.Tests
+namespace TelroVo.Tests
 {
     [Collection(AppCollection.Name)]
     public class NavigationTests

@@ -2,7 +2,7 @@ using System;
 using TinyIoC;
 using Xunit;
 
-namespace TelroVo.Core.Mobile.Abstractions.Tests
+namespace TelroVo.Tests
 {
     public class ContainerTests
     {

@@ -3,7 +3,7 @@ using TelroVo.Core.Mobile.Abstractions.Validation;
 using TelroVo.Core.Mobile.Abstractions.Validation.Rules;
 using Xunit;
 
-namespace TelroVo.Core.Mobile.Abstractions.Tests
+namespace TelroVo.Tests
 {
     [Collection(AppCollection.Name)]
     public class ValidationTests
