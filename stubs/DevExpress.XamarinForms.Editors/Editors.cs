@@ -16,6 +16,8 @@ namespace DevExpress.XamarinForms.Editors
 
     public enum TimeFormatMode { Auto, Hour12, Hour24 }
 
+    public enum BoxMode { Outlined, Filled }
+
     internal static class Bind
     {
         public static BindableProperty Create<TOwner>(string name, Type type, object defaultValue = null, BindingMode mode = BindingMode.OneWay, BindableProperty.BindingPropertyChangedDelegate changed = null)
@@ -43,6 +45,43 @@ namespace DevExpress.XamarinForms.Editors
         public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
         public IconVisibility ClearIconVisibility { get => (IconVisibility)GetValue(ClearIconVisibilityProperty); set => SetValue(ClearIconVisibilityProperty, value); }
         public Color AffixColor { get => (Color)GetValue(AffixColorProperty); set => SetValue(AffixColorProperty, value); }
+
+        // Look of the editor's box and texts: held for the styles that set them.
+        public static readonly BindableProperty BoxModeProperty = Bind.Create<EditBase>(nameof(BoxMode), typeof(BoxMode), BoxMode.Outlined);
+        public static readonly BindableProperty BoxPaddingProperty = Bind.Create<EditBase>(nameof(BoxPadding), typeof(Thickness));
+        public static readonly BindableProperty BoxHeightProperty = Bind.Create<EditBase>(nameof(BoxHeight), typeof(double), -1d);
+        public static readonly BindableProperty BoxMinHeightProperty = Bind.Create<EditBase>(nameof(BoxMinHeight), typeof(double), -1d);
+        public static readonly BindableProperty BorderThicknessProperty = Bind.Create<EditBase>(nameof(BorderThickness), typeof(double), 1d);
+        public static readonly BindableProperty FocusedBorderThicknessProperty = Bind.Create<EditBase>(nameof(FocusedBorderThickness), typeof(double), 2d);
+        public static readonly BindableProperty BorderColorProperty = Bind.Create<EditBase>(nameof(BorderColor), typeof(Color), Color.Default);
+        public static readonly BindableProperty FocusedBorderColorProperty = Bind.Create<EditBase>(nameof(FocusedBorderColor), typeof(Color), Color.Default);
+        public static readonly BindableProperty EndIconProperty = Bind.Create<EditBase>(nameof(EndIcon), typeof(ImageSource));
+        public static readonly BindableProperty EndIconColorProperty = Bind.Create<EditBase>(nameof(EndIconColor), typeof(Color), Color.Default);
+        public static readonly BindableProperty ClearIconColorProperty = Bind.Create<EditBase>(nameof(ClearIconColor), typeof(Color), Color.Default);
+        public static readonly BindableProperty ErrorColorProperty = Bind.Create<EditBase>(nameof(ErrorColor), typeof(Color), Color.Red);
+        public static readonly BindableProperty IsEndIconVisibleProperty = Bind.Create<EditBase>(nameof(IsEndIconVisible), typeof(bool), true);
+        public static readonly BindableProperty IsErrorIconVisibleProperty = Bind.Create<EditBase>(nameof(IsErrorIconVisible), typeof(bool), true);
+        public static readonly BindableProperty BottomTextFontSizeProperty = Bind.Create<EditBase>(nameof(BottomTextFontSize), typeof(double), -1d);
+        public static readonly BindableProperty LabelFontSizeProperty = Bind.Create<EditBase>(nameof(LabelFontSize), typeof(double), -1d);
+        public static readonly BindableProperty TextFontSizeProperty = Bind.Create<EditBase>(nameof(TextFontSize), typeof(double), -1d);
+
+        public BoxMode BoxMode { get => (BoxMode)GetValue(BoxModeProperty); set => SetValue(BoxModeProperty, value); }
+        public Thickness BoxPadding { get => (Thickness)GetValue(BoxPaddingProperty); set => SetValue(BoxPaddingProperty, value); }
+        public double BoxHeight { get => (double)GetValue(BoxHeightProperty); set => SetValue(BoxHeightProperty, value); }
+        public double BoxMinHeight { get => (double)GetValue(BoxMinHeightProperty); set => SetValue(BoxMinHeightProperty, value); }
+        public double BorderThickness { get => (double)GetValue(BorderThicknessProperty); set => SetValue(BorderThicknessProperty, value); }
+        public double FocusedBorderThickness { get => (double)GetValue(FocusedBorderThicknessProperty); set => SetValue(FocusedBorderThicknessProperty, value); }
+        public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
+        public Color FocusedBorderColor { get => (Color)GetValue(FocusedBorderColorProperty); set => SetValue(FocusedBorderColorProperty, value); }
+        public ImageSource EndIcon { get => (ImageSource)GetValue(EndIconProperty); set => SetValue(EndIconProperty, value); }
+        public Color EndIconColor { get => (Color)GetValue(EndIconColorProperty); set => SetValue(EndIconColorProperty, value); }
+        public Color ClearIconColor { get => (Color)GetValue(ClearIconColorProperty); set => SetValue(ClearIconColorProperty, value); }
+        public Color ErrorColor { get => (Color)GetValue(ErrorColorProperty); set => SetValue(ErrorColorProperty, value); }
+        public bool IsEndIconVisible { get => (bool)GetValue(IsEndIconVisibleProperty); set => SetValue(IsEndIconVisibleProperty, value); }
+        public bool IsErrorIconVisible { get => (bool)GetValue(IsErrorIconVisibleProperty); set => SetValue(IsErrorIconVisibleProperty, value); }
+        public double BottomTextFontSize { get => (double)GetValue(BottomTextFontSizeProperty); set => SetValue(BottomTextFontSizeProperty, value); }
+        public double LabelFontSize { get => (double)GetValue(LabelFontSizeProperty); set => SetValue(LabelFontSizeProperty, value); }
+        public double TextFontSize { get => (double)GetValue(TextFontSizeProperty); set => SetValue(TextFontSizeProperty, value); }
     }
 
     public abstract class TextEditBase : EditBase
@@ -72,6 +111,15 @@ namespace DevExpress.XamarinForms.Editors
 
         public string Mask { get => (string)GetValue(MaskProperty); set => SetValue(MaskProperty, value); }
         public string MaskPlaceholderChar { get => (string)GetValue(MaskPlaceholderCharProperty); set => SetValue(MaskPlaceholderCharProperty, value); }
+    }
+
+    public class MultilineEdit : TextEditBase
+    {
+        public static readonly BindableProperty MaxLineCountProperty = Bind.Create<MultilineEdit>(nameof(MaxLineCount), typeof(int));
+        public static readonly BindableProperty MinLineCountProperty = Bind.Create<MultilineEdit>(nameof(MinLineCount), typeof(int));
+
+        public int MaxLineCount { get => (int)GetValue(MaxLineCountProperty); set => SetValue(MaxLineCountProperty, value); }
+        public int MinLineCount { get => (int)GetValue(MinLineCountProperty); set => SetValue(MinLineCountProperty, value); }
     }
 
     public class FilteredItemsSourceProvider

@@ -30,7 +30,17 @@ namespace Syncfusion.XForms.Buttons
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
+        public SelectionIndicatorSettings SelectionIndicatorSettings { get; set; }
 
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
+    }
+}
+
+namespace Syncfusion.XForms.Buttons
+{
+    public class SelectionIndicatorSettings
+    {
+        public Color Color { get; set; }
+        public double CornerRadius { get; set; }
     }
 }

@@ -2,12 +2,9 @@ using System;
 using System.Threading.Tasks;
 
 using Microsoft.Toolkit.Mvvm.Input;
-
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-
-using static TelroVo.Legal.Mobile.Services.ReportsServices;
+using static TelroVo.Legal.Mobile.Features;
 
 namespace TelroVo.Legal.Mobile.Controls
 {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlFilePath("Controls/ContextualMenuItem.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContextualMenuItem : ContentView
     {

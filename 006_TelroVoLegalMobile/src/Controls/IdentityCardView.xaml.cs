@@ -27,7 +27,7 @@ public partial class IdentityCardView : ContentView
     /// <summary>
     /// Color Bindable Property
     /// </summary>
-    public static BindableProperty ColorHexProperty = BindableProperty.Create("ColorHex", typeof(string), typeof(IdentityCardView), Color.White.ToHex(), BindingMode.TwoWay);
+    public static BindableProperty ColorHexProperty = BindableProperty.Create("ColorHex", typeof(string), typeof(IdentityCardView), Xamarin.Forms.Color.White.ToHex(), BindingMode.TwoWay);
 
     /// <summary>
     /// FirstName Bindable Property

@@ -2,7 +2,7 @@ using Microsoft.Toolkit.Mvvm.Input;
 using System;
 using System.Threading.Tasks;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Core.Mobile.Abstractions.ServiceHost;
+using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;

@@ -8,11 +8,6 @@ namespace TelroVo.Legal.Mobile.Controls
         private const string RemoveGlyph = "\uE3CD";
         private const string IconFontFamily = "ICO-Eldetec";
 
-        public PartecipantComboBox()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateSelectedPartecipantTemplate()
         {
             // The factory runs once per item, so each participant gets its own view tree.

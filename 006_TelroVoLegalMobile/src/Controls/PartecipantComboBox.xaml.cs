@@ -10,6 +10,12 @@ namespace TelroVo.Legal.Mobile.Controls;
 
 public partial class PartecipantComboBox : WKContentViewBase
 {
+    // The named elements of the view that InitializeComponent builds
+    private PartecipantComboBox partecipantComboBox;
+    private Label labelClearAll;
+    private Grid gridEmptyListOpenPage;
+    private SfChipGroup inputChipGroup;
+
     /// <summary>
     /// Builds the view in code; later bindings resolve through GetResource, so every style key must
     /// exist in application resources.
@@ -137,7 +143,7 @@ public partial class PartecipantComboBox : WKContentViewBase
         inputChipGroup.Type = SfChipsType.Input;
         inputChipGroup.VerticalOptions = LayoutOptions.Start;
         inputChipGroup.InputView = inputEdit;
-        inputChipGroup.ItemTemplate = new DataTemplate(CreateChipItemTemplate);
+        inputChipGroup.ItemTemplate = new DataTemplate(CreateSelectedPartecipantView);
         inputChipGroup.ChipLayout = chipLayout;
         editorGrid.Children.Add(inputChipGroup);
 

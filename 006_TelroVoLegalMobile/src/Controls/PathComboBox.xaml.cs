@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlFilePath("Controls/PathComboBox.xaml")]
     public partial class PathComboBox : WKContentViewBase
     {
         private readonly ITranslationService translationService;

@@ -8,7 +8,6 @@ using Microsoft.Toolkit.Mvvm.Input;
 using TinyHelpers.Extensions;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
-using TelroVo.Core.Mobile.Abstractions.Models.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Models;
 using Xamarin.Forms;
@@ -23,7 +22,7 @@ namespace TelroVo.Legal.Mobile.Controls
     /// DOCUMENTATION:
     /// <see cref="https://stackoverflow.com/a/70973262"/>
     /// </summary>
-    private readonly Timer timer = new();
+    private readonly System.Timers.Timer timer = new();
 
     public DataTemplate ItemTemplate
     {

@@ -1,22 +1,17 @@
 using System.Collections.Generic;
-using TelroVo.Legal.Mobile.ViewModels.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms.Internals;
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
 using Xamarin.Forms.Shapes;
 using Style = Xamarin.Forms.Style;
 using Color = Xamarin.Forms.Color;
 using TelroVo.Legal.Mobile.Helpers;
-using TelroVo.Legal.Mobile.Effects.EnhancedHyperlink;
-using TelroVo.Legal.Mobile.Effects;
 using Microsoft.Toolkit.Mvvm.Input;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WKListView : ContentView
     {
         /// <summary>

@@ -11,8 +11,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using TelroVo.Core.Mobile.Abstractions.Models.Common;
-using TelroVo.Core.Mobile.Abstractions.ServiceHost;
-using TelroVo.Core.Mobile.Abstractions.Services.Constants;
+using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 
 
@@ -406,7 +405,7 @@ namespace TelroVo.Legal.Mobile.Controls
             var claimValue = newValue as string;
             if (claimValue != null && !string.IsNullOrEmpty(claimValue))
             {
-                var authorizationService = Services.Resolve<IAuthorizationService>();
+                var authorizationService = ServiceHost.Services.Resolve<IAuthorizationService>();
                 (bindable as WKListView).IsAuthorized = authorizationService.Contains(claimValue);
             }
         }

@@ -6,14 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WKRightSideMenu : ContentView
     {
-        public WKRightSideMenu()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             var overlay = new Grid();

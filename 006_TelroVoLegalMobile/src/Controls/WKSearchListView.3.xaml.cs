@@ -10,9 +10,11 @@ namespace TelroVo.Legal.Mobile.Controls
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WKSearchListView : ContentView
     {
-        public WKSearchListView()
+        /// <summary>
+        /// The accelerator entry and the skeleton placeholder templates of the list.
+        /// </summary>
+        private void CreateTemplates()
         {
-            InitializeComponent();
             LoadDataTemplate = new DataTemplate(() =>
             {
                 var grid = new Grid() 
@@ -40,6 +42,9 @@ namespace TelroVo.Legal.Mobile.Controls
                 var skeletonItem = new SkeletonItem();
                return skeletonItem;
             });
+            BindableLayout.SetItemTemplate(AcceleratorList, LoadDataTemplate);
+            BindableLayout.SetItemTemplate(SkeletonGrid, DataTemplateWithImage);
+            BindableLayout.SetItemsSource(SkeletonGrid, System.Linq.Enumerable.Range(0, 10));
         }
 
         DataTemplate LoadDataTemplate { get; set; }

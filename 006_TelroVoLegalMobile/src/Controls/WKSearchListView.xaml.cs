@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlFilePath("Controls/WKSearchListView.xaml")]
     public partial class WKSearchListView : ContentView
     {
         public DataTemplate ItemTemplate
@@ -254,6 +253,7 @@ namespace TelroVo.Legal.Mobile.Controls
         public WKSearchListView()
         {
             InitializeComponent();
+            CreateTemplates();
 
             AcceleratorCommand = new AsyncRelayCommand<object>(AcceleratorAsync);
 

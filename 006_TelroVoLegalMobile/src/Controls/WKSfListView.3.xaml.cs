@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Controls
 {
-    [XamlFilePathAttribute("Controls/WKSfListView.xaml")]
     public partial class WKSfListView : ContentView
     {
         /// <summary>

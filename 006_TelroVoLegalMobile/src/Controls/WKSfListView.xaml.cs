@@ -255,6 +255,9 @@ public partial class WKSfListView : ContentView
     public WKSfListView()
     {
         InitializeComponent();
+        BindableLayout.SetItemTemplate(AcceleratorList, new DataTemplate(LoadAcceleratorTemplate));
+        BindableLayout.SetItemTemplate(SkeletonGrid, new DataTemplate(LoadSkeletonTemplate));
+        BindableLayout.SetItemsSource(SkeletonGrid, Enumerable.Range(0, 10));
         AcceleratorCommand = new AsyncRelayCommand<object>(AcceleratorAsync);
         // The load-more command can only execute when RemainingItemsThreshold has been changed
         // from its default of -1, so incremental loading is off unless a threshold is bound.
@@ -388,6 +391,14 @@ public partial class WKSfListView : ContentView
             }
         }
         return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// Any change of what the list shows lays it out again.
+    /// </summary>
+    static void Refresh(BindableObject bindable, object oldValue, object newValue)
+    {
+        (bindable as WKSfListView)?.InvalidateLayout();
     }
 
     static void OnEmptyViewTemplateChanged(BindableObject bindable, object oldValue, object newValue)

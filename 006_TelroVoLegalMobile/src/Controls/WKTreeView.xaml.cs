@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Syncfusion.TreeView.Engine;
 using Syncfusion.XForms.TreeView;
-using TelroVo.Core.Mobile.Abstractions.ServiceHost;
+using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile;
 using TelroVo.Legal.Mobile.Controls;

@@ -3,6 +3,7 @@ namespace TelroVo.Legal.Mobile.TemplateSelectors
     using Xamarin.Forms;
 
     using TelroVo.Legal.Mobile.Models;
+    using TelroVo.Legal.Mobile.Models.Calendar;
 
 
     /// <summary>

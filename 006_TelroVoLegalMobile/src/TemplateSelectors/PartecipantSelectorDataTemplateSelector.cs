@@ -31,7 +31,7 @@ namespace TelroVo.Legal.Mobile.TemplateSelectors
             // layout, other roles 2b.
             if (node.Content is GeneralParticipant participant)
             {
-                if (participant.GeneralType == ParticipantRoleType.Membership)
+                if (participant.GeneralType == TypeGeneralPartecipant.Member)
                     return Level2aItemTemplate;
                 else
                     return Level2bItemTemplate;

@@ -1,0 +1,168 @@
+// Stand-in for the back end's case module and common searches: cases, recent cases, sub-cases,
+// notes, parties and client contacts, the financial overview (computed from the case's
+// timesheets), object authorizations, identities and groups, and the global search count.
+using System.Text.Json.Nodes;
+
+namespace TelroVo.Server;
+
+public static class CaseModule
+{
+    static readonly string[] SearchCategories = ["Cases", "Identities", "Documents", "Calendar", "TasksAndDeadlines", "Timesheets", "CasesSuggestion", "IdentitiesSuggestion"];
+
+    public static void Map(IEndpointRouteBuilder api, Store s)
+    {
+        #region Cases
+
+        api.Map(s, "GET", "CaseModule/RecentCasesPage_GetRecentCases", _ => RecentCases(s));
+        api.Map(s, "GET", "CommonModule/Search_CaseSelector_GetRecentCases", _ => RecentCases(s));
+        // Open only: CaseSearchParameters.OnlyOpened (case list) or SearchParameters.OnlyActive (selector).
+        api.Map(s, "POST", "CommonModule/Search_SearchCases", c => s.Page(Cases(s, c.Body), c.Body));
+        api.Map(s, "POST", "CommonModule/Search_CaseSelector_SearchCases", c => s.Page(Cases(s, c.Body), c.Body));
+        api.Map(s, "GET", "CaseModule/CaseOverviewPage_GetCase", c =>
+        {
+            var found = s.Get("cases", c.QL("caseId"));
+            if (c.QB("checkPermissions"))
+            {
+                c.Need("Case");
+            }
+            return found;
+        });
+        // The case record holds the details too (creation, office members, court case).
+        api.Map(s, "GET", "CaseModule/CaseDetailPage_GetCaseDetails", c => s.Get("cases", c.QL("caseId")));
+        api.Map(s, "GET", "CaseModule/CaseDetailPage_GetSubCases", c => s.All("cases")
+            .Where(x => Guid.TryParse(c.Q("groupId"), out var group) && group != Guid.Empty && Guid.TryParse(x.S("groupId"), out var other) && other == group && x.L("id") != c.QL("caseId"))
+            .ToList());
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_SetAsRecentCase", c =>
+        {
+            var id = s.Get("cases", c.QL("caseId")).L("id");
+            var recent = s.List("recentCaseIds");
+            var ids = recent.Select(x => x.L()).Where(x => x != id).Prepend(id).Take(10).ToList();
+            recent.Clear();
+            ids.ForEach(x => recent.Add(x));
+            return null;
+        });
+        api.Map(s, "GET", "CaseModule/CaseOverviewPage_GetHearings", c => CalendarModule.Activities(s, 2)
+            .Where(a => a.L("case.id") == c.QL("caseId")).OrderBy(a => a.T("startingDateTime")).ToList());
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_SearchClientContacts", c => s.Page(Nested(s.Get("cases", c.QL("caseId")), "clients"), c.Body));
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_SearchExternalParties", c => s.Page(Nested(s.Get("cases", c.QL("caseId")), "parties"), c.Body));
+        api.Map(s, "GET", "CaseModule/CaseOverviewPage_GetFinancialOverview", c => FinancialOverview(s, s.Get("cases", c.QL("caseId"))));
+        api.Map(s, "POST", "CommonModule/Authorizations_IsObjectAuthorized", c => s.HasClaim(c.Q("authorizationArea") ?? ""));
+
+        #endregion
+
+        #region Notes
+
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_SearchCaseNotes", c => s.Page(s.All("notes").Where(n => n.L("caseId") == c.QL("caseId"))
+            .OrderByDescending(n => n.T("creationDate")), c.Body));
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_CreateCaseNote", c =>
+        {
+            var caseId = s.Get("cases", c.Body.L("caseId")).L("id");
+            s.Add("notes", Store.Obj(new { caseId, content = NoteContent(c.Body), creationDate = Store.Stamp(DateTime.Now), owner = s.UserOf(s.MeId) }));
+            return null;
+        });
+        api.Map(s, "POST", "CaseModule/CaseOverviewPage_EditCaseNote", c =>
+        {
+            s.Get("notes", c.Body.L("id"))["content"] = NoteContent(c.Body);
+            return null;
+        });
+        api.Map(s, "DELETE", "CaseModule/CaseOverviewPage_DeleteCaseNote", c => s.Remove("notes", c.QL("noteId")) ? null : throw ApiError.NotFound("note"));
+
+        #endregion
+
+        #region Identities and global search
+
+        api.Map(s, "POST", "CommonModule/Search_SearchIdentities", c => s.Page(s.All("identities"), c.Body));
+        api.Map(s, "POST", "IdentityModule/IdenititySelector_SearchIdentities", c => s.Page(s.All("identities")
+            .Where(i => !c.QB("onlyOfficeMembers") || i.B("isOfficeMember")), c.Body));
+        api.Map(s, "POST", "IdentityModule/IdenititySelector_SearchGroups", c => s.Page(s.All("groups")
+            .Where(g => !c.QB("onlyOfficeMembers") || g.B("organizational")), c.Body));
+        api.Map(s, "GET", "IdentityModule/IdentityForm_GetIdentity", c => s.Get("identities", c.QL("identityId")));
+        // Counts what the text finds in one category and keeps the ids under a temporary id,
+        // which that category's search then sends as AdvancedFilterConditions.GlobalSearchGuid.
+        api.Map(s, "POST", "CommonModule/Search_GlobalSearchCountByEntity", c =>
+        {
+            var category = Enumerable.Range(1, SearchCategories.Length).FirstOrDefault(n => c.Body?["globalSearchCategory"].Is(SearchCategories[n - 1], n) == true);
+            var source = category switch
+            {
+                1 or 7 => s.All("cases"),
+                2 or 8 => s.All("identities"),
+                3 => s.All("documents"),
+                4 => CalendarModule.Activities(s, 1, 2),
+                5 => CalendarModule.Activities(s, 3, 4),
+                6 => s.All("timesheets"),
+                _ => throw ApiError.Invalid("Unknown search category")
+            };
+            var guid = Guid.NewGuid().ToString();
+            s.Searches[guid] = s.Search(source, c.Body).Select(x => x.L("id") ?? 0).ToHashSet();
+            return new { count = s.Searches[guid].Count, temporaryIds = guid, id = category };
+        });
+
+        #endregion
+    }
+
+    static List<JsonObject> RecentCases(Store s) => s.List("recentCaseIds").Select(id => s.Find("cases", id.L())).Where(x => x != null).ToList();
+
+    static IEnumerable<JsonObject> Cases(Store s, JsonNode p) => s.All("cases").Where(x => !(p.B("onlyOpened") || p.B("onlyActive")) || !x.B("isArchived"));
+
+    public static IEnumerable<JsonObject> Nested(JsonObject owner, string name) => (owner[name] as JsonArray)?.OfType<JsonObject>() ?? [];
+
+    static string NoteContent(JsonNode note) => string.IsNullOrWhiteSpace(note.S("content")) ? throw ApiError.Invalid("The note has no content") : note.S("content");
+
+    /// <summary>Fees, expenses and disbursements of the case's timesheets, by billing state.</summary>
+    static object FinancialOverview(Store s, JsonObject @case)
+    {
+        var items = s.All("timesheets").Where(t => t.L("case.id") == @case.L("id")).SelectMany(t => Nested(t, "billingItems")).ToList();
+        static string State(JsonObject i) => i["billingStatus"] switch
+        {
+            null => "NotBilled",
+            var b when b.Is("NotBillable", 0) => "NotBillable",
+            var b when b.Is("NotBilled", 1) => "NotBilled",
+            _ => "Billed"
+        };
+        decimal Sum(string kind, int number, string state, bool hours) => items
+            .Where(i => i["billingItemTypeKind"].Is(kind, number) && (state == null || State(i) == state))
+            .Sum(i => (decimal)(hours ? (i["billingCategoryKind"].Is("TimeBased", 3) ? (i.D("quantity") ?? 0) / 60 : 0) : i.D("amountExternal") ?? 0));
+        decimal Total(string state) => Sum("Fee", 1, state, false) + Sum("Expense", 2, state, false) + Sum("Disbursement", 3, state, false);
+        var hours = Sum("Fee", 1, null, true);
+        decimal? Percent(decimal part) => hours == 0 ? 0 : Math.Round(part * 100 / hours, 2);
+        return new
+        {
+            fees = new
+            {
+                feesHoursBilled = Sum("Fee", 1, "Billed", true),
+                feesHoursNotBilled = Sum("Fee", 1, "NotBilled", true),
+                feesHoursNotBillable = Sum("Fee", 1, "NotBillable", true),
+                feesHoursTotal = hours,
+                feesBilled = Sum("Fee", 1, "Billed", false),
+                feesNotBilled = Sum("Fee", 1, "NotBilled", false),
+                feesNotbillable = Sum("Fee", 1, "NotBillable", false)
+            },
+            expenses = new
+            {
+                expensesBilled = Sum("Expense", 2, "Billed", false),
+                expensesNotBilled = Sum("Expense", 2, "NotBilled", false),
+                expensesNotbillable = Sum("Expense", 2, "NotBillable", false),
+                expensesTotal = Sum("Expense", 2, null, false)
+            },
+            disbursements = new
+            {
+                disbursementsBilled = Sum("Disbursement", 3, "Billed", false),
+                disbursementsNotBilled = Sum("Disbursement", 3, "NotBilled", false),
+                disbursementsNotbillable = Sum("Disbursement", 3, "NotBillable", false)
+            },
+            capOnHours = @case.D("capOnHours"),
+            timeFormatIsDecimal = s.Section("options").B("timeFormatIsDecimal"),
+            totalBilledAmount = Total("Billed"),
+            totalNotBilledAmount = Total("NotBilled"),
+            totalNotBillableAmount = Total("NotBillable"),
+            totalBilledHours = Sum("Fee", 1, "Billed", true),
+            totalNotBilledHours = Sum("Fee", 1, "NotBilled", true),
+            totalNotBillableHours = Sum("Fee", 1, "NotBillable", true),
+            totalBilledHoursPercent = Percent(Sum("Fee", 1, "Billed", true)),
+            totalNotBilledHoursPercent = Percent(Sum("Fee", 1, "NotBilled", true)),
+            totalNotBillableHoursPercent = Percent(Sum("Fee", 1, "NotBillable", true)),
+            totalHours = hours,
+            totalAmount = Total(null)
+        };
+    }
+}
