@@ -106,8 +106,8 @@ namespace TelroVo.Legal.Mobile.Controls
         {
             get
             {
-                CaseTextEdit.Text = " ";
-                CaseTextEdit.Text = string.Empty;
+                CaseTextEdit?.Text = " ";
+                CaseTextEdit?.Text = string.Empty;
                 return (GenericComboBoxSelection<Case>)this.GetValue(ValueProperty);
             }
             set { this.SetValue(ValueProperty, value); }

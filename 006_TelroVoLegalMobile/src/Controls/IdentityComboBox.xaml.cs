@@ -38,8 +38,8 @@ namespace TelroVo.Legal.Mobile.Controls
                 // Each read of Value sets the editor text to a space and then back to empty, so
                 // the TextEdit always sees a change and redraws its empty box under the card. Keep
                 // this in mind: every binding or code read of Value also touches the editor.
-                IdentityTextEdit.Text = " ";
-                IdentityTextEdit.Text = string.Empty;
+                IdentityTextEdit?.Text = " ";
+                IdentityTextEdit?.Text = string.Empty;
                 return (GenericComboBoxSelection<Identity>)GetValue(ValueProperty);
             }
             set => SetValue(ValueProperty, value);

@@ -68,8 +68,8 @@ namespace TelroVo.Legal.Mobile.Controls
                 // Every read of Value resets the edit text: setting a space and then empty
                 // guarantees a real Text change, so the editor refreshes even when Text was
                 // already empty.
-                OfficeMemberTextEdit.Text = " ";
-                OfficeMemberTextEdit.Text = string.Empty;
+                OfficeMemberTextEdit?.Text = " ";
+                OfficeMemberTextEdit?.Text = string.Empty;
 
                 return (OfficeMemberComboBoxSelection)GetValue(ValueProperty);
             }

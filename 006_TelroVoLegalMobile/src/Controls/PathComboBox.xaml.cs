@@ -121,8 +121,8 @@ namespace TelroVo.Legal.Mobile.Controls
         {
             get
             {
-                CaseTextEdit.Text = " ";
-                CaseTextEdit.Text = string.Empty;
+                CaseTextEdit?.Text = " ";
+                CaseTextEdit?.Text = string.Empty;
 
                 return (GenericComboBoxSelection<FolderAndDocument>)GetValue(ValueProperty);
             }
