@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion.SfListView.XForms (a licensed control suite, not to be used here): a list
 // that makes one child view per item from its ItemTemplate (through Xamarin.Forms' BindableLayout),
-// selects an item when it is tapped and runs SelectionChangedCommand, and tells of scrolling.
+// shows its header and footer templates, selects an item when it is tapped and runs
+// SelectionChangedCommand, and tells of scrolling.
 using System;
 using System.Collections;
 using System.Windows.Input;
@@ -26,14 +27,21 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SfListView), SelectionMode.Single);
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
         public static readonly BindableProperty SelectionChangedCommandProperty = BindableProperty.Create(nameof(SelectionChangedCommand), typeof(ICommand), typeof(SfListView));
+        public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).header.Content = ((DataTemplate)n)?.CreateContent() as View);
+        public static readonly BindableProperty FooterTemplateProperty = BindableProperty.Create(nameof(FooterTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).footer.Content = ((DataTemplate)n)?.CreateContent() as View);
         public static readonly BindableProperty LoadMoreCommandProperty = BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(SfListView));
 
         private readonly StackLayout items = new StackLayout();
+        private readonly ContentView header = new ContentView();
+        private readonly ContentView footer = new ContentView();
 
         public SfListView()
         {
-            Content = items;
+            Content = new StackLayout { Children = { header, items, footer } };
         }
+
+        public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
+        public DataTemplate FooterTemplate { get => (DataTemplate)GetValue(FooterTemplateProperty); set => SetValue(FooterTemplateProperty, value); }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }

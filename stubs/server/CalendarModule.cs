@@ -11,8 +11,6 @@ public static class CalendarModule
 
     public static void Map(IEndpointRouteBuilder api, Store s)
     {
-        #region Appointments and hearings
-
         api.Map(s, "POST", "CommonModule/Search_SearchAppointments", c => s.Page(InCriteria(Activities(s, 1, 2), c.Body), c.Body));
         api.Map(s, "POST", "CommonModule/Search_SearchCaseAppointments", c => s.Page(Activities(s, 1, 2).Where(a => a.L("case.id") == c.QL("caseId")), c.Body));
         api.Map(s, "POST", "CaseModule/CaseOverviewPage_SearchUpcomingAppointments", c => s.Page(Activities(s, 1, 2)
@@ -70,10 +68,6 @@ public static class CalendarModule
             return s.Remove("appointments", c.QL("appointmentId")) ? null : throw ApiError.NotFound("appointment");
         });
 
-        #endregion
-
-        #region Participants
-
         api.Map(s, "GET", "IdentityModule/IdenititySelector_GetParticipants", c =>
         {
             var text = c.Q("filterText") ?? "";
@@ -97,10 +91,6 @@ public static class CalendarModule
             var @case = s.Get("cases", c.QL("caseId"));
             return new { parties = Parties(CaseModule.Nested(@case, "parties")), officeMembers = Parties(CaseModule.Nested(@case, "officeMembers")) };
         });
-
-        #endregion
-
-        #region Tasks and deadlines
 
         api.Map(s, "POST", "CommonModule/Search_SearchTasks", c =>
         {
@@ -188,8 +178,6 @@ public static class CalendarModule
             NotificationModule.Dismiss(s, c.Body.S("notifiationCorrelationId"));
             return null;
         });
-
-        #endregion
     }
 
     static bool IsDone(JsonObject task) => task.T("completionDate") != null || task["status"].Is("Completed", 3);
@@ -252,8 +240,6 @@ public static class CalendarModule
         }).ToList()
     }).ToList();
 
-    static string ColorOf(Store s, long? colorId, JsonObject type) => s.Find("colors", colorId).S("hex") ?? type.S("color.hex");
-
     static JsonObject AppointmentForm(Store s, JsonObject a) => Store.Obj(new
     {
         id = a.L("id"), type = a.L("typeId"), selectedType = s.Find("activityTypes", a.L("typeId")), eventCategoryType = a.L("typeCategory"),
@@ -266,33 +252,27 @@ public static class CalendarModule
     static JsonObject SaveAppointment(Store s, JsonNode f, JsonObject a)
     {
         var type = s.Find("activityTypes", f.L("type") ?? f.L("selectedType.id"));
-        var category = f.L("eventCategoryType") ?? type.L("category") ?? 1;
         var start = f.T("startDate") ?? throw ApiError.Invalid("The appointment has no start");
         var end = f.T("endDate") ?? start.AddMinutes(s.Section("options").L("calendar.appointmentDefaultDurationMinutes") ?? 60);
-        if (end < start)
-        {
-            throw ApiError.Invalid("The appointment ends before it starts");
-        }
+        Store.Copy(f, a, "description", "location", "allDay", "reminder", "reminderDateTime", "idColor", "participants", "isPrivateEvent", "notes");
+        return end < start ? throw ApiError.Invalid("The appointment ends before it starts")
+            : Activity(s, a, f.L("eventCategoryType") ?? type.L("category") ?? 1, type, f.S("subject"), start, end, f.L("owner"), f.L("caseId"));
+    }
+
+    /// <summary>The list fields every activity has, from what its form sent.</summary>
+    static JsonObject Activity(Store s, JsonObject a, long category, JsonObject type, string subject, DateTime start, DateTime end, long? ownerId, long? caseId)
+    {
         a["typeCategory"] = category;
         a["category"] = category;
         a["typeId"] = type.L("id");
-        a["activityTypeIcon"] = category == 2 ? "Event2" : "Event1";
-        a["subject"] = string.IsNullOrWhiteSpace(f.S("subject")) ? type.S("description") ?? throw ApiError.Invalid("The appointment has no subject") : f.S("subject");
-        a["description"] = f.S("description");
-        a["location"] = f.S("location");
-        a["allDay"] = f.B("allDay");
+        a["activityTypeIcon"] = category switch { 1 => "Event1", 2 => "Event2", 4 => "Deadline", _ => "Task1" };
+        a["subject"] = string.IsNullOrWhiteSpace(subject) ? type.S("description") ?? throw ApiError.Invalid("No subject") : subject;
         a["startingDateTime"] = Store.Stamp(start);
         a["endingDateTime"] = Store.Stamp(end);
-        a["reminder"] = f.L("reminder");
-        a["reminderDateTime"] = f.S("reminderDateTime");
-        a["hasReminder"] = f.L("reminder") != null;
-        a["idColor"] = f.L("idColor");
-        a["colorHex"] = ColorOf(s, f.L("idColor"), type);
-        a["owner"] = s.UserOf(f.L("owner") ?? s.MeId) ?? throw ApiError.Invalid("The owner is unknown");
-        a["case"] = s.CaseOf(f.L("caseId"));
-        a["participants"] = f["participants"]?.DeepClone();
-        a["isPrivateEvent"] = f.B("isPrivateEvent");
-        a["notes"] = f["notes"]?.DeepClone();
+        a["hasReminder"] = a["reminder"] != null;
+        a["colorHex"] = s.Find("colors", a.L("idColor")).S("hex") ?? type.S("color.hex");
+        a["owner"] = s.UserOf(ownerId ?? s.MeId) ?? throw ApiError.Invalid("The owner is unknown");
+        a["case"] = s.CaseOf(caseId);
         a["creationDate"] ??= Store.Stamp(DateTime.Now);
         return a;
     }
@@ -317,35 +297,15 @@ public static class CalendarModule
     static JsonObject SaveTask(Store s, JsonNode f, JsonObject t)
     {
         var type = s.Find("activityTypes", f.L("taskTypeId") ?? f.L("type.id"));
-        var category = f.L("taskCategory") ?? type.L("category") ?? 3;
         var due = f.T("dueDate") ?? throw ApiError.Invalid("The task has no due date");
-        var groupId = f.L("ownerGroupId") is { } g && s.Find("groups", g) != null ? g : (long?)null;
+        var groupId = s.Find("groups", f.L("ownerGroupId")).L("id");
         var status = f.L("taskStatusID") ?? f.L("taskStatus") ?? 1;
-        t["typeCategory"] = category;
-        t["category"] = category;
-        t["typeId"] = type.L("id");
-        t["activityTypeIcon"] = category == 4 ? "Deadline" : "Task1";
-        t["subject"] = string.IsNullOrWhiteSpace(f.S("subject")) ? type.S("description") ?? throw ApiError.Invalid("The task has no subject") : f.S("subject");
-        t["description"] = f.S("description");
-        t["location"] = f.S("location");
+        Store.Copy(f, t, "description", "location", "reminder", "reminderDueDate", "priority", "isPrivateTask", "idColor", "linkedTasks");
         t["dueDate"] = Store.Stamp(due);
-        t["startingDateTime"] = Store.Stamp(due);
-        t["endingDateTime"] = Store.Stamp(due);
-        t["reminder"] = f.L("reminder");
-        t["reminderDueDate"] = f.S("reminderDueDate");
-        t["hasReminder"] = f.L("reminder") != null;
-        t["priority"] = f.L("priority");
         t["status"] = status;
         t["completionDate"] = f.T("fulfilmentDate") is { } done ? Store.Stamp(done) : status == 3 ? Store.Stamp(DateTime.Now) : null;
-        t["owner"] = s.UserOf(groupId ?? f.L("ownerId") ?? s.MeId) ?? throw ApiError.Invalid("The owner is unknown");
         t["ownerIsGroup"] = groupId != null;
-        t["case"] = s.CaseOf(f.L("caseId"));
-        t["isPrivateTask"] = f.B("isPrivateTask");
-        t["idColor"] = f.L("idColor");
-        t["colorHex"] = ColorOf(s, f.L("idColor"), type);
-        t["linkedTasks"] = f["linkedTasks"]?.DeepClone();
         t["linkedTasksCount"] = (f["linkedTasks"] as JsonArray)?.Count ?? 0;
-        t["creationDate"] ??= Store.Stamp(DateTime.Now);
-        return t;
+        return Activity(s, t, f.L("taskCategory") ?? type.L("category") ?? 3, type, f.S("subject"), due, due, groupId ?? f.L("ownerId"), f.L("caseId"));
     }
 }

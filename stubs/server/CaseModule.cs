@@ -11,8 +11,6 @@ public static class CaseModule
 
     public static void Map(IEndpointRouteBuilder api, Store s)
     {
-        #region Cases
-
         api.Map(s, "GET", "CaseModule/RecentCasesPage_GetRecentCases", _ => RecentCases(s));
         api.Map(s, "GET", "CommonModule/Search_CaseSelector_GetRecentCases", _ => RecentCases(s));
         // Open only: CaseSearchParameters.OnlyOpened (case list) or SearchParameters.OnlyActive (selector).
@@ -48,10 +46,6 @@ public static class CaseModule
         api.Map(s, "GET", "CaseModule/CaseOverviewPage_GetFinancialOverview", c => FinancialOverview(s, s.Get("cases", c.QL("caseId"))));
         api.Map(s, "POST", "CommonModule/Authorizations_IsObjectAuthorized", c => s.HasClaim(c.Q("authorizationArea") ?? ""));
 
-        #endregion
-
-        #region Notes
-
         api.Map(s, "POST", "CaseModule/CaseOverviewPage_SearchCaseNotes", c => s.Page(s.All("notes").Where(n => n.L("caseId") == c.QL("caseId"))
             .OrderByDescending(n => n.T("creationDate")), c.Body));
         api.Map(s, "POST", "CaseModule/CaseOverviewPage_CreateCaseNote", c =>
@@ -66,10 +60,6 @@ public static class CaseModule
             return null;
         });
         api.Map(s, "DELETE", "CaseModule/CaseOverviewPage_DeleteCaseNote", c => s.Remove("notes", c.QL("noteId")) ? null : throw ApiError.NotFound("note"));
-
-        #endregion
-
-        #region Identities and global search
 
         api.Map(s, "POST", "CommonModule/Search_SearchIdentities", c => s.Page(s.All("identities"), c.Body));
         api.Map(s, "POST", "IdentityModule/IdenititySelector_SearchIdentities", c => s.Page(s.All("identities")
@@ -96,8 +86,6 @@ public static class CaseModule
             s.Searches[guid] = s.Search(source, c.Body).Select(x => x.L("id") ?? 0).ToHashSet();
             return new { count = s.Searches[guid].Count, temporaryIds = guid, id = category };
         });
-
-        #endregion
     }
 
     static List<JsonObject> RecentCases(Store s) => s.List("recentCaseIds").Select(id => s.Find("cases", id.L())).Where(x => x != null).ToList();
@@ -108,61 +96,38 @@ public static class CaseModule
 
     static string NoteContent(JsonNode note) => string.IsNullOrWhiteSpace(note.S("content")) ? throw ApiError.Invalid("The note has no content") : note.S("content");
 
-    /// <summary>Fees, expenses and disbursements of the case's timesheets, by billing state.</summary>
-    static object FinancialOverview(Store s, JsonObject @case)
+    /// <summary>Fees (amounts and hours), expenses and disbursements of the case's timesheets, by billing state.</summary>
+    static JsonObject FinancialOverview(Store s, JsonObject @case)
     {
         var items = s.All("timesheets").Where(t => t.L("case.id") == @case.L("id")).SelectMany(t => Nested(t, "billingItems")).ToList();
         static string State(JsonObject i) => i["billingStatus"] switch
         {
             null => "NotBilled",
-            var b when b.Is("NotBillable", 0) => "NotBillable",
+            var b when b.Is("NotBillable", 0) => "Notbillable",
             var b when b.Is("NotBilled", 1) => "NotBilled",
             _ => "Billed"
         };
-        decimal Sum(string kind, int number, string state, bool hours) => items
-            .Where(i => i["billingItemTypeKind"].Is(kind, number) && (state == null || State(i) == state))
-            .Sum(i => (decimal)(hours ? (i["billingCategoryKind"].Is("TimeBased", 3) ? (i.D("quantity") ?? 0) / 60 : 0) : i.D("amountExternal") ?? 0));
-        decimal Total(string state) => Sum("Fee", 1, state, false) + Sum("Expense", 2, state, false) + Sum("Disbursement", 3, state, false);
-        var hours = Sum("Fee", 1, null, true);
-        decimal? Percent(decimal part) => hours == 0 ? 0 : Math.Round(part * 100 / hours, 2);
-        return new
+        string[] states = ["Billed", "NotBilled", "Notbillable"];
+        double Sum(int kind, string state, bool hours) => Math.Round(items.Where(i => i["billingItemTypeKind"].Is(kind switch { 1 => "Fee", 2 => "Expense", _ => "Disbursement" }, kind)
+            && (state == null || State(i) == state))
+            .Sum(i => hours ? (i["billingCategoryKind"].Is("TimeBased", 3) ? (i.D("quantity") ?? 0) / 60 : 0) : i.D("amountExternal") ?? 0), 2);
+        var overview = Store.Obj(new { fees = new { feesHoursTotal = Sum(1, null, true) }, expenses = new { expensesTotal = Sum(2, null, false) }, disbursements = new { } });
+        var hours = Sum(1, null, true);
+        foreach (var state in states)
         {
-            fees = new
-            {
-                feesHoursBilled = Sum("Fee", 1, "Billed", true),
-                feesHoursNotBilled = Sum("Fee", 1, "NotBilled", true),
-                feesHoursNotBillable = Sum("Fee", 1, "NotBillable", true),
-                feesHoursTotal = hours,
-                feesBilled = Sum("Fee", 1, "Billed", false),
-                feesNotBilled = Sum("Fee", 1, "NotBilled", false),
-                feesNotbillable = Sum("Fee", 1, "NotBillable", false)
-            },
-            expenses = new
-            {
-                expensesBilled = Sum("Expense", 2, "Billed", false),
-                expensesNotBilled = Sum("Expense", 2, "NotBilled", false),
-                expensesNotbillable = Sum("Expense", 2, "NotBillable", false),
-                expensesTotal = Sum("Expense", 2, null, false)
-            },
-            disbursements = new
-            {
-                disbursementsBilled = Sum("Disbursement", 3, "Billed", false),
-                disbursementsNotBilled = Sum("Disbursement", 3, "NotBilled", false),
-                disbursementsNotbillable = Sum("Disbursement", 3, "NotBillable", false)
-            },
-            capOnHours = @case.D("capOnHours"),
-            timeFormatIsDecimal = s.Section("options").B("timeFormatIsDecimal"),
-            totalBilledAmount = Total("Billed"),
-            totalNotBilledAmount = Total("NotBilled"),
-            totalNotBillableAmount = Total("NotBillable"),
-            totalBilledHours = Sum("Fee", 1, "Billed", true),
-            totalNotBilledHours = Sum("Fee", 1, "NotBilled", true),
-            totalNotBillableHours = Sum("Fee", 1, "NotBillable", true),
-            totalBilledHoursPercent = Percent(Sum("Fee", 1, "Billed", true)),
-            totalNotBilledHoursPercent = Percent(Sum("Fee", 1, "NotBilled", true)),
-            totalNotBillableHoursPercent = Percent(Sum("Fee", 1, "NotBillable", true)),
-            totalHours = hours,
-            totalAmount = Total(null)
-        };
+            overview["fees"]["feesHours" + state] = Sum(1, state, true);
+            overview["fees"]["fees" + state] = Sum(1, state, false);
+            overview["expenses"]["expenses" + state] = Sum(2, state, false);
+            overview["disbursements"]["disbursements" + state] = Sum(3, state, false);
+            var name = state == "Notbillable" ? "NotBillable" : state;
+            overview[$"total{name}Amount"] = Sum(1, state, false) + Sum(2, state, false) + Sum(3, state, false);
+            overview[$"total{name}Hours"] = Sum(1, state, true);
+            overview[$"total{name}HoursPercent"] = hours == 0 ? 0 : Math.Round(Sum(1, state, true) * 100 / hours, 2);
+        }
+        overview["totalHours"] = hours;
+        overview["totalAmount"] = Sum(1, null, false) + Sum(2, null, false) + Sum(3, null, false);
+        overview["capOnHours"] = @case.D("capOnHours");
+        overview["timeFormatIsDecimal"] = s.Section("options").B("timeFormatIsDecimal");
+        return overview;
     }
 }

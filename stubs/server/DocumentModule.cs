@@ -9,8 +9,6 @@ public static class DocumentModule
 {
     public static void Map(IEndpointRouteBuilder api, Store s)
     {
-        #region Folders and documents
-
         // A folder id of null or 0 means the case's top level, where its root folder is.
         api.Map(s, "POST", "CommonModule/Search_SearchFoldersAndDocuments", c =>
         {
@@ -100,10 +98,6 @@ public static class DocumentModule
             return document;
         });
 
-        #endregion
-
-        #region Follow-ups
-
         api.Map(s, "POST", "DocumentModule/FollowUpPage_SearchFollowUp", c =>
         {
             var p = c.Body;
@@ -172,8 +166,6 @@ public static class DocumentModule
             s.Get("followUps", c.QL("followUpId"))["status"] = "Closed";
             return null;
         });
-
-        #endregion
     }
 
     static long? FolderId(JsonNode p) => p.L("virtualFolderId") is > 0 and var id ? id : null;

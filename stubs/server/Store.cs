@@ -27,6 +27,28 @@ public sealed class Store
     {
         Folder = Path.GetDirectoryName(Path.GetFullPath(path));
         Data = (JsonObject)Parse(ExpandDates(File.ReadAllText(path)));
+        // Where the data file names a person, case or document by its id, the item holds its summary.
+        foreach (var item in Data.Select(kv => kv.Value).OfType<JsonArray>().SelectMany(a => a.OfType<JsonObject>()).ToList())
+        {
+            foreach (var (name, value) in item.ToList())
+            {
+                var summary = value.L() is not { } id || value.GetValueKind() != JsonValueKind.Number ? null : name switch
+                {
+                    "owner" or "performer" or "creator" or "creationUser" => UserOf(id),
+                    "case" => CaseOf(id),
+                    "document" => Find("documents", id) is { } d ? Pick(d, "id", "title", "extension", "typology") : null,
+                    _ => null
+                };
+                if (summary != null)
+                {
+                    item[name] = summary;
+                }
+                else if (name == "clients" && value is JsonArray ids && ids.All(x => x?.GetValueKind() == JsonValueKind.Number))
+                {
+                    item[name] = new JsonArray(ids.Select(x => (JsonNode)UserOf(x.L())).ToArray());
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -50,8 +72,6 @@ public sealed class Store
     /// <summary>An object (anonymous or not) as a JSON object whose names match in any case.</summary>
     public static JsonObject Obj(object value) => (JsonObject)Parse(JsonSerializer.Serialize(value, Json));
 
-    #region Collections
-
     public JsonObject Section(string name) => Data[name] as JsonObject ?? (JsonObject)(Data[name] = new JsonObject(NodeOptions));
 
     public JsonArray List(string name) => Data[name] as JsonArray ?? (JsonArray)(Data[name] = new JsonArray(NodeOptions));
@@ -72,10 +92,6 @@ public sealed class Store
     }
 
     public bool Remove(string name, long? id) => Find(name, id) is { } item && List(name).Remove(item);
-
-    #endregion
-
-    #region The signed-in user
 
     public JsonObject User => Section("user");
 
@@ -98,6 +114,15 @@ public sealed class Store
         ? Pick(c, "id", "title", "reference", "name", "description", "type", "isCourtCase", "isArchived", "groupId")
         : null;
 
+    /// <summary>Copies the named fields as sent (null when not sent).</summary>
+    public static void Copy(JsonNode from, JsonObject to, params string[] names)
+    {
+        foreach (var name in names)
+        {
+            to[name] = from?[name]?.DeepClone();
+        }
+    }
+
     public static JsonObject Pick(JsonObject source, params string[] names)
     {
         var copy = New();
@@ -110,10 +135,6 @@ public sealed class Store
         }
         return copy;
     }
-
-    #endregion
-
-    #region Search and paging
 
     /// <summary>
     /// Filters by the parameters' full text (every word somewhere in the item's text) and global
@@ -172,7 +193,7 @@ public sealed class Store
         }
         if (a.GetValueKind() == JsonValueKind.Number && b.GetValueKind() == JsonValueKind.Number)
         {
-            return a.GetValue<double>().CompareTo(b.GetValue<double>());
+            return a.D().Value.CompareTo(b.D().Value);
         }
         if (a.T() is { } x && b.T() is { } y)
         {
@@ -180,8 +201,6 @@ public sealed class Store
         }
         return string.Compare(a.ToString(), b.ToString(), StringComparison.OrdinalIgnoreCase);
     }
-
-    #endregion
 }
 
 /// <summary>Reading values out of JSON the app or the data file wrote, tolerant of nulls and of numbers written as text.</summary>
@@ -208,12 +227,8 @@ public static class JsonRead
         var other => other.ToJsonString()
     };
 
-    public static double? D(this JsonNode node, string path = null) => node.V(path) switch
-    {
-        JsonValue v when v.GetValueKind() == JsonValueKind.Number => v.GetValue<double>(),
-        JsonValue v when double.TryParse(v.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var d) => d,
-        _ => null
-    };
+    public static double? D(this JsonNode node, string path = null) => node.V(path) is JsonValue v && v.GetValueKind() is JsonValueKind.Number or JsonValueKind.String
+        && double.TryParse(v.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : null;
 
     public static long? L(this JsonNode node, string path = null) => node.D(path) is { } d ? (long)d : null;
 
@@ -227,7 +242,7 @@ public static class JsonRead
 
     /// <summary>An enum the app wrote as its name, or a number the data file holds.</summary>
     public static bool Is(this JsonNode node, string name, long number) => node is JsonValue v
-        && (v.GetValueKind() == JsonValueKind.Number ? v.GetValue<double>() == number : string.Equals(v.ToString(), name, StringComparison.OrdinalIgnoreCase));
+        && (v.GetValueKind() == JsonValueKind.Number ? v.D() == number : string.Equals(v.ToString(), name, StringComparison.OrdinalIgnoreCase));
 }
 
 /// <summary>A failed answer: its status, and the envelope's error message and code.</summary>

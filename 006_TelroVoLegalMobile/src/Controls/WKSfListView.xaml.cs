@@ -54,7 +54,7 @@ public partial class WKSfListView : ContentView
     /// The name passed here is the field name "CustomStyleProperty" and not "CustomStyle", so the
     /// registered property name differs from the CLR property that wraps it.
     /// </summary>
-    public static BindableProperty CustomStyleProperty = BindableProperty.Create(nameof(CustomStyleProperty), typeof(object), typeof(WKSfListView), default(object),
+    public static BindableProperty CustomStyleProperty = BindableProperty.Create(nameof(CustomStyle), typeof(object), typeof(WKSfListView), default(object),
         propertyChanging: Refresh);
 
     public static BindableProperty RemainingItemsThresholdProperty = BindableProperty.Create(nameof(RemainingItemsThreshold), typeof(int), typeof(WKSfListView), -1,

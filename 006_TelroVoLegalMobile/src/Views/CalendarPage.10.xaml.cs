@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Calendar", typeof(CalendarViewModel))]
     public partial class CalendarPage : WKContentPageBase
     {
         public CalendarPage()

@@ -1,6 +1,5 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
-using TelroVo.Core.Mobile.Abstractions.Providers;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
@@ -12,7 +11,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// Calendar page view.
     /// </summary>
     /// <seealso cref="WKContentPageBase" />
-    [WKView("Calendar", typeof(CalendarViewModel))]
     public partial class CalendarPage : WKContentPageBase
     {
         /// <summary>

@@ -8,7 +8,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Calendar", typeof(CalendarViewModel))]
     public partial class CalendarPage : WKContentPageBase
     {
         #region Overrides

@@ -5,7 +5,6 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Calendar", typeof(CalendarViewModel))]
     public partial class CalendarPage : WKContentPageBase
     {
         /// <summary>

@@ -13,7 +13,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Represents a calendar page.
     /// </summary>
-    [WKView("Calendar", typeof(CalendarViewModel))]
     [SuppressMessage("Design", "CA1515:Consider making public types internal", Justification = "Allow for view discovery")]
     public partial class CalendarPage : WKContentPageBase
     {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls;
-using TelroVo.Core.Mobile.Abstractions.Services.Navigation;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
@@ -12,7 +11,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Calendar Page
     /// </summary>
-    [WKView("Calendar", typeof(CalendarViewModel))]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarPage : WKContentPageBase
     {
@@ -81,23 +79,5 @@ namespace TelroVo.Legal.Mobile.Views
             });
         }
 
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            // Falls back to the application-wide dictionary only when the page's own resources
-            // lack the key, so a page entry overrides a same-named app entry.
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            // Throwing here makes a missing style or converter key fail when the template is first
-            // instantiated, instead of silently giving an unstyled cell.
-            throw new KeyNotFoundException($"StaticResource not found for key {key}");
-        }
     }
 }

@@ -1,6 +1,5 @@
 using DevExpress.XamarinForms.Scheduler;
 using Syncfusion.ListView.XForms;
-using Syncfusion.ListView.XForms.Control.Helpers;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.XForms.EffectsView;
 using System;

@@ -1,22 +1,16 @@
 using System;
 using Microsoft.Toolkit.Mvvm.Messaging;
-using TelroVo.Core.Mobile.Abstractions.Messages;
 using Xamarin.Forms;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
-using TelroVo.Core.Mobile.Abstractions.Controls.Messages;
 using TelroVo.Legal.Mobile.Models;
-using TelroVo.Legal.Mobile.Enums;
 using TelroVo.Legal.Mobile.Controls;
-using PCLHelpers.ObjectProperties;
-using TinyHelpers.Messages;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.CommunityToolkit.Helpers;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseDetails", typeof(CaseDetailsViewModel))]
     public partial class CaseDetailsPage : WKContentPageBase
     {
         private DataTemplate CreateSubCasesTemplate()

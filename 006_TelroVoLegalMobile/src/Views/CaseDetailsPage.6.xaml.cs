@@ -7,7 +7,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseDetails", typeof(CaseDetailsViewModel))]
     public partial class CaseDetailsPage : WKContentPageBase
     {
         /// <summary>

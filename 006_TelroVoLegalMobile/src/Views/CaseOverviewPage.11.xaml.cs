@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Syncfusion.SfChart.XForms;
-using Syncfusion.XForms.ProgressBar;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Views;
@@ -12,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
         #region Templates

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
         private const string EmptyStateStyleKey = "WkItemCaseOverviewRegular14Gray2Style";
@@ -42,24 +41,5 @@ namespace TelroVo.Legal.Mobile.Views
             return layout;
         }
 
-        /// <summary>
-        /// Page resources take precedence over application resources with the same key. If neither
-        /// holds the key, this returns null, and the empty-state label is then left without a
-        /// style.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            return null;
-        }
     }
 }

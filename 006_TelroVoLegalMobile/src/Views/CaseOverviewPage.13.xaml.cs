@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
         private const string EmptyStateLabelStyleKey = "WkItemCaseOverviewRegular14Gray2Style";

@@ -8,7 +8,6 @@ using TinyHelpers.Extensions;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
         private Image image1;

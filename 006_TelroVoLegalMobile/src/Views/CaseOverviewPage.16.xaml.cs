@@ -6,7 +6,6 @@ using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.CommunityToolkit.Converters;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
@@ -19,7 +18,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Page class for CaseOverviewPage.
     /// </summary>
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
 	public partial class CaseOverviewPage : WKContentPageBase
 	{
         private object LoadAppointmentsHeaderTemplate()

@@ -1,5 +1,4 @@
 using System;
-using TelroVo.Core.Mobile.Abstractions.Utils;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;

@@ -6,13 +6,8 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
-        public CaseOverviewPage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateAppointmentItemTemplate()
         {

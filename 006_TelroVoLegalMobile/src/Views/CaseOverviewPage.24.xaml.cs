@@ -25,23 +25,5 @@ namespace TelroVo.Legal.Mobile.Views
             return label;
         }
 
-        /// <summary>
-        /// Page resources take precedence over application resources; a missing key or a non-Style
-        /// value yields null.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value as Style;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value as Style;
-            }
-
-            return null;
-        }
     }
 }

@@ -8,14 +8,9 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CaseOverviewPage : WKContentPageBase
     {
-        public CaseOverviewPage()
-        {
-            this.InitializeComponent();
-        }
 
         private DataTemplate CreateTasksDeadlinesItemTemplate()
         {

@@ -1,37 +1,21 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
-using TelroVo.Core.Mobile.Abstractions.Infrastructure;
 using TelroVo.Core.Mobile.Abstractions.Resources;
-using TelroVo.Core.Mobile.Abstractions.Services.Authentication;
-using TelroVo.Core.Mobile.Abstractions.Services.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Helpers;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
 using TelroVo.Legal.Mobile.Resources;
-using TelroVo.Core.Mobile.Abstractions.Services.OperationData.Models;
 using TelroVo.Core.Mobile.Abstractions.Controls;
-using TelroVo.Core.Mobile.Abstractions.Services.Essentials;
-using TelroVo.Core.Mobile.Abstractions.Converters;
-using TelroVo.Legal.Mobile.ViewModels.DetailsPages;
 using TelroVo.Legal.Mobile.Behaviors;
-using TelroVo.Core.Mobile.Abstractions.Services.OperationData.Repository.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.Controls;
 using Xamarin.CommunityToolkit.Effects;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
     public partial class CaseOverviewPage : WKContentPageBase
     {
 
-        public CaseOverviewPage()
-        {
-            InitializeComponent();
-#if __IOS__
-            EngageIosNotificationControlManually();
-#endif
-        }
 
         private DataTemplate CreateClientContactItemTemplate()
         {

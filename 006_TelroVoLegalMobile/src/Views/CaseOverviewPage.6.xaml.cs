@@ -1,30 +1,21 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Core.Mobile.Abstractions.Enums;
 
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.UI.Views;
-using TelroVo.Core.Mobile.Abstractions.Effects;
-using TelroVo.Legal.Mobile.Model.ProductRights;
 using Xamarin.Essentials;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseOverview", typeof(CaseOverviewViewModel))]
-    [XamlFilePath("Views/CaseOverviewPage.xaml")]
     public partial class CaseOverviewPage : WKContentPageBase
     {
             #region Constructors
 
-            public CaseOverviewPage()
-            {
-                InitializeComponent();
-            }
 
             #endregion
 

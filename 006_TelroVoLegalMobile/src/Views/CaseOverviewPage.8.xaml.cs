@@ -11,20 +11,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-	[WKView("CaseOverview", typeof(CaseOverviewViewModel))]
 	public partial class CaseOverviewPage : WKContentPageBase
 	{
-		private object GetResource(string key)
-		{
-			// Page resources take precedence; missing keys fall back to the application
-			// dictionary, which throws if the key is absent there too.
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-			{
-				return value;
-			}
-
-			return Application.Current.Resources[key];
-		}
 
 		private View CreateNoteItemView()
 		{

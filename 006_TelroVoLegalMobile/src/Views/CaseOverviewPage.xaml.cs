@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using DevExpress.XamarinForms.CollectionView;
 using DevExpress.XamarinForms.Editors;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Events;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.ViewModels;

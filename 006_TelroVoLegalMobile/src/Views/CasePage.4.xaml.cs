@@ -9,13 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Case", typeof(CaseViewModel))]
     public partial class CasePage : WKContentPageBase
     {
-        public CasePage()
-        {
-            InitializeComponent();
-        }
 
         private DataTemplate CreateSearchAnywhereItemTemplate()
         {

@@ -6,8 +6,6 @@ using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views;
-
-[WKView(nameof(Case), typeof(CaseViewModel))]
 public partial class CasePage : WKContentPageBase
 {
     /// <summary>

@@ -4,13 +4,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Legal.Mobile.Common;
 using TelroVo.Legal.Mobile.ViewModels;
-using TelroVo.Legal.Mobile.Views.Controls.CaseView;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Case", typeof(CaseViewModel))]
     public partial class CasePage : WKContentPageBase
     {
         protected override Task OnInitializeAsync()

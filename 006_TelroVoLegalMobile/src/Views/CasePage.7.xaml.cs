@@ -11,16 +11,8 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Page with list of case items found.
     /// </summary>
-    [WKView("Case", typeof(CaseViewModel))]
     public partial class CasePage : WKContentPageBase
     {
-        /// <summary>
-        /// Initializes a new instance of the <see cref="CasePage"/> class.
-        /// </summary>
-        public CasePage()
-        {
-            InitializeComponent();
-        }
 
         public CasePage(object parameter)
        : base(parameter)

@@ -5,7 +5,6 @@ using TelroVo.Core.Mobile.Abstractions.Views;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Case", typeof(CaseViewModel))]
     public partial class CasePage : WKContentPageBase
     {
         public CasePage()

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView(nameof(WKLegalViewNames.CaseSelector), typeof(CaseSelectorViewModel))]
     public partial class CaseSelectorPage : BaseSearchPage
     {
         private View CreateCaseListsContent()

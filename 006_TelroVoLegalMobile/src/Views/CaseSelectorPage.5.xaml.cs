@@ -1,6 +1,4 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Legal.Mobile.Enums;
-using TelroVo.Legal.Mobile.Utilities;
 using TelroVo.Legal.Mobile.ViewModels;
 using TelroVo.Legal.Mobile.Views.Base;
 using Xamarin.Forms;
@@ -9,8 +7,6 @@ using Xamarin.Forms.Xaml.Diagnostics;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("CaseSelector", typeof(CaseSelectorViewModel))]
     public partial class CaseSelectorPage : BaseSearchPage
     {
         /// <summary>

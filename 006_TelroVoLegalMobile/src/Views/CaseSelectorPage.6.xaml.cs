@@ -1,13 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
-using TelroVo.Legal.Common.Database.Caching.Cache;
-using TelroVo.Legal.Common.Database.CaseInfo;
 using TelroVo.Legal.Mobile.Helpers;
-using TelroVo.Legal.Mobile.Services.Interfaces;
 using TelroVo.Legal.Mobile.ViewModels;
 using TelroVo.Legal.Mobile.Views.Base;
-using TelroVo.Legal.Mobile.Views.Modals;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("CaseSelector", typeof(CaseSelectorViewModel))]
     public partial class CaseSelectorPage : BaseSearchPage
     {
         #region dataTemplate

@@ -12,14 +12,11 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("DocumentPropertiesForm", typeof(DocumentPropertiesFormViewModel))]
     public partial class DocumentPropertiesFormPage : WKContentPageBase
     {
         /// <summary>
         /// InitializeComponent builds the layout from the build-time compiled XAML; without it the
         /// page stays empty and the PageRoot field is never set.
         /// </summary>
-        public DocumentPropertiesFormPage() => InitializeComponent();
     }
 }

@@ -1,18 +1,14 @@
 using DevExpress.XamarinForms.CollectionView;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls;
-using TelroVo.Core.Mobile.Abstractions.Enums;
-using TelroVo.Core.Mobile.Abstractions.Utils;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using TelroVo.Core.Mobile.Abstractions.Resources;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("FolderAndDocumentSelector", typeof(FolderAndDocumentSelectorViewModel))]
     public partial class FolderAndDocumentSelectorPage : WKContentPageBase
     {
         private DataTemplate CreateDocumentItemTemplate()

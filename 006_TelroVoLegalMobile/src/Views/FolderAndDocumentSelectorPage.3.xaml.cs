@@ -8,13 +8,9 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile), WKView("FolderAndDocumentSelector", typeof(FolderAndDocumentSelectorViewModel))]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FolderAndDocumentSelectorPage : WKContentPageBase
     {
-        public FolderAndDocumentSelectorPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Looks in the page resources first, then the application resources, so a page-level key

@@ -1,23 +1,15 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Interfaces.Services;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
 using System;
-using TelroVo.Core.Mobile.Abstractions.Controls.SearchView.Actions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("FolderAndDocumentSelector", typeof(FolderAndDocumentSelectorViewModel))]
     public partial class FolderAndDocumentSelectorPage : WKContentPageBase
     {
-        public FolderAndDocumentSelectorPage() : base()
-        {
-            
-        }
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();            
@@ -52,22 +44,6 @@ namespace TelroVo.Legal.Mobile.Views
             return item;
         });
 
-        /// <summary>
-        /// Page resources are checked before application resources, so a page-level key hides an
-        /// app-level one; returns null when neither has the key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            return null;
-        }
         
     }
 }

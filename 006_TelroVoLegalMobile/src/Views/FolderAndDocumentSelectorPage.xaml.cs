@@ -1,11 +1,8 @@
 using Microsoft.Extensions.DependencyInjection;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Utilities;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Core.Mobile.Utilities;
 using TelroVo.Legal.Mobile.ViewModels;
-using TelroVo.Legal.Mobile.ViewModels.Workbench;
 using Xamarin.Forms;
 
 

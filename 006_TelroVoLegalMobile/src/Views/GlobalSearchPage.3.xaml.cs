@@ -3,9 +3,7 @@ using System.Threading.Tasks;
 using DevExpress.XamarinForms.Editors;
 using Syncfusion.XForms.Buttons;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Input;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Core.Mobile.Runtime;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
@@ -13,17 +11,11 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("GlobalSearch", typeof(GlobalSearchViewModel))]
     public partial class GlobalSearchPage : WKContentPageBase
     {
         private bool _disposedValue;
         private CancellationTokenSource _searchTimerCancellationSource;
 
-        public GlobalSearchPage()
-        {
-            InitializeComponent();
-        }
 
         protected override void OnBindingContextChanged()
         {

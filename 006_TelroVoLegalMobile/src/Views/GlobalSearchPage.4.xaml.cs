@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Core.Mobile.Extensions;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Resources;
 using TelroVo.Legal.Mobile.ViewModels;
@@ -10,8 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("GlobalSearch", typeof(GlobalSearchViewModel))]
     public partial class GlobalSearchPage : WKContentPageBase
     {
 

@@ -11,9 +11,7 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Represents a global search page.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [SuppressMessage("ReSharper", "AccessToDisposedClosure"), SuppressMessage("ReSharper", "ConvertClosureToMethodGroup")]
-    [WKView("GlobalSearch", typeof(GlobalSearchViewModel))]
     public partial class GlobalSearchPage : WKContentPageBase
     {
         public global::Xamarin.Forms.Label SearchWatermark;

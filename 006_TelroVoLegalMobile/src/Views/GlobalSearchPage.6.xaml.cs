@@ -1,4 +1,3 @@
-using Syncfusion.Data.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
@@ -12,8 +11,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// Global Search Page.
     /// </summary>
-    [WKView("GlobalSearch", typeof(GlobalSearchViewModel))]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GlobalSearchPage : WKContentPageBase
     {
         private DataTemplate CreateAppointmentItemTemplate()

@@ -51,12 +51,4 @@ public partial class GlobalSearchPage : WKContentPageBase
         });
     }
 
-    private static DataTemplate CreateSpacerTemplate()
-    {
-        // Each call returns a new template whose factory builds a fresh 18-unit spacer per use.
-        return new DataTemplate(() => new StackLayout
-        {
-            HeightRequest = 18d
-        });
-    }
 }

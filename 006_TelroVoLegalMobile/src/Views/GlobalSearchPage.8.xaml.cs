@@ -8,16 +8,10 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("GlobalSearch", typeof(GlobalSearchViewModel))]
     public partial class GlobalSearchPage : WKContentPageBase
     {
         private const string EmptyStateLabelStyleKey = "WkItemCaseOverviewRegular14Gray2Style";
 
-        public GlobalSearchPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Static template shared by every page instance; the factory runs for each realised item,

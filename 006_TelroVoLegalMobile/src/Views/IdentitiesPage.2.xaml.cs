@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 namespace TelroVo.Legal.Mobile.Views
 {
     [XamlFilePath("Views/IdentitiesPage.xaml")]
-    [WKView("Identities", typeof(IdentitiesViewModel))]
     public partial class IdentitiesPage : WKContentPageBase
     {
         /// <summary>

@@ -7,13 +7,8 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Identities", typeof(IdentitiesViewModel))]
     public partial class IdentitiesPage : WKContentPageBase
     {
-        public IdentitiesPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds one row used for both kinds of entry: each row holds a heading label and a card,

@@ -7,7 +7,6 @@ using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Identities", typeof(IdentitiesViewModel))]
     public partial class IdentitiesPage : WKContentPageBase
     {
         private DataTemplate CreateSearchAnywhereTemplate()

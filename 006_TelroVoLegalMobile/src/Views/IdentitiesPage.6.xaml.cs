@@ -15,7 +15,6 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Identities", typeof(IdentitiesViewModel))]
     public partial class IdentitiesPage : WKContentPageBase
     {
         /// <summary>
@@ -124,13 +123,5 @@ namespace TelroVo.Legal.Mobile.Views
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
         }
 
-        /// <summary>
-        /// Page-level resources take precedence over application ones; a key found in neither makes
-        /// the application dictionary indexer throw.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            return Resources.TryGetValue(key, out var value) ? value : Application.Current.Resources[key];
-        }
     }
 }

@@ -6,7 +6,6 @@ using TelroVo.Core.Mobile.Abstractions.Annotations;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Identities", typeof(IdentitiesViewModel))]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IdentitiesPage : WKContentPageBase
     {

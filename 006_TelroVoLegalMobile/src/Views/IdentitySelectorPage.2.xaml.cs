@@ -11,17 +11,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("IdentitySelector", typeof(IdentitySelectorViewModel))]
     public partial class IdentitySelectorPage : BaseSearchPage
     {
-        /// <summary>
-        /// Parameterless constructor for creating the page without injected services; the base then
-        /// receives no view model or logger factory.
-        /// </summary>
-        public IdentitySelectorPage()
-        {
-            InitializeComponent();
-        }
 
         public IdentitySelectorPage(IdentitySelectorViewModel viewModel, ILoggerFactory loggerFactory) : base(viewModel, loggerFactory)
         {

@@ -8,20 +8,8 @@ using TelroVo.Core.Mobile.Abstractions.Annotations;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 
 namespace TelroVo.Legal.Mobile.Views;
-
-[WKView("IdentitySelector", typeof(IdentitySelectorViewModel)), XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class IdentitySelectorPage : BaseSearchPage
 {
-    /// <summary>
-    /// Initializes a new instance of the <see cref="IdentitySelectorPage" /> class.
-    /// </summary>
-    public IdentitySelectorPage()
-    {
-        // Loads the compiled XAML layout. It must run first in the constructor, or the named
-        // elements declared in the XAML stay null until it is called.
-        InitializeComponent();
-    }
 }

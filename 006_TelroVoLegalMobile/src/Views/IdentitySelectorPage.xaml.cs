@@ -2,9 +2,9 @@ using TelroVo.Legal.Mobile.ViewModels;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Legal.Mobile.Views.Base;
 using Syncfusion.ListView.XForms;
-using Syncfusion.ListView.XForms.Control;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TelroVo.Legal.Mobile.Controls;
 
 namespace TelroVo.Legal.Mobile.Views
 {
@@ -63,6 +63,29 @@ namespace TelroVo.Legal.Mobile.Views
             /// </summary>
             internal object[] parentValues;
             internal IdentitySelectorPage root;
+
+            internal object LoadDataTemplate() => root.CreateIdentityItemView();
+        }
+
+        /// <summary>
+        /// The card view of the search: the identities found, paged as the list nears its end.
+        /// </summary>
+        private sealed class de
+        {
+            internal object[] parentValues;
+            internal IdentitySelectorPage root;
+
+            internal object LoadDataTemplate()
+            {
+                var list = new WKSfListView { Padding = new Thickness(16, 0, 16, 0) };
+                list.SetBinding(BindableObject.BindingContextProperty, new Binding(nameof(BindingContext), source: root));
+                list.SetDynamicResource(WKSfListView.CustomStyleProperty, "IdentityItemStyle");
+                list.SetBinding(WKSfListView.IsBusyProperty, new Binding("IsSkeletonVisible"));
+                list.SetBinding(WKSfListView.ItemsSourceProperty, new Binding("Identities"));
+                list.SetBinding(WKSfListView.RemainingItemsThresholdProperty, new Binding("RemainingItemsIdentitiesThreshold"));
+                list.SetBinding(WKSfListView.RemainingItemsThresholdReachedCommandProperty, new Binding("LoadMoreIdentitiesCommand"));
+                return list;
+            }
         }
     }
 }

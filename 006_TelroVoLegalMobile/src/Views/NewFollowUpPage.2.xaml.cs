@@ -3,15 +3,12 @@ using Xamarin.Forms.Xaml;
 
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
-using TelroVo.Core.Mobile.Abstractions.Globalization;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("NewFollowUp", typeof(NewFollowUpViewModel))]
-
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewFollowUpPage : WKContentPageBase
     {

@@ -6,12 +6,8 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("NotificationCenter", typeof(NotificationCenterViewModel))]
     public partial class NotificationCenterPage : WKContentPageBase
     {
-        public NotificationCenterPage() { InitializeComponent(); }
-
         /// <summary>
         /// Builds the list item shown when push notifications cannot be used: a divider above a
         /// bordered box holding a centred label.

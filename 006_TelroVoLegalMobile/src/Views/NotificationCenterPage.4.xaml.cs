@@ -1,6 +1,5 @@
 using Syncfusion.XForms.EffectsView;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Exceptions;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.CommunityToolkit.Converters;
@@ -10,14 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("NotificationCenter", typeof(NotificationCenterViewModel))]
     public partial class NotificationCenterPage : WKContentPageBase
     {
-        public NotificationCenterPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds one notification row in code rather than XAML. Every binding without an explicit

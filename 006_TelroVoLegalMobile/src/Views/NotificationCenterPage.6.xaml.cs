@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("NotificationCenter", typeof(NotificationCenterViewModel))]
     public partial class NotificationCenterPage : WKContentPageBase
     {
         #region Constructors

@@ -1,4 +1,3 @@
-using Syncfusion.XForms.ListView;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Views;
@@ -9,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView(nameof(ViewModels.NotificationCenter), typeof(NotificationCenterViewModel))]
     public partial class NotificationCenterPage : WKContentPageBase
     {
         /// <summary>
@@ -33,24 +30,5 @@ namespace TelroVo.Legal.Mobile.Views
             });
         }
 
-        /// <summary>
-        /// Looks up the page resources first, then the application resources, so a page-level
-        /// converter overrides an app-wide one with the same key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            {
-                return value;
-            }
-
-            // Returns null when neither dictionary has the key.
-            return null;
-        }
     }
 }

@@ -1,20 +1,14 @@
 using DevExpress.XamarinForms.Editors;
 using Microsoft.Extensions.Logging;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Legal.Mobile.Utils;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("OfficeMemberSelector", typeof(OfficeMemberSelectorViewModel))]
     public partial class OfficeMemberSelectorPage
     {
-        public OfficeMemberSelectorPage()
-        {
-            InitializeComponent();
-        }
 
         private void AutoSuggestBox_OnItemSelected(object sender, AutoSuggestBoxItemSelectedEventArgs e)
         {

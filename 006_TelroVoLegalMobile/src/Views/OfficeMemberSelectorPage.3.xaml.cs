@@ -1,5 +1,4 @@
 using TelroVo.Core.Mobile.Abstractions.Services;
-using TelroVo.Legal.Mobile.Services.Notifications;
 using TelroVo.Legal.Mobile.ViewModels;
 using TelroVo.Legal.Mobile.Views.Base;
 using Xamarin.CommunityToolkit.Effects;
@@ -14,8 +13,6 @@ using TelroVo.Core.Mobile.Abstractions.Annotations;
 namespace TelroVo.Legal.Mobile.Views
 {
     using SearchBoxExtend = Controls.IdentityMembersGroupCardView;
-
-    [WKView("OfficeMemberSelector", typeof(OfficeMemberSelectorViewModel))]
     public partial class OfficeMemberSelectorPage : BaseSearchPage
     {
         #region ConfigureView

@@ -2,7 +2,6 @@ using System;
 using Syncfusion.XForms.Buttons;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Legal.Mobile.Controls;
-using TelroVo.Legal.Mobile.Services.Navigation;
 using TelroVo.Legal.Mobile.ViewModels;
 using TelroVo.Legal.Mobile.Views.Base;
 using Xamarin.CommunityToolkit.Converters;
@@ -15,8 +14,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// <summary>
     /// The Office member selector page
     /// </summary>
-    [XamlFilePath("Views/OfficeMemberSelectorPage.xaml")]
-    [WKView("OfficeMemberSelector", typeof(OfficeMemberSelectorViewModel))]
     public partial class OfficeMemberSelectorPage : BaseSearchPage
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("OfficeMemberSelector", typeof(OfficeMemberSelectorViewModel))]
     public partial class OfficeMemberSelectorPage : BaseSearchPage
     {
         /// <summary>

@@ -6,18 +6,7 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("OfficeMemberSelector", typeof(OfficeMemberSelectorViewModel))]
     public partial class OfficeMemberSelectorPage : BaseSearchPage
     {
-        /// <summary>
-        /// Builds a fresh template each call; the factory creates a new StackLayout for every list
-        /// cell that uses it.
-        /// </summary>
-        private static DataTemplate CreateSpacerTemplate()
-        {
-            // Fixed 8-unit height request gives a small gap.
-            return new DataTemplate(() => new StackLayout { HeightRequest = 8d });
-        }
     }
 }

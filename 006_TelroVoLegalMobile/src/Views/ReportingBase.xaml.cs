@@ -1,7 +1,6 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Services;
 using TelroVo.Core.Mobile.Abstractions.Views;
-using TelroVo.Legal.Mobile.Models.Reporting;
 using TelroVo.Legal.Mobile.Services;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;

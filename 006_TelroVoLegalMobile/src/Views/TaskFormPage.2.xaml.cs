@@ -4,8 +4,6 @@ namespace TelroVo.Legal.Mobile.Views {
     
     
     [Xamarin.Forms.Xaml.XamlFilePathAttribute("Views/TaskFormPage.xaml")]
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [TelroVo.Core.Mobile.Abstractions.Annotations.WKView("TaskForm", typeof(TelroVo.Legal.Mobile.ViewModels.TaskFormViewModel))]
     public partial class TaskFormPage : TelroVo.Core.Mobile.Abstractions.Views.WKContentPageBase {
         
         /// <summary>

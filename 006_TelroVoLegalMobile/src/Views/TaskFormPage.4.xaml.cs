@@ -1,10 +1,8 @@
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls;
-using TelroVo.Core.Mobile.Abstractions.Controls.Picker;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Resources;
 using TelroVo.Core.Mobile.Abstractions.Views;
@@ -12,8 +10,6 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("TaskForm", typeof(TaskFormViewModel))]
     public partial class TaskFormPage : WKContentPageBase
     {
         private DataTemplate CreateTasksDeadlinesEmptyStateTemplate()

@@ -6,16 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[WKView(
-		routeName: "TimesheetForm",
-		pageType: typeof(TimesheetFormViewModel))]
 	public partial class TimesheetFormPage : WKContentPageBase
 	{
-		public TimesheetFormPage()
-		{
-			InitializeComponent();
-		}
 
 		/// <summary>
 		/// Each row is a fixed-width icon column beside a name column bound to the item's Name.

@@ -1,4 +1,3 @@
-using Core.Mobile.Abstractions.Infrastructure;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls.Forms;
 using TelroVo.Core.Mobile.Abstractions.Views;

@@ -8,7 +8,6 @@ using TelroVo.Legal.Mobile.ViewModels;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("Timesheet", typeof(TimesheetViewModel))]
     public partial class TimesheetPage : TelroVo.Core.Mobile.Abstractions.Views.WKContentPageBase
     {
         public TimesheetPage()

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Syncfusion.SfCalendar.XForms;
-using Syncfusion.SfListView.XForms;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;

@@ -11,7 +11,6 @@ using TelroVo.Core.Mobile.Abstractions.Extensions;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("ToDos", typeof(ToDosViewModel))]
     public partial class ToDosPage : WKContentPageBase
     {
         /// <summary>

@@ -6,13 +6,10 @@ using TelroVo.Legal.Mobile.Behaviors;
 using TelroVo.Legal.Mobile.Controls;
 using TelroVo.Legal.Mobile.Extensions;
 using TelroVo.Legal.Mobile.ViewModels;
-using TelroVo.Legal.Mobile.Views.Tasks;
-using TelroVo.Legal.Mobile.Views.Tasks.Definition;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("ToDos", typeof(ToDosViewModel))]
     public partial class ToDosPage : WKContentPageBase
     {
         private DataTemplate CreateSearchAnywhereTemplate()

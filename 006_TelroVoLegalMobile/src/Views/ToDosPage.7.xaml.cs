@@ -9,7 +9,6 @@ using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView(ViewType.ToDos, typeof(ToDosViewModel))]
     public partial class ToDosPage : WKContentPageBase
     {
         private DataTemplate CreateFollowUpEmptyStateTemplate()
@@ -19,10 +18,6 @@ namespace TelroVo.Legal.Mobile.Views
             return new DataTemplate(CreateFollowUpEmptyStateView);
         }
 
-        private DataTemplate CreateSpacerTemplate()
-        {
-            return new DataTemplate(CreateSpacerView);
-        }
 
         private object CreateFollowUpEmptyStateView()
         {

@@ -8,8 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [WKView("ToDos", typeof(ToDosViewModel))]
-    [XamlFilePath("Views/ToDosPage.xaml")]
     public partial class ToDosPage : WKContentPageBase
     {
         private DataTemplate CreateTabItemTemplate()
@@ -80,17 +78,5 @@ namespace TelroVo.Legal.Mobile.Views
             });
         }
 
-        /// <summary>
-        /// Page resources are checked before application resources, so a page-level style with the
-        /// same key wins; a non-Style value under the key yields null.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as Style;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as Style;
-            return null;
-        }
     }
 }

@@ -2,17 +2,12 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TinyHelpers.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Constants;
 using TelroVo.Core.Mobile.Abstractions.Controls;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
-using TelroVo.Legal.Mobile.Resources.Localization.Resources;
-using TelroVo.Legal.Mobile.Utils;
-using TelroVo.Legal.Mobile.Cells;
 using TelroVo.Legal.Mobile.Extensions;
-using TelroVo.Legal.Mobile.Models.Todo;
 
 namespace TelroVo.Legal.Mobile.Views
 {

@@ -47,7 +47,8 @@ namespace TelroVo.Tests
             await Task.Delay(50);
             Assert.Equal(1, loads);
 
-            var sfList = new WKSfListView { ItemsSource = Cases(2), ItemTemplate = TitleTemplate(), RemainingItemsThreshold = 5, RemainingItemsThresholdReachedCommand = new AsyncRelayCommand(() => { loads++; return Task.CompletedTask; }) };
+            var itemStyle = new Style(typeof(Syncfusion.ListView.XForms.SfListView)) { Setters = { new Setter { Property = Syncfusion.ListView.XForms.SfListView.ItemTemplateProperty, Value = TitleTemplate() } } };
+            var sfList = new WKSfListView { ItemsSource = Cases(2), CustomStyle = itemStyle, RemainingItemsThreshold = 5, RemainingItemsThresholdReachedCommand = new AsyncRelayCommand(() => { loads++; return Task.CompletedTask; }) };
             Assert.Equal(new[] { "Case 1", "Case 2" }, Headless.Descendants(sfList).OfType<Label>().Select(label => label.Text).Where(text => text?.StartsWith("Case") == true));
             Headless.Descendants(sfList).OfType<Syncfusion.ListView.XForms.SfListView>().Single().LoadMore();
             await Task.Delay(50);

@@ -1,3 +1,4 @@
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views.Base
@@ -5,6 +6,11 @@ namespace TelroVo.Legal.Mobile.Views.Base
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BaseSearchPage 
     {
+        /// <summary>
+        /// The item template of the search results, which a page sets in its XAML.
+        /// </summary>
+        public DataTemplate ItemTemplate { get; set; }
+
         /// <summary>
         /// Base class comes from the XAML root element, WKContentPageBase.
         /// </summary>
