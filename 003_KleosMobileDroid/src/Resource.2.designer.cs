@@ -2,7 +2,6 @@
 
 namespace Kleos.Mobile.Droid
 {
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.0.0.73")]
 	public partial class Resource 
 	{
 		public partial class String

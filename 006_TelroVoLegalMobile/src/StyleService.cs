@@ -19,7 +19,7 @@ namespace TelroVo.Legal.Mobile
             { "HearingItemStyle", typeof(Xamarin.Forms.ItemsView)},
             { "HearingCardItemStyle", typeof(SfListView)},
             { "CaseDetailsGeneralCardViewStyle",  typeof(CaseDetailsGeneralCardViewUI)},
-            { "CaseDetailsCourtInfoCardViewStyle", typeof(CaseDetailsCourtInfoCardViewUI)},
+            { "CaseDetailsCourtInfoCardViewStyle", typeof(CaseDetailsInfoCardView)},
             { "SubCaseItemStyle", typeof(SfListView) },
             { "ClientContactItemStyle", typeof(Xamarin.Forms.StackLayout) },
             { "BaseSearchCardViewStyle", typeof(BaseSearchCardViewUI) },

@@ -16,7 +16,7 @@ namespace DevExpress.XamarinForms.Editors
 
     public enum TimeFormatMode { Auto, Hour12, Hour24 }
 
-    public enum BoxMode { Outlined, Filled }
+    public enum BoxMode { Outlined, Filled, Plain }
 
     internal static class Bind
     {

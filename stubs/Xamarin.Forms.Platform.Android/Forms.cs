@@ -15,7 +15,7 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
 {
-    public static class Forms
+    public static partial class Forms
     {
         public static bool IsInitialized { get; private set; }
 

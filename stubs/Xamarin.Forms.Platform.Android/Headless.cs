@@ -10,7 +10,7 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Platform.Android
 {
-    public static class Headless
+    public static partial class Headless
     {
         private static readonly BindableProperty ItemViewsProperty = BindableProperty.CreateAttached("ItemViews", typeof(List<View>), typeof(Headless), null);
 

@@ -1,0 +1,123 @@
+// Stand-in for Android.Views, Android.Widget, Android.Webkit, Android.Graphics and Android.Util of
+// Mono.Android, and the Material components the head imports. Views hold their settings (nothing is
+// drawn); bitmaps are decoded and encoded with Skia, as on Android; log lines go to the console.
+using System.IO;
+using Android.Content;
+using SkiaSharp;
+
+namespace Android.Views
+{
+    public class View : Java.Lang.Object
+    {
+        public View(Context context) => Context = context;
+
+        public Context Context { get; }
+    }
+
+    public enum TextDirection
+    {
+        Ltr = 3,
+    }
+
+    [System.Flags]
+    public enum GravityFlags
+    {
+        Left = 3,
+    }
+}
+
+namespace Android.Widget
+{
+    public class TextView : Android.Views.View
+    {
+        public TextView(Context context) : base(context)
+        {
+        }
+
+        public Android.Views.TextDirection TextDirection { get; set; }
+
+        public Android.Views.GravityFlags Gravity { get; set; }
+    }
+}
+
+namespace Android.Webkit
+{
+    public class WebView : Android.Views.View
+    {
+        public WebView(Context context) : base(context)
+        {
+        }
+    }
+
+    public sealed class CookieManager : Java.Lang.Object
+    {
+        private CookieManager()
+        {
+        }
+
+        public static CookieManager Instance { get; } = new CookieManager();
+
+        public void RemoveAllCookie() => System.Console.WriteLine("[webview] all cookies removed");
+    }
+}
+
+namespace Android.Graphics
+{
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        private readonly SKBitmap bitmap;
+
+        internal Bitmap(SKBitmap bitmap) => this.bitmap = bitmap;
+
+        public bool Compress(CompressFormat format, int quality, Stream stream) => bitmap.Encode(stream, format.Format, quality);
+
+        public sealed class CompressFormat : Java.Lang.Enum
+        {
+            private CompressFormat(string name, SKEncodedImageFormat format) : base(name) => Format = format;
+
+            public static CompressFormat Jpeg { get; } = new CompressFormat("JPEG", SKEncodedImageFormat.Jpeg);
+
+            internal SKEncodedImageFormat Format { get; }
+        }
+    }
+
+    public static class BitmapFactory
+    {
+        /// <summary>The decoded image, or null when the bytes are not one.</summary>
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            var bitmap = SKBitmap.Decode(new MemoryStream(data, offset, length));
+            return bitmap == null ? null : new Bitmap(bitmap);
+        }
+    }
+}
+
+namespace Android.Util
+{
+    public static class Log
+    {
+        public static void Debug(string tag, string msg) => System.Console.WriteLine($"[log] D/{tag}: {msg}");
+    }
+}
+
+namespace Google.Android.Material.BottomNavigation
+{
+    /// <summary>Named by the head's shell renderer imports.</summary>
+    public class BottomNavigationView : global::Android.Views.View
+    {
+        public BottomNavigationView(Context context) : base(context)
+        {
+        }
+    }
+}
+
+namespace Google.Android.Material.Tabs
+{
+    /// <summary>Named by the head's shell renderer imports.</summary>
+    public class TabLayout : global::Android.Views.View
+    {
+        public TabLayout(Context context) : base(context)
+        {
+        }
+    }
+}
