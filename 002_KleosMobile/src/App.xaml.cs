@@ -16,10 +16,10 @@ using TelroVo.Core.Mobile.Abstractions.Services.Biometrics;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using TelroVo.Legal.Mobile.Services;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Core.Mobile.Abstractions.Services.Notifications;
+using NotificationService = TelroVo.Core.Mobile.Abstractions.Services.Notifications.NotificationService;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.Navigation;
@@ -27,7 +27,7 @@ using DevExpress.XamarinForms.Popup;
 using DevExpress.XamarinForms.Scheduler;
 using Syncfusion.Licensing;
 
-[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+[assembly: Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 
 namespace Kleos.Mobile
 {

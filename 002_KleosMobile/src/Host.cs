@@ -2,6 +2,7 @@ using System;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
+using Kleos.Mobile.Authorization;
 using Kleos.Mobile.Models;
 using TelroVo.Core.Mobile.Abstractions.Navigation;
 using Kleos.Mobile.Navigation;
@@ -48,7 +49,7 @@ public static class Host
                           nativeConfigureServices?.Invoke(context, container);
                           ConfigureServices(context, services, container);
                       })
-                      .ConfigureLogging(static (_, _) => Kleos.Mobile.Logging.ConfigureLogging())
+                      .ConfigureLogging(static (_, logging) => Kleos.Mobile.Logging.LoggingBuilderExtensions.ConfigureLogging(logging))
                       .Build().Services;
     }
 
@@ -132,7 +133,7 @@ public static class Host
             return service;
         }).AsSingleton();
 
-        container.Register<IIdentityService, IdentityService>().AsSingleton();
+        container.Register<IIdentityService, Services.IdentityService>().AsSingleton();
         container.Register<ILocalizationService, LocalizationService>().AsSingleton();
         container.Register<ITranslationService, TranslationService>().AsSingleton();
         container.Register<ISettingsService, SettingsService>().AsSingleton();

@@ -59,7 +59,8 @@ namespace Plugin.Fingerprint
 {
     public static class CrossFingerprint
     {
-        public static IFingerprint Current { get; } = new NoSensorFingerprint();
+        // A test may install a sensor of its own; the device has none.
+        public static IFingerprint Current { get; set; } = new NoSensorFingerprint();
 
         private sealed class NoSensorFingerprint : IFingerprint
         {

@@ -1,7 +1,9 @@
 // Stand-in for Syncfusion.SfListView.XForms (a licensed control suite, not to be used here): a list
 // that makes one child view per item from its ItemTemplate (through Xamarin.Forms' BindableLayout),
 // shows its header and footer templates, selects an item when it is tapped and runs
-// SelectionChangedCommand, and tells of scrolling.
+// SelectionChangedCommand, and tells of scrolling. Headless every item is in view: an item appears
+// when its view is made and disappears when it is removed; Loaded is raised (posted to the main
+// thread) once the first items source is shown.
 using System;
 using System.Collections;
 using System.Windows.Input;
@@ -20,25 +22,85 @@ namespace Syncfusion.ListView.XForms
         public ScrollState ScrollState { get; set; }
     }
 
+    public class ListViewLoadedEventArgs : EventArgs
+    {
+    }
+
+    public class ItemAppearingEventArgs : EventArgs
+    {
+        public object ItemData { get; set; }
+    }
+
+    public class ItemDisappearingEventArgs : EventArgs
+    {
+        public object ItemData { get; set; }
+    }
+
+    /// <summary>An item of the list (header, footer); Visibility tells whether it is in view.</summary>
+    public class ListViewItem : ContentView
+    {
+        private bool visibility;
+
+        public bool Visibility
+        {
+            get => visibility;
+            set
+            {
+                visibility = value;
+                OnPropertyChanged();
+            }
+        }
+    }
+
+    public class HeaderItem : ListViewItem
+    {
+    }
+
+    public class FooterItem : ListViewItem
+    {
+    }
+
+    /// <summary>The layout holding the header, the item views and the footer.</summary>
+    public class VisualContainer : StackLayout
+    {
+    }
+
+    /// <summary>The scroll view the list scrolls its visual container in.</summary>
+    public class ExtendedScrollView : ScrollView
+    {
+    }
+
     public class SfListView : ContentView
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null, propertyChanged: (b, o, n) => BindableLayout.SetItemsSource(((SfListView)b).items, (IEnumerable)n));
+        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).SetItemsSource((IEnumerable)n));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).SetTemplate((DataTemplate)n));
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SfListView), SelectionMode.Single);
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
         public static readonly BindableProperty SelectionChangedCommandProperty = BindableProperty.Create(nameof(SelectionChangedCommand), typeof(ICommand), typeof(SfListView));
-        public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).header.Content = ((DataTemplate)n)?.CreateContent() as View);
-        public static readonly BindableProperty FooterTemplateProperty = BindableProperty.Create(nameof(FooterTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).footer.Content = ((DataTemplate)n)?.CreateContent() as View);
+        public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).header.Visibility = (((SfListView)b).header.Content = ((DataTemplate)n)?.CreateContent() as View) != null);
+        public static readonly BindableProperty FooterTemplateProperty = BindableProperty.Create(nameof(FooterTemplate), typeof(DataTemplate), typeof(SfListView), null, propertyChanged: (b, o, n) => ((SfListView)b).footer.Visibility = (((SfListView)b).footer.Content = ((DataTemplate)n)?.CreateContent() as View) != null);
         public static readonly BindableProperty LoadMoreCommandProperty = BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(SfListView));
 
         private readonly StackLayout items = new StackLayout();
-        private readonly ContentView header = new ContentView();
-        private readonly ContentView footer = new ContentView();
+        private readonly HeaderItem header = new HeaderItem();
+        private readonly FooterItem footer = new FooterItem();
+        private bool loaded;
 
         public SfListView()
         {
-            Content = new StackLayout { Children = { header, items, footer } };
+            VisualContainer = new VisualContainer { Children = { header, items, footer } };
+            ScrollView = new ExtendedScrollView { Content = VisualContainer };
+            Content = ScrollView;
+            items.ChildAdded += (s, e) => ItemAppearing?.Invoke(this, new ItemAppearingEventArgs { ItemData = e.Element.BindingContext });
+            items.ChildRemoved += (s, e) => ItemDisappearing?.Invoke(this, new ItemDisappearingEventArgs { ItemData = e.Element.BindingContext });
         }
+
+        public event EventHandler<ListViewLoadedEventArgs> Loaded;
+        public event EventHandler<ItemAppearingEventArgs> ItemAppearing;
+        public event EventHandler<ItemDisappearingEventArgs> ItemDisappearing;
+
+        internal VisualContainer VisualContainer { get; }
+        internal ExtendedScrollView ScrollView { get; }
 
         public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
         public DataTemplate FooterTemplate { get => (DataTemplate)GetValue(FooterTemplateProperty); set => SetValue(FooterTemplateProperty, value); }
@@ -66,6 +128,17 @@ namespace Syncfusion.ListView.XForms
         {
             ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs { ScrollState = ScrollState.Programmatic });
             ScrollStateChanged?.Invoke(this, new ScrollStateChangedEventArgs { ScrollState = ScrollState.Idle });
+        }
+
+        private void SetItemsSource(IEnumerable source)
+        {
+            BindableLayout.SetItemsSource(items, source);
+            if (!loaded && source != null)
+            {
+                // As on the phone, the list loads after the page that builds it has been built.
+                loaded = true;
+                Device.BeginInvokeOnMainThread(() => Loaded?.Invoke(this, new ListViewLoadedEventArgs()));
+            }
         }
 
         /// <summary>Each item view (from the template, or the one its selector picks) gets a tap that selects its item.</summary>
@@ -108,6 +181,16 @@ namespace Syncfusion.ListView.XForms
             {
                 SelectionChangedCommand.Execute(item);
             }
+        }
+    }
+
+    namespace Control.Helpers
+    {
+        public static class SfListViewHelper
+        {
+            public static ExtendedScrollView GetScrollView(this SfListView listView) => listView.ScrollView;
+
+            public static VisualContainer GetVisualContainer(this SfListView listView) => listView.VisualContainer;
         }
     }
 }

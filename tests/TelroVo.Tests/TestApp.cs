@@ -16,7 +16,7 @@ namespace TelroVo.Tests
         {
             "AccentColor", "ELDETEC.Palette.Background.Basic.Card", "ELDETEC.Palette.Background.Site.Default",
             "SecondaryAccentColor", "WkBadgeColor", "WkBlack", "WkBlackAlpha", "WkDarkGray", "WkErrorColor",
-            "WkGray3", "WkGray4", "WkGray5", "WkLightBlue2", "WkBlue1",
+            "WkGray3", "WkGray4", "WkGray5", "WkLightBlue2", "WkBlue1", "WkBlackLabel",
         };
 
         private static readonly string[] Converters =

@@ -21,7 +21,7 @@ namespace Kleos.Mobile.Converters
                 return appointment.ActivityTypeIcon switch
                 {
                     ActivityTypeIcon.Genericl => "ICO-Wk",
-                    ActivityTypeIcon.DeadLine => "ICO-Wk",
+                    ActivityTypeIcon.Deadline => "ICO-Wk",
                     ActivityTypeIcon.Hearing => "ICO-Wk",
                     ActivityTypeIcon.Visit => "ICO-Wk",
                     ActivityTypeIcon.TimeOff => "ICO-Wk",
@@ -36,7 +36,7 @@ namespace Kleos.Mobile.Converters
                 return calendarAppointment.activityTypeIcon switch
                 {
                     ActivityTypeIcon.Genericl => "ICO-Wk",
-                    ActivityTypeIcon.DeadLine => "ICO-Wk",
+                    ActivityTypeIcon.Deadline => "ICO-Wk",
                     ActivityTypeIcon.Hearing => "ICO-Wk",
                     ActivityTypeIcon.Visit => "ICO-Wk",
                     ActivityTypeIcon.TimeOff => "ICO-Wk",

@@ -21,7 +21,7 @@ namespace Kleos.Mobile.Converters
                 return appointment.ActivityTypeIcon switch
                 {
                     ActivityTypeIcon.Genericl => "\uEB91",
-                    ActivityTypeIcon.DeadLine => "\uE9EE",
+                    ActivityTypeIcon.Deadline => "\uE9EE",
                     ActivityTypeIcon.Hearing => "\uEB5A",
                     ActivityTypeIcon.Visit => "\uEBA0",
                     ActivityTypeIcon.TimeOff => "\uEBFD",
@@ -34,7 +34,7 @@ namespace Kleos.Mobile.Converters
                 return calendarAppointment.activityTypeIcon switch
                 {
                     ActivityTypeIcon.Genericl => "\uEB91",
-                    ActivityTypeIcon.DeadLine => "\uE9EE",
+                    ActivityTypeIcon.Deadline => "\uE9EE",
                     ActivityTypeIcon.Hearing => "\uEB5A",
                     ActivityTypeIcon.Visit => "\uEBA0",
                     ActivityTypeIcon.TimeOff => "\uEBFD",

@@ -179,10 +179,10 @@ namespace Kleos.Mobile.Converters
             {
                 switch(dtl.TypeCategory)
                 {
-                    case TelroVo.Legal.Mobile.Models.WKCalendarCategory.Appoinment:
+                    case TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Appointment:
                         result = string.Format(translationService.GetString("Case.Appointments.CommentDeleteAppointment"), dtl.Subject);
                         break;
-                    case TelroVo.Legal.Mobile.Models.WKCalendarCategory.Hearing:
+                    case TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Hearing:
                         result = string.Format(translationService.GetString("Case.Appointments.CommentDeleteHearing"), dtl.Subject);
                         break;
                     default:
@@ -197,10 +197,10 @@ namespace Kleos.Mobile.Converters
             {
                 switch (dtl1.TypeCategory)
                 {
-                    case TelroVo.Legal.Mobile.Models.WKCalendarCategory.Appoinment:
+                    case TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Appointment:
                         result = string.Format(translationService.GetString("Case.Appointments.CommentDeleteAppointment"), dtl1.Subject);
                         break;
-                    case TelroVo.Legal.Mobile.Models.WKCalendarCategory.Hearing:
+                    case TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Hearing:
                         result = string.Format(translationService.GetString("Case.Appointments.CommentDeleteHearing"), dtl1.Subject);
                         break;
                     default:
@@ -215,12 +215,12 @@ namespace Kleos.Mobile.Converters
                 // category, including null; a category value overwrites it below.
                 result = translationService.GetString("Case.Appointments.DeleteGeneric");
 
-                if (value is TelroVo.Legal.Mobile.Models.WKCalendarCategory dtl2)
+                if (value is TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory dtl2)
                 {
                     result = dtl2 switch
                     {
-                        TelroVo.Legal.Mobile.Models.WKCalendarCategory.Appoinment => translationService.GetString("Case.Appointments.HeaderDeleteAppointment"),
-                        TelroVo.Legal.Mobile.Models.WKCalendarCategory.Hearing => translationService.GetString("Case.Appointments.HeaderDeleteHearing"),
+                        TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Appointment => translationService.GetString("Case.Appointments.HeaderDeleteAppointment"),
+                        TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Hearing => translationService.GetString("Case.Appointments.HeaderDeleteHearing"),
                         _ => translationService.GetString("Case.Appointments.DeleteGeneric"),
                     };
                 }
@@ -243,12 +243,12 @@ namespace Kleos.Mobile.Converters
             // title; only Task and Deadline get specific headers.
             result = translationService.GetString("Case.Appointments.DeleteGeneric");
 
-            if (value is TelroVo.Legal.Mobile.Models.WKCalendarCategory dtl2)
+            if (value is TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory dtl2)
             {
                 result = dtl2 switch
                 {
-                    TelroVo.Legal.Mobile.Models.WKCalendarCategory.Task => translationService.GetString("Case.Appointments.HeaderDeleteTask"),
-                    TelroVo.Legal.Mobile.Models.WKCalendarCategory.Deadline => translationService.GetString("Case.Appointments.HeaderDeleteDeadline"),
+                    TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Task => translationService.GetString("Case.Appointments.HeaderDeleteTask"),
+                    TelroVo.Legal.Mobile.Models.Calendar.WKCalendarCategory.Deadline => translationService.GetString("Case.Appointments.HeaderDeleteDeadline"),
                     _ => translationService.GetString("Case.Appointments.DeleteGeneric"),
                 };
             }

@@ -15,12 +15,12 @@ namespace Kleos.Mobile.Converters
         {
             try
             {
-                if (value is ContactCommandType)
+                if (value is ContactType)
                 {
-                    var item = (ContactCommandType)value;
+                    var item = (ContactType)value;
                     switch (item)
                     {
-                        case ContactCommandType.Skype:
+                        case ContactType.Skype:
                             return App.Current.Resources.MergedDictionaries.First()["SkypeIconColor"];
                         default:
                             return App.Current.Resources.MergedDictionaries.First()["AccentColor"];

@@ -13,19 +13,19 @@ namespace Kleos.Mobile.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is ContactCommandType)
+            if (value is ContactType)
             {
-                var item = (ContactCommandType)value;
+                var item = (ContactType)value;
 
                 switch (item)
                 {
-                    case ContactCommandType.Address:
-                    case ContactCommandType.Email:
-                    case ContactCommandType.Telephone:
-                    case ContactCommandType.MobilePhone:
-                    case ContactCommandType.Fax:
+                    case ContactType.Address:
+                    case ContactType.Email:
+                    case ContactType.Telephone:
+                    case ContactType.MobilePhone:
+                    case ContactType.Fax:
                         return "ICO-Wk";
-                    case ContactCommandType.Skype:
+                    case ContactType.Skype:
                         return "ICO-Moon";
                     default:
                         break;

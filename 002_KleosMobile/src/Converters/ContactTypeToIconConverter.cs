@@ -6,30 +6,30 @@ using Xamarin.Forms;
 namespace Kleos.Mobile.Converters
 {
     /// <summary>
-    /// Unlisted command types, and values that are not ContactCommandType, fall through to an empty
+    /// Unlisted command types, and values that are not ContactType, fall through to an empty
     /// string, so no glyph is drawn.
     /// </summary>
     public class ContactTypeToIconConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is ContactCommandType)
+            if (value is ContactType)
             {
-                var item = (ContactCommandType)value;
+                var item = (ContactType)value;
 
                 switch (item)
                 {
-                    case ContactCommandType.Address:
+                    case ContactType.Address:
                         return "\uEA8B";
-                    case ContactCommandType.Skype:
+                    case ContactType.Skype:
                         return "\uE927";
-                    case ContactCommandType.Telephone:
+                    case ContactType.Telephone:
                         return "\uEA7F";
-                    case ContactCommandType.MobilePhone:
+                    case ContactType.MobilePhone:
                         return "\uEB73";
-                    case ContactCommandType.Fax:
+                    case ContactType.Fax:
                         return "\uEB86";
-                    case ContactCommandType.Email:
+                    case ContactType.Email:
                         return "\uEB1F";
 
                 }

@@ -33,15 +33,15 @@ namespace Kleos.Mobile.Converters
 
                 switch (parameterValue)
                 {
-                    case ShowCurrencyType.AfterValue:
+                    case ShowCurrencyType.Right:
                         // The "n" format follows the current culture and is not the culture
                         // argument passed in. The sign is joined with a single space.
                         result = string.Format("{0:n}", outDouble) + ' ' + this.identityService.User.CurrencySign;
                         break;
-                    case ShowCurrencyType.BeforeValue:
+                    case ShowCurrencyType.Left:
                         result = this.identityService.User.CurrencySign + ' ' + string.Format("{0:n}", outDouble);
                         break;
-                    case ShowCurrencyType.NoCurrencyShow:
+                    case ShowCurrencyType.Hidden:
                         result = string.Format("{0:n}", outDouble);
                         break;
                     default:

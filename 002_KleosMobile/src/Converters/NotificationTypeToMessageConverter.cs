@@ -24,9 +24,9 @@ namespace Kleos.Mobile.Converters
                 // empty key and yield an empty string rather than a lookup.
                 var label = notification?.NotificationType switch
                 {
-                    NotificationType.AddNewFollowUp => "NotificationType.AddNewFollowUp",
-                    NotificationType.UpcomingAppointment => "NotificationType.UpcomingAppointment",
-                    NotificationType.UpcomingHearing => "NotificationType.UpcomingHearing",
+                    NotificationType.FollowUp => "NotificationType.FollowUp",
+                    NotificationType.Appointment => "NotificationType.Appointment",
+                    NotificationType.Hearing => "NotificationType.Hearing",
                     _ => string.Empty
                 };
 

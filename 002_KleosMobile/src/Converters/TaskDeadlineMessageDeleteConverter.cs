@@ -4,6 +4,8 @@ using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Legal.Mobile.Models;
 using Xamarin.Forms;
 
+using TelroVo.Legal.Mobile.Models.Calendar;
+
 namespace Kleos.Mobile.Converters
 {
     /// <summary>
@@ -34,13 +36,13 @@ namespace Kleos.Mobile.Converters
                     // as the subject; every category other than the task category is named a
                     // deadline.
                     message = string.Format(translationService.GetString("Case.Overview.LabelInfoDelete"),
-                        appointment.TypeCategory == WKCalendarCategory.WK_CALENDAR_TYPE_TASK ? translationService.GetString("Case.Overview.Task") : translationService.GetString("Case.Overview.Deadline"),
+                        appointment.TypeCategory == WKCalendarCategory.Task ? translationService.GetString("Case.Overview.Task") : translationService.GetString("Case.Overview.Deadline"),
                         appointment.Subject);
                 }
                 else
                 {
                     message = string.Format(translationService.GetString("Case.Overview.LabelInfoDeleteLinkedTask"),
-                        appointment.TypeCategory == WKCalendarCategory.WK_CALENDAR_TYPE_TASK ? translationService.GetString("Case.Overview.Task") : translationService.GetString("Case.Overview.Deadline"),
+                        appointment.TypeCategory == WKCalendarCategory.Task ? translationService.GetString("Case.Overview.Task") : translationService.GetString("Case.Overview.Deadline"),
             appointment.Subject);
                 }
             }

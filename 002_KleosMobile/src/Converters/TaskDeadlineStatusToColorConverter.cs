@@ -4,6 +4,8 @@ using System.Linq;
 using TelroVo.Legal.Mobile.Models;
 using Xamarin.Forms;
 
+using Color = Xamarin.Forms.Color;
+
 namespace Kleos.Mobile.Converters
 {
     /// <summary>

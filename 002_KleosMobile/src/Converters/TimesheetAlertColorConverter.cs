@@ -4,6 +4,8 @@ using System.Linq;
 using TelroVo.Legal.Mobile.Models;
 using Xamarin.Forms;
 
+using Color = Xamarin.Forms.Color;
+
 namespace Kleos.Mobile.Converters
 {
     /// <summary>
@@ -19,7 +21,7 @@ namespace Kleos.Mobile.Converters
                 string key = status switch
                 {
                     TimesheetStatus.Warning => "WkAlertWarning",
-                    TimesheetStatus.Forbidden => "WkAlertOverLimit",
+                    TimesheetStatus.OverLimit => "WkAlertOverLimit",
                     _ => "WkAlertTransparent",
                 };
                 return Application.Current.Resources.MergedDictionaries.First()[key];

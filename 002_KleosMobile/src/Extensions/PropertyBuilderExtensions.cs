@@ -1,6 +1,7 @@
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 namespace Kleos.Mobile.Extensions
 {
@@ -21,5 +22,13 @@ namespace Kleos.Mobile.Extensions
             };
             defaultJsonSerializerOptions.Converters.Add(new JsonStringEnumConverter());
         }
+
+        /// <summary>
+        /// Stores the property as its JSON text in one column.
+        /// </summary>
+        public static PropertyBuilder<T> HasJsonConversion<T>(this PropertyBuilder<T> propertyBuilder) =>
+            propertyBuilder.HasConversion(
+                value => JsonSerializer.Serialize(value, defaultJsonSerializerOptions),
+                json => JsonSerializer.Deserialize<T>(json, defaultJsonSerializerOptions));
     }
 }

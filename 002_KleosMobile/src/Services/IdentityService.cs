@@ -11,7 +11,6 @@ using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces.Enum;
 using TelroVo.Core.Mobile.Abstractions.Services.Remote;
 using TelroVo.Legal.Mobile.Architecture;
-using TelroVo.Legal.Mobile.Authentication;
 using TelroVo.Legal.Mobile.Models.Notifications;
 using TelroVo.Legal.Mobile.Services.Api;
 using Xamarin.Essentials;
@@ -233,7 +232,7 @@ namespace Kleos.Mobile.Services
                     DeviceId = platformService.GetDeviceId(),
                     Token = token,
                     PlatformVersion = DeviceInfo.VersionString,
-                    Platform = DeviceInfo.Platform == DevicePlatform.Android ? NotificatoinDevicePlatform.Android : NotificatoinDevicePlatform.iOS
+                    Platform = DeviceInfo.Platform == DevicePlatform.Android ? NotificatoinDevicePlatform.Android : NotificatoinDevicePlatform.IOS
                 };
                 await ApiClient.GetInstance().FirebaseRegisterOrUpdateDevice(notificationDevice);
             }

@@ -3,6 +3,7 @@ using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Services;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using Kleos.Mobile.Settings;
+using TelroVo.Legal.Mobile.Models;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -57,8 +58,8 @@ namespace Kleos.Mobile.Services
 
         public int CaseFilterIndex
         {
-            // Defaults to the OnlyMine filter, stored as its int value.
-            get => Preferences.Get("CaseFilterIndex", (int)CaseFilter.OnlyMine);
+            // Defaults to the Open filter, stored as its int value.
+            get => Preferences.Get("CaseFilterIndex", (int)CaseCategoryFilter.Open);
             set => Preferences.Set("CaseFilterIndex", value);
         }
 

@@ -13,6 +13,7 @@ using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces.Enum;
 using TelroVo.Core.Mobile.Abstractions.Services.Remote;
 using TelroVo.Core.Mobile.Abstractions.Services.Notifications;
+using NotificationService = TelroVo.Core.Mobile.Abstractions.Services.Notifications.NotificationService;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.ViewModels.WKViewModels;

@@ -15,5 +15,13 @@ namespace TelroVo.Core.Mobile.Abstractions.Extensions
 
             return str[0].ToString().ToUpper() + str.Substring(1, str.Length - 1);
         }
+
+        /// <summary>
+        /// The translated text of a key, as the Translate markup extension gives it in XAML.
+        /// </summary>
+        public static string Translate(this string key)
+        {
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
+        }
     }
 }

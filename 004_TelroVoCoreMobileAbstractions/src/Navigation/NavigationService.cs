@@ -97,6 +97,17 @@ namespace TelroVo.Core.Mobile.Abstractions.Navigation
             }
             return Task.CompletedTask;
         }
+
+        /// <summary>
+        /// Starts the app's main page over: a new instance of its type from the container, shown
+        /// at its first item.
+        /// </summary>
+        public Task NavigateToRootAsync()
+        {
+            var application = Application.Current;
+            application.MainPage = (Page)ServiceHost.Services.Resolve(application.MainPage.GetType());
+            return Task.CompletedTask;
+        }
         #endregion
     }
 }

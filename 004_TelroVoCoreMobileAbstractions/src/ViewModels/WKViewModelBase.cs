@@ -450,7 +450,7 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
         {
             return await HandlerPushNotificationDataAsync(s, p?.Data, isAppOpened, showAlert);
         }
-        public async Task<bool> HandlerPushNotificationDataAsync(object s, FirebasePushNotificationResponseEventArgs p, bool isAppOpened, bool showAlert)
+        public async Task<bool> HandlerPushNotificationDataAsync(object s, FirebasePushNotificationResponseEventArgs p, bool isAppOpened, bool showAlert = false)
         {
             return await HandlerPushNotificationDataAsync(s, p?.Data, isAppOpened, showAlert);
         }

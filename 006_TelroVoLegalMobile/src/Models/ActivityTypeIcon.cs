@@ -13,6 +13,12 @@ namespace TelroVo.Legal.Mobile.Models
         Task3,
         Deadline,
         Predefined_Legal_Deadline
-       ,Linked_Task
+       ,Linked_Task,
+        // The kinds the app's appointment icon converters name.
+        Genericl,
+        Hearing,
+        Visit,
+        TimeOff,
+        Holiday
     }
 }

@@ -430,6 +430,22 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
         }
 
+        /// <summary>
+        /// Moves the calendar to the chosen day: the day views reload from StartDate, the agenda is
+        /// loaded around that day. SelectingDay is set meanwhile so the page does not move the
+        /// calendar after the list's position.
+        /// </summary>
+        public async Task SelectDay(DateTime selectedDate)
+        {
+            SelectingDay = true;
+            StartDate = selectedDate;
+            if (CurrentScheduleViewType == ScheduleViewType.Agenda)
+            {
+                await SetListInfinite(AgendaPageType.SelectedDate, selectedDate, true);
+            }
+            SelectingDay = false;
+        }
+
         protected async Task LoadCalendarOptionsAsync()
         {
             try

@@ -367,7 +367,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 (it).DueDate = DueDate.Value.GetValueOrDefault().AddDays(-((double)it.Reminder.Value));
             }
             // Refills the collection with its own items, so the view redraws the changed dates.
-            LinkedTasks.UpdateWith(LinkedTasks.ToList());
+            LinkedTasks.UpdateWith(LinkedTasks.ToList(), true);
             return Task.CompletedTask;
         }
         /// <summary>
@@ -407,7 +407,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 }
             }
             // Refills the collection with its own items, so the view shows the new owners.
-            LinkedTasks.UpdateWith(LinkedTasks.ToList());
+            LinkedTasks.UpdateWith(LinkedTasks.ToList(), true);
             IsChangeOwnerLinkedTaskOpened = false;
             return Task.CompletedTask;
         }
@@ -577,7 +577,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         }
 
                         // The type's defaults replace any linked tasks already on the list.
-                        LinkedTasks.UpdateWith(items);
+                        LinkedTasks.UpdateWith(items, true);
                     }
                     catch (Exception ex)
                     {

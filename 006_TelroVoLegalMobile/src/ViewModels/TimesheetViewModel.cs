@@ -213,6 +213,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             this.timesheetService = timesheetService;
 
             SwipeCommand = new AsyncRelayCommand(SwipeAsync);
+            LoadTimesheetsCommand = new AsyncRelayCommand(() => LoadTimesheetListAsync(StartDate, StartDate));
             GoToNewTimesheetCommand = new AsyncRelayCommand(GoToNewTimesheetAsync);
             GoToEditTimesheetCommand = new AsyncRelayCommand<object>(GoToEditTimesheetAsync);
             SelectedTimesheetMenuItemCommand = new AsyncRelayCommand<ActionMenuItem<TimesheetActionType>>(ActionSelectedTimesheetMenuItemAsync);

@@ -1,5 +1,6 @@
 using DevExpress.XamarinForms.Scheduler;
 using Syncfusion.ListView.XForms;
+using Syncfusion.ListView.XForms.Control.Helpers;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.XForms.EffectsView;
 using System;
@@ -14,6 +15,8 @@ using TelroVo.Legal.Mobile.Models.Appointments;
 using TelroVo.Legal.Mobile.Models.FollowUps;
 using TelroVo.Legal.Mobile.ViewModels;
 using Device = Xamarin.Forms.Device;
+using BindableLayout = Xamarin.Forms.BindableLayout;
+using DataTemplate = Xamarin.Forms.DataTemplate;
 using ScrolledEventArgs = Xamarin.Forms.ScrolledEventArgs;
 
 namespace TelroVo.Legal.Mobile.Views
@@ -49,7 +52,15 @@ namespace TelroVo.Legal.Mobile.Views
             this.scrollview = SfListViewHelper.GetScrollView(this.AgendaListView);
             ((Xamarin.Forms.ScrollView)this.scrollview).Scrolled += this.Scrollview_Scrolled;
             this.visualContainer = SfListViewHelper.GetVisualContainer(this.AgendaListView);
+            BindableLayout.SetItemTemplate(this.ScheduleOptions, new DataTemplate(this.LoadDataTemplate));
             this.vm = this.BindingContext as CalendarViewModel;
+        }
+
+        private void AgendaListView_Loaded(object sender, ListViewLoadedEventArgs e)
+        {
+            this.headerItem = this.visualContainer.Children.OfType<HeaderItem>().First();
+            this.footerItem = this.visualContainer.Children.OfType<FooterItem>().First();
+            this.headerItem.PropertyChanged += this.HeaderItem_PropertyChanged;
         }
 
         private void AgendaListView_ScrollStateChanged(object sender, ScrollStateChangedEventArgs e)
@@ -250,14 +261,14 @@ namespace TelroVo.Legal.Mobile.Views
             if (setSelectedDate)
                 this.calendar.SelectedDate = selectedDate;
 
-            this.vm.BusyService.IsBusy = true;
+            this.vm.IsBusy = true;
             if (navigateToSelectedDate)
                 this.calendar.NavigateTo(selectedDate);
             else if (this.calendar.DisplayDate != selectedDate)
                 this.calendar.DisplayDate = selectedDate;
 
             await this.vm.SelectDay(selectedDate);
-            this.vm.BusyService.IsBusy = false;
+            this.vm.IsBusy = false;
         }
 
         private async void calendar_OnCalendarTappedAsync(object sender, CalendarTappedEventArgs e)

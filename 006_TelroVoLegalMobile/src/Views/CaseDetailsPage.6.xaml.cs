@@ -131,5 +131,12 @@ namespace TelroVo.Legal.Mobile.Views
             
             return container;
         }
+
+        private T FindResource<T>(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return (T)value;
+            return (T)Application.Current.Resources[key];
+        }
     }
 }

@@ -10,6 +10,7 @@ namespace TelroVo.Legal.Mobile.Views {
     public partial class CaseOverviewPage : WKContentPageBase {
 
         private sealed partial class ax {
+            internal object[] parentValues;
 
             internal object LoadDataTemplate() {
                 var grid = new Grid();

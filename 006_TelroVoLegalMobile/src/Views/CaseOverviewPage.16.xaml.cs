@@ -46,13 +46,13 @@ namespace TelroVo.Legal.Mobile.Views
             };
             emptyItemVisibility.Bindings.Add(new Binding("BindingContext.AppointmentsTotalCount",
                 converter: (IValueConverter)GetStaticResource("GreaterThanZeroConverter")));
-            emptyItem.SetBinding(VisualElement.IsVisibleProperty, emptyItemVisibility);
+            emptyItem.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, emptyItemVisibility);
             content.Children.Add(emptyItem);
 
             var header = new CollectionViewHeader();
             // Bound through PageRoot so the count comes from the page's view model, not from
             // whatever BindingContext the template inherits.
-            header.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.AppointmentsTotalCount",
+            header.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("BindingContext.AppointmentsTotalCount",
                 converter: (IValueConverter)GetStaticResource("GreaterThanZeroConverter"),
                 source: PageRoot));
             header.SetValue(CollectionViewHeader.IsVisibleButtonFilterProperty, false);
@@ -77,7 +77,7 @@ namespace TelroVo.Legal.Mobile.Views
                 return value;
             }
 
-            return Application.Current.Resources[key];
+            return Xamarin.Forms.Application.Current.Resources[key];
         }
 	}
 }

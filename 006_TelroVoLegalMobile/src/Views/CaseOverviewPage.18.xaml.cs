@@ -1,4 +1,5 @@
 using System;
+using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;

@@ -9,6 +9,8 @@ namespace TelroVo.Legal.Mobile.Views
     {
         private sealed partial class TabItemTemplate
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 object pageRoot = FindByName("PageRoot");
@@ -16,7 +18,7 @@ namespace TelroVo.Legal.Mobile.Views
                 Grid grid = new Grid();
                 // Padding depends on IsLast; if the converter resource is missing, the cast yields
                 // null and the binding runs without a converter.
-                grid.SetBinding(Layout.PaddingProperty, new Binding("IsLast", converter: FindResource("CaseOverviewItemTabPaddingConverter") as IValueConverter));
+                grid.SetBinding(Xamarin.Forms.Layout.PaddingProperty, new Binding("IsLast", converter: FindResource("CaseOverviewItemTabPaddingConverter") as IValueConverter));
                 // The command is bound through the page root, because the item's own binding
                 // context is the tab, not the page view model.
                 grid.SetBinding(TouchEffect.CommandProperty, new Binding("BindingContext.ChangeSelectedTabCommand", source: pageRoot));

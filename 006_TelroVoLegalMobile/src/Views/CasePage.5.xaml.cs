@@ -23,7 +23,7 @@ public partial class CasePage : WKContentPageBase
             grid.Children.Add(spacer);
 
             var header = new CollectionViewHeader();
-            header.SetValue(Layout.PaddingProperty, new Thickness(16d, 0d, 16d, 0d));
+            header.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(16d, 0d, 16d, 0d));
             // The binding uses PageRoot as its source because the template's own BindingContext is
             // the list's context rather than the page's view model.
             header.SetBinding(

@@ -13,13 +13,6 @@ namespace TelroVo.Legal.Mobile.Views
     /// </summary>
     public partial class CasePage : WKContentPageBase
     {
-
-        public CasePage(object parameter)
-       : base(parameter)
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Template shown below the found cases: the "search anywhere" prompt and the results header.
         /// </summary>

@@ -15,6 +15,14 @@ namespace TelroVo.Legal.Mobile.Views
         {
             // Loads the markup layout; named elements are null until this runs.
             InitializeComponent();
+
+            // The list templates are the ones the pieces build in code.
+            Resources.Add("CaseItemTemplate", new DataTemplate(new CaseItemTemplate(this).LoadDataTemplate));
+            ReplaceStyle(StyleService.For("CaseItemStyle"), "CaseItemTemplate");
+            RecentCasesList.HeaderTemplate = CreateRecentCasesHeaderTemplate();
+            RecentCasesList.FooterTemplate = new DataTemplate(CreateSearchAnywhereItem);
+            CasesOpenList.EmptyViewTemplate = CasesList.EmptyViewTemplate = CreateSearchAnywhereItemTemplate();
+            CasesList.FooterTemplate = CreateSearchAnywhereFooterTemplate();
         }
     }
 }

@@ -30,8 +30,8 @@ namespace TelroVo.Legal.Mobile.Views
             recentCasesList.SetBinding(VisualElement.IsVisibleProperty,
                 new Binding("SearchText", converter: (IValueConverter)GetStaticResource("IsNullOrEmptyConverter")));
             recentCasesList.SetBinding(WKSfListView.ItemsSourceProperty, new Binding("RecentCases"));
-            recentCasesList.SetValue(WKSfListView.HeaderTemplateProperty, new DataTemplate(CreateRecentCasesHeaderTemplate));
-            recentCasesList.SetValue(WKSfListView.FooterTemplateProperty, new DataTemplate(CreateRecentCasesFooterTemplate));
+            recentCasesList.SetValue(WKSfListView.HeaderTemplateProperty, CreateSpacerTemplate());
+            recentCasesList.SetValue(WKSfListView.FooterTemplateProperty, CreateSpacerTemplate());
             grid.Children.Add(recentCasesList);
 
             var casesList = new WKSfListView
@@ -47,9 +47,9 @@ namespace TelroVo.Legal.Mobile.Views
             // items drop to this threshold, while recent cases stay a fixed list.
             casesList.SetBinding(WKSfListView.RemainingItemsThresholdProperty, new Binding("RemainingItemsCasesThreshold"));
             casesList.SetBinding(WKSfListView.RemainingItemsThresholdReachedCommandProperty, new Binding("LoadMoreCasesCommand"));
-            casesList.SetValue(WKSfListView.HeaderTemplateProperty, new DataTemplate(CreateCasesHeaderTemplate));
-            casesList.SetValue(WKSfListView.EmptyViewTemplateProperty, new DataTemplate(CreateCasesEmptyViewTemplate));
-            casesList.SetValue(WKSfListView.FooterTemplateProperty, new DataTemplate(CreateCasesFooterTemplate));
+            casesList.SetValue(WKSfListView.HeaderTemplateProperty, CreateSpacerTemplate());
+            casesList.SetValue(WKSfListView.EmptyViewTemplateProperty, CreateNoResultsTemplate());
+            casesList.SetValue(WKSfListView.FooterTemplateProperty, CreateSpacerTemplate());
             grid.Children.Add(casesList);
 
             return grid;

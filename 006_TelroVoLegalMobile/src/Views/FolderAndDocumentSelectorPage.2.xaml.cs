@@ -18,7 +18,7 @@ namespace TelroVo.Legal.Mobile.Views
                 var documentItem = new DocumentItem();
                 // Negative horizontal padding of 16 on each side pulls the item out to the list
                 // edges.
-                documentItem.SetValue(Layout.PaddingProperty, new Thickness(-16d, 0d, -16d, 0d));
+                documentItem.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(-16d, 0d, -16d, 0d));
                 // Binds to the whole item, so each row gets its document as the Document value.
                 documentItem.SetBinding(DocumentItem.DocumentProperty, new Binding("."));
                 documentItem.SetValue(DocumentItem.IsVisibleReferenceNameProperty, false);

@@ -1,7 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
+using Syncfusion.ListView.XForms;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Core.Mobile.Abstractions.Views;
+using TelroVo.Legal.Mobile.TemplateSelectors;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
 
@@ -20,6 +22,15 @@ namespace TelroVo.Legal.Mobile.Views
 			// Builds the layout from the markup file, so named elements are only usable after this
 			// call.
 			InitializeComponent();
+			// The rows are built in code: folders by CreateFolderAndDocumentItem, documents by CreateDocumentItemTemplate.
+			Resources.Add("FolderAndDocumentItemTemplate", new FolderAndDocumentTemplateSelector
+			{
+				PathItemTemplate = new DataTemplate(CreateFolderAndDocumentItem),
+				DocumentItemTemplate = CreateDocumentItemTemplate()
+			});
+			ReplaceStyle((typeof(SfListView), "FolderAndDocumentItemStyle"), "FolderAndDocumentItemTemplate");
+			FoldersAndDocumentsList.HeaderTemplate = SearchAnywhereItemTemplate;
+			FoldersAndDocumentsList.FooterTemplate = SpacerTemplate;
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace TelroVo.Legal.Mobile.Views
             });
         }
 
-        private DataTemplate CreateSpacerTemplate()
+        private static DataTemplate CreateSpacerTemplate()
         {
             // Spacer rows carry no bindings; only their 8-unit height separates results.
             return new DataTemplate(() => new StackLayout { HeightRequest = 8d });

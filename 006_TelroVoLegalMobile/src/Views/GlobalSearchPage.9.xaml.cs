@@ -6,6 +6,7 @@ using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Binding = Xamarin.Forms.Binding;
 
@@ -13,7 +14,7 @@ namespace TelroVo.Legal.Mobile.Views
 {
     public partial class GlobalSearchPage : WKContentPageBase
     {
-        private void GenerateViewForEmptyState(DataTemplate item)
+        private void GenerateViewForEmptyState(IDataTemplate item)
         {
             // The factory runs each time the template is realised, so every item gets its own new
             // view tree; views must not be shared between items.
@@ -36,7 +37,7 @@ namespace TelroVo.Legal.Mobile.Views
             };
         }
 
-        private void GenerateViewForSearch(DataTemplate item)
+        private void GenerateViewForSearch(IDataTemplate item)
         {
             item.LoadTemplate = new Func<object>(() =>
             {

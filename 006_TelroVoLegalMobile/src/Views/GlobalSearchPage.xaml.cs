@@ -1,3 +1,4 @@
+using Syncfusion.ListView.XForms;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Views;
 using TelroVo.Legal.Mobile.ViewModels;
@@ -19,6 +20,32 @@ namespace TelroVo.Legal.Mobile.Views
             // Must run first in the constructor so the XAML-defined controls exist before anything
             // touches them.
             InitializeComponent();
+
+            // The tabs, rows, empty states and spacers of the five result lists are built in code.
+            var tabTemplate = new DataTemplate();
+            GenerateViewForSearch(tabTemplate);
+            BindableLayout.SetItemTemplate(SearchTabs, tabTemplate);
+            CasesList.EmptyViewTemplate = CreateCasesEmptyStateTemplate();
+            CasesList.FooterTemplate = CreateCasesSpacerTemplate();
+            // A list takes its rows from its style, which a country's page may replace.
+            Resources.Add("IdentityItemTemplate", new DataTemplate(new ci { parentValues = new object[] { this } }.LoadDataTemplate));
+            ReplaceStyle(StyleService.For("IdentityItemStyle"), "IdentityItemTemplate");
+            IdentitiesList.EmptyViewTemplate = CreateIdentitiesEmptyStateTemplate();
+            IdentitiesList.FooterTemplate = CreateIdentitiesSpacerTemplate();
+            Resources.Add("DocumentItemTemplate", CreateDocumentItemTemplate());
+            ReplaceStyle((typeof(SfListView), "DocumentItemStyle"), "DocumentItemTemplate");
+            DocumentsList.EmptyViewTemplate = DocumentsEmptyStateTemplate;
+            DocumentsList.FooterTemplate = DocumentsSpacerTemplate;
+            Resources.Add("AppointmentItemTemplate", CreateAppointmentItemTemplate());
+            ReplaceStyle((typeof(SfListView), "AppointmentItemStyle"), "AppointmentItemTemplate");
+            AppointmentsList.EmptyViewTemplate = CalendarlinesEmptyStateTemplate;
+            AppointmentsList.FooterTemplate = CalendarlinesSpacerTemplate;
+            Resources.Add("TaskItemTemplate", CreateTaskItemTemplate());
+            ReplaceStyle((typeof(SfListView), "TaskItemStyle"), "TaskItemTemplate");
+            var tasksEmptyStateTemplate = new DataTemplate();
+            GenerateViewForEmptyState(tasksEmptyStateTemplate);
+            TasksDeadlinesList.EmptyViewTemplate = tasksEmptyStateTemplate;
+            TasksDeadlinesList.FooterTemplate = CreateSpacerTemplate();
         }
     }
 }

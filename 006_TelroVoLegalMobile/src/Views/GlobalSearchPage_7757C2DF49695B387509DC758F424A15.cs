@@ -9,6 +9,8 @@ namespace TelroVo.Legal.Mobile.Views
     {
         private sealed partial class ci
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // Walks parentValues in order and returns the first scope that knows PageRoot;

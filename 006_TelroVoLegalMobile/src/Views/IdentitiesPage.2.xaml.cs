@@ -15,6 +15,8 @@ namespace TelroVo.Legal.Mobile.Views
     [XamlFilePath("Views/IdentitiesPage.xaml")]
     public partial class IdentitiesPage : WKContentPageBase
     {
+        private IdentitiesPage PageRoot;
+
         /// <summary>
         /// Builds the view tree in code; rootGrid's IsEnabled binding disables the whole page, side
         /// menu included, while IsEnableShell is false.
@@ -32,13 +34,13 @@ namespace TelroVo.Legal.Mobile.Views
             SetValue(Shell.NavBarIsVisibleProperty, false);
             SetValue(Shell.TabBarIsVisibleProperty, false);
 
-            var identityItemTemplate = new DataTemplate(LoadIdentityItemTemplate);
+            var identityItemTemplate = new DataTemplate(LoadIdentityDataTemplate);
             Resources.Add("IdentityItemTemplate", identityItemTemplate);
-            var identityEmptyItemTemplate = new DataTemplate(LoadIdentityEmptyItemTemplate);
+            var identityEmptyItemTemplate = CreateSearchAnywhereTemplate();
             Resources.Add("IdentityEmptyItemTemplate", identityEmptyItemTemplate);
-            var identityHeaderItemTemplate = new DataTemplate(LoadIdentityHeaderItemTemplate);
+            var identityHeaderItemTemplate = CreateIdentitiesHeaderTemplate();
             Resources.Add("IdentityHeaderItemTemplate", identityHeaderItemTemplate);
-            var identityFooterItemTemplate = new DataTemplate(LoadIdentityFooterItemTemplate);
+            var identityFooterItemTemplate = CreateIdentityItemTemplate();
             Resources.Add("IdentityFooterItemTemplate", identityFooterItemTemplate);
 
             var identityItemStyle = new Style(typeof(SfListView)) { ApplyToDerivedTypes = true };

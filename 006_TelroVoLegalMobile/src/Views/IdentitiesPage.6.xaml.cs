@@ -103,9 +103,9 @@ namespace TelroVo.Legal.Mobile.Views
                     Converter = new VariableMultiValueConverter { ConditionType = MultiBindingCondition.All },
                     Bindings =
                     {
-                        new Binding("BindingContext.ShowSearchBar"),
-                        new Binding("BindingContext.IsSearching", converter: (IValueConverter)FindResource("BooleanNegationConverter")),
-                        new Binding("BindingContext.IdentitiesTotalCount", converter: (IValueConverter)FindResource("GreaterThanZeroConverter"))
+                        new Binding("BindingContext.ShowSearchBar", source: pageRoot),
+                        new Binding("BindingContext.IsSearching", converter: (IValueConverter)FindResource("BooleanNegationConverter"), source: pageRoot),
+                        new Binding("BindingContext.IdentitiesTotalCount", converter: (IValueConverter)FindResource("GreaterThanZeroConverter"), source: pageRoot)
                     }
                 });
                 grid.Children.Add(resultsHeader);

@@ -13,12 +13,6 @@ namespace TelroVo.Legal.Mobile.Views
 {
     public partial class IdentitySelectorPage : BaseSearchPage
     {
-
-        public IdentitySelectorPage(IdentitySelectorViewModel viewModel, ILoggerFactory loggerFactory) : base(viewModel, loggerFactory)
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one list entry view; every binding resolves against the entry bound as
         /// BindingContext.
@@ -86,7 +80,7 @@ namespace TelroVo.Legal.Mobile.Views
                 HorizontalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.End,
                 LineBreakMode = LineBreakMode.TailTruncation,
-                TextColor = Color.FromHex("#474747"),
+                TextColor = Xamarin.Forms.Color.FromHex("#474747"),
                 VerticalTextAlignment = TextAlignment.Start
             };
             Grid.SetRow(codeLabel, 1);
@@ -149,7 +143,7 @@ namespace TelroVo.Legal.Mobile.Views
                 LineBreakMode = LineBreakMode.TailTruncation,
                 Style = FindResource<Style>("WkItemCaseOverviewMedium11WhiteStyle"),
                 Text = Translate("IdentitySelector.Mobile.Office"),
-                TextColor = Color.Black,
+                TextColor = Xamarin.Forms.Color.Black,
                 VerticalTextAlignment = TextAlignment.Center
             };
 
@@ -158,7 +152,7 @@ namespace TelroVo.Legal.Mobile.Views
             var officeBadge = new Frame
             {
                 Padding = new Thickness(8, 0, 8, 0),
-                BackgroundColor = Color.FromHex("#EDEDED"),
+                BackgroundColor = Xamarin.Forms.Color.FromHex("#EDEDED"),
                 HeightRequest = 16,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.End,

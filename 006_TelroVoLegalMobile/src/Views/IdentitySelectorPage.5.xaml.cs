@@ -10,7 +10,7 @@ namespace TelroVo.Legal.Mobile.Views
         /// Builds the empty-state view shown when a search returns nothing. Whatever consumes this
         /// template decides when it appears.
         /// </summary>
-        protected override DataTemplate LoadDataTemplate()
+        protected DataTemplate LoadDataTemplate()
         {
             // The factory runs each time the template is instantiated, so every use gets its own
             // fresh layout and labels.

@@ -84,6 +84,8 @@ namespace TelroVo.Legal.Mobile.Views
                 list.SetBinding(WKSfListView.ItemsSourceProperty, new Binding("Identities"));
                 list.SetBinding(WKSfListView.RemainingItemsThresholdProperty, new Binding("RemainingItemsIdentitiesThreshold"));
                 list.SetBinding(WKSfListView.RemainingItemsThresholdReachedCommandProperty, new Binding("LoadMoreIdentitiesCommand"));
+                list.HeaderTemplate = list.FooterTemplate = new DataTemplate(() => new StackLayout { HeightRequest = 8 });
+                list.EmptyViewTemplate = root.LoadDataTemplate();
                 return list;
             }
         }

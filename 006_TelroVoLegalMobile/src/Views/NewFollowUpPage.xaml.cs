@@ -17,6 +17,7 @@ namespace TelroVo.Legal.Mobile.Views
         public NewFollowUpPage()
         {
             InitializeComponent();
+            FollowUpActionMenu.ItemTemplate = CreateContextualMenuItemTemplate();
         }
     }
 }

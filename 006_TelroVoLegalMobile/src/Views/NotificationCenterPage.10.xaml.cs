@@ -8,6 +8,8 @@ namespace TelroVo.Legal.Mobile.Views
 	{
 		private sealed partial class dp
 		{
+			internal object[] parentValues;
+
 			/// <summary>
 			/// Builds one header instance inside a fresh Grid that carries its own name scope, so
 			/// names registered by this template do not clash with the page's scope.

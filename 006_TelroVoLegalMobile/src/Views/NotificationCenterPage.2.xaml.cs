@@ -12,21 +12,20 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("NotificationCenter", typeof(NotificationCenterViewModel))]    
     public partial class NotificationCenterPage : WKContentPageBase
     {
-        private void InitializeComponent()
+        /// <summary>
+        /// Builds the page's content in code; the two item layouts that the XAML holds are its resources.
+        /// </summary>
+        private void InitializeContent()
         {
             PageRoot = this;
             Shell.SetNavBarHasShadow(this, false);
             Shell.SetNavBarIsVisible(this, false);
             Shell.SetTabBarIsVisible(this, false);
 
-            Resources.Add("EmptyItemTemplate", new DataTemplate(CreateEmptyItemTemplate));
-            Resources.Add("AppointmentHearingNotificationItemTemplate", new DataTemplate(CreateAppointmentHearingNotificationItemTemplate));
-            Resources.Add("TaskDeadlineNotificationItemTemplate", new DataTemplate(CreateTaskDeadlineNotificationItemTemplate));
-            Resources.Add("FollowUpNotificationItemTemplate", new DataTemplate(CreateFollowUpNotificationItemTemplate));
+            Resources.Add("EmptyItemTemplate", CreatePushNotAvailableTemplate());
+            Resources.Add("AppointmentHearingNotificationItemTemplate", new DataTemplate(LoadDataTemplate));
 
             var notificationDataTemplateSelector = new NotificationDataTemplateSelector
             {
@@ -48,9 +47,9 @@ namespace TelroVo.Legal.Mobile.Views
             });
             Resources.Add("NotificationItemStyle", notificationItemStyle);
 
-            Resources.Add("NotificationEmptyItemTemplate", new DataTemplate(CreateNotificationEmptyItemTemplate));
-            Resources.Add("NotificationHeaderItemTemplate", new DataTemplate(CreateNotificationHeaderItemTemplate));
-            Resources.Add("NotificationFooterItemTemplate", new DataTemplate(CreateNotificationFooterItemTemplate));
+            Resources.Add("NotificationEmptyItemTemplate", CreateNoDataTemplate());
+            Resources.Add("NotificationHeaderItemTemplate", new DataTemplate(new dp { parentValues = new object[] { this } }.LoadDataTemplate));
+            Resources.Add("NotificationFooterItemTemplate", CreateSpacerTemplate());
 
             var greaterThanZeroConverter = FindResource<IValueConverter>("GreaterThanZeroConverter");
 
@@ -298,7 +297,7 @@ namespace TelroVo.Legal.Mobile.Views
             {
                 HeightRequest = 50d,
                 SelectionMode = Xamarin.Forms.SelectionMode.Single,
-                ItemTemplate = new DataTemplate(CreateNotificationFilterItemTemplate),
+                ItemTemplate = CreateDescriptionTemplate(),
                 ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Horizontal)
                 {
                     HorizontalItemSpacing = 16d
@@ -348,17 +347,6 @@ namespace TelroVo.Legal.Mobile.Views
             rootGrid.Children.Add(loading);
 
             Content = rootGrid;
-        }
-
-        private T FindResource<T>(string key)
-        {
-            if (Resources.TryGetValue(key, out var value)
-                || (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value)))
-            {
-                return (T)value;
-            }
-
-            return default;
         }
 
         private static string Translate(string key)

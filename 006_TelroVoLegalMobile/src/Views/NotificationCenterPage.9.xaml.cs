@@ -19,7 +19,7 @@ namespace TelroVo.Legal.Mobile.Views
             return new DataTemplate(() =>
             {
                 var emptyItem = new NoDateEmptyItem();
-                emptyItem.SetValue(Layout.PaddingProperty, new Thickness(0, 20, 0, 0));
+                emptyItem.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 20, 0, 0));
                 // The path goes through BindingContext because the template's own context is not
                 // the page view model.
                 emptyItem.SetBinding(

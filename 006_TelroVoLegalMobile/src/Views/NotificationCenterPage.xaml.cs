@@ -20,6 +20,7 @@ namespace TelroVo.Legal.Mobile.Views
             // InitializeComponent builds the layout compiled from the XAML file; named elements
             // stay null until it runs, so any code touching them must come after this call.
             InitializeComponent();
+            InitializeContent();
         }
     }
 }

@@ -44,29 +44,5 @@ namespace TelroVo.Legal.Mobile.Views
         }
 
         #endregion
-
-        private DataTemplate LoadDataTemplate()
-        {
-            var template = new DataTemplate(() =>
-            {
-                var identityMembersGroupCardView = new Controls.IdentityMembersGroupCardView();
-
-                identityMembersGroupCardView.SetBinding(Controls.IdentityMembersGroupCardView.NameProperty,
-                        $"{nameof(Models.IdentityMembersEntity.Name)}");
-                identityMembersGroupCardView.SetBinding(TouchEffect.CommandProperty,
-                    new Binding(path: $"{nameof(BindingContext)}.{nameof(OfficeMemberSelectorViewModel.SelectedItemCommand)}", source: identitySelectorPage));
-                identityMembersGroupCardView.SetBinding(TouchEffect.CommandParameterProperty,
-                    new Binding("."));
-
-                // Settings Style
-                identityMembersGroupCardView.Style = (Style)(this.Resources.TryGetValue("IdentityMembersGroupSelector10Style", out var style)
-                    ? style
-                    : Application.Current.Resources["IdentityMembersGroupSelector10Style"]);
-
-                return identityMembersGroupCardView;
-            });
-
-            return template;
-        }
     }
 }

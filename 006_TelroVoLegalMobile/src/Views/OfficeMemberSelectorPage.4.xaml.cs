@@ -89,7 +89,7 @@ namespace TelroVo.Legal.Mobile.Views
             // Both lists sit in row 1 and overlap. Only their visibility bindings decide which one
             // is shown.
             Grid.SetRow(officeMembersList, 1);
-            officeMembersList.SetValue(Layout.PaddingProperty, new Thickness(16d, 0d, 26d, 0d));
+            officeMembersList.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(16d, 0d, 26d, 0d));
             officeMembersList.SetDynamicResource(WKSfListView.CustomStyleProperty, "IdentityItemStyle");
             officeMembersList.SetBinding(WKSfListView.IsBusyProperty, "IsBusyOfficeMembers");
             officeMembersList.SetBinding(WKSfListView.ItemsSourceProperty, "OfficeMembers");
@@ -98,8 +98,8 @@ namespace TelroVo.Legal.Mobile.Views
             officeMembersList.SetBinding(WKSfListView.RemainingItemsThresholdProperty, "RemainingItemsOfficeMembersThreshold");
             officeMembersList.SetBinding(WKSfListView.RemainingItemsThresholdReachedCommandProperty, "LoadMoreOfficeMembersCommand");
             // Header and empty view are built on demand by their own factories for each list.
-            officeMembersList.SetValue(WKSfListView.HeaderTemplateProperty, new DataTemplate(LoadOfficeMembersHeaderTemplate));
-            officeMembersList.SetValue(WKSfListView.EmptyViewTemplateProperty, new DataTemplate(LoadOfficeMembersEmptyViewTemplate));
+            officeMembersList.SetValue(WKSfListView.HeaderTemplateProperty, CreateSpacerTemplate());
+            officeMembersList.SetValue(WKSfListView.EmptyViewTemplateProperty, new DataTemplate(LoadDataTemplate));
             var officeMembersVisibility = new MultiBinding
             {
                 Converter = new VariableMultiValueConverter { ConditionType = MultiBindingCondition.All }
@@ -110,14 +110,14 @@ namespace TelroVo.Legal.Mobile.Views
 
             var identityGroupsList = new WKSfListView();
             Grid.SetRow(identityGroupsList, 1);
-            identityGroupsList.SetValue(Layout.PaddingProperty, new Thickness(16d, 0d, 26d, 0d));
+            identityGroupsList.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(16d, 0d, 26d, 0d));
             identityGroupsList.SetDynamicResource(WKSfListView.CustomStyleProperty, "IdentityGroupsItemStyle");
             identityGroupsList.SetBinding(WKSfListView.IsBusyProperty, "IsBusyIdentityGroups");
             identityGroupsList.SetBinding(WKSfListView.ItemsSourceProperty, "IdentityGroups");
             identityGroupsList.SetBinding(WKSfListView.RemainingItemsThresholdProperty, "RemainingItemsIdentityGroupsThreshold");
             identityGroupsList.SetBinding(WKSfListView.RemainingItemsThresholdReachedCommandProperty, "LoadMoreIdentityGroupsCommand");
-            identityGroupsList.SetValue(WKSfListView.HeaderTemplateProperty, new DataTemplate(LoadIdentityGroupsHeaderTemplate));
-            identityGroupsList.SetValue(WKSfListView.EmptyViewTemplateProperty, new DataTemplate(LoadIdentityGroupsEmptyViewTemplate));
+            identityGroupsList.SetValue(WKSfListView.HeaderTemplateProperty, CreateSpacerTemplate());
+            identityGroupsList.SetValue(WKSfListView.EmptyViewTemplateProperty, new DataTemplate(LoadDataTemplate));
             var identityGroupsVisibility = new MultiBinding
             {
                 Converter = new VariableMultiValueConverter { ConditionType = MultiBindingCondition.All }

@@ -33,9 +33,9 @@ namespace TelroVo.Legal.Mobile.Views
                 new Label
                 {
                     FontSize = 70,
-                    Style = (Style)Application.Current.Resources["WkSymbolLabelStyle"],
+                    Style = (Style)Xamarin.Forms.Application.Current.Resources["WkSymbolLabelStyle"],
                     HorizontalTextAlignment = TextAlignment.Center,
-                    TextColor = (Color)Application.Current.Resources["WkGray4"],
+                    TextColor = (Color)Xamarin.Forms.Application.Current.Resources["WkGray4"],
                     Text = "\uEB88"
                 };
 
@@ -50,7 +50,7 @@ namespace TelroVo.Legal.Mobile.Views
                     FontSize = 20,
                     HorizontalTextAlignment = TextAlignment.Center,
                     Text = "General.Search.NoResultsFound".Translate(),
-                    TextColor = (Color)Application.Current.Resources["WkDarkGray"],
+                    TextColor = (Color)Xamarin.Forms.Application.Current.Resources["WkDarkGray"],
                 });
 
             layout.Children.Add(
@@ -60,7 +60,7 @@ namespace TelroVo.Legal.Mobile.Views
                     FontSize = 14,
                     HorizontalTextAlignment = TextAlignment.Center,
                     Text = "General.Search.TryAdjustingSearch".Translate(),
-                    TextColor = (Color)Application.Current.Resources["WkBlack"],
+                    TextColor = (Color)Xamarin.Forms.Application.Current.Resources["WkBlack"],
                 });
 
             return layout;
@@ -69,5 +69,28 @@ namespace TelroVo.Legal.Mobile.Views
             #endregion
         }
 
+        private DataTemplate LoadGroupDataTemplate()
+        {
+            var template = new DataTemplate(() =>
+            {
+                var identityMembersGroupCardView = new Controls.IdentityMembersGroupCardView();
+
+                identityMembersGroupCardView.SetBinding(Controls.IdentityMembersGroupCardView.NameProperty,
+                        $"{nameof(Models.IdentityGroup.Name)}");
+                identityMembersGroupCardView.SetBinding(TouchEffect.CommandProperty,
+                    new Binding(path: $"{nameof(BindingContext)}.{nameof(OfficeMemberSelectorViewModel.SelectedItemCommand)}", source: identitySelectorPage));
+                identityMembersGroupCardView.SetBinding(TouchEffect.CommandParameterProperty,
+                    new Binding("."));
+
+                // Settings Style
+                identityMembersGroupCardView.Style = (Style)(this.Resources.TryGetValue("IdentityMembersGroupSelector10Style", out var style)
+                    ? style
+                    : Xamarin.Forms.Application.Current.Resources["IdentityMembersGroupSelector10Style"]);
+
+                return identityMembersGroupCardView;
+            });
+
+            return template;
+        }
     }
 }

@@ -12,6 +12,10 @@ namespace TelroVo.Legal.Mobile.Views
         public TaskFormPage()
         {
             InitializeComponent();
+            // The linked tasks' rows and empty state are the views built in code (TaskItemTemplate,
+            // CreateTasksDeadlinesEmptyStateTemplate).
+            BindableLayout.SetItemTemplate(LinkedTasksList, new DataTemplate(new TaskItemTemplate().LoadDataTemplate));
+            BindableLayout.SetEmptyViewTemplate(LinkedTasksList, CreateTasksDeadlinesEmptyStateTemplate());
         }
 
         protected override bool OnBackButtonPressed()

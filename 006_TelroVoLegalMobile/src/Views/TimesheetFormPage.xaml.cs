@@ -20,6 +20,7 @@ namespace TelroVo.Legal.Mobile.Views
             // InitializeComponent builds the XAML-compiled controls, so it must run before any
             // named element is used.
             InitializeComponent();
+            AddMenu.ItemTemplate = CreateAddMenuItemTemplate();
         }
 
         #region PROTECTED METHODS

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlFilePath("Views/TimesheetPage.xaml")]
     public partial class TimesheetPage : WKContentPageBase
     {
         private const string FinancialDataClaim = "TimesheeetViewFinancialData";

@@ -50,7 +50,7 @@ namespace TelroVo.Legal.Mobile.Views
                 },
                 Bindings =
                 {
-                    new Binding(TimesheetsTotalCountPath, converter: (IValueConverter)LookupStaticResource("GreaterThanZeroConverter"))
+                    new Binding(TimesheetsTotalCountPath, converter: (IValueConverter)LookupStaticResource("GreaterThanZeroConverter"), source: PageRoot)
                 }
             });
 

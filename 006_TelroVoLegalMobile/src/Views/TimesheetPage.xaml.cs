@@ -18,6 +18,8 @@ namespace TelroVo.Legal.Mobile.Views
         public TimesheetPage()
         {
             InitializeComponent();
+            timesheetsList.ItemTemplate = new DataTemplate(CreateTimesheetItemView);
+            timesheetsList.Header = CreateTimesheetsHeaderTemplate();
         }
 
         #endregion

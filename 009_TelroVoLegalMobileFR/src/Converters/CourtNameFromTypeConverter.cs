@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Core.Mobile.Abstractions.ServiceHost;
+using TelroVo.Core.Mobile.Abstractions;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.FR.Converters
@@ -15,7 +15,7 @@ namespace TelroVo.Legal.Mobile.FR.Converters
 
 		public CourtNameFromTypeConverter()
 		{
-			this.translationService = Services.Resolve<ITranslationService>();
+			this.translationService = ServiceHost.Services.Resolve<ITranslationService>();
 		}
 
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)

@@ -54,7 +54,7 @@ namespace TelroVo.Legal.Mobile.FR.ViewModels
 				if (!string.IsNullOrEmpty(caseDetails.CourtCase.CourtName) ||
 					!string.IsNullOrEmpty(caseDetails.CourtCase.CourtCaseNumber) ||
 					!string.IsNullOrEmpty(caseDetails.CourtCase.ChamberEmail) ||
-					!caseDetails.CourtCase.CourtType.Equals(CourtType.None))
+					!caseDetails.CourtCase.CourtType.Equals(CourtType.Undefined))
 				{
 					return true;
 				}

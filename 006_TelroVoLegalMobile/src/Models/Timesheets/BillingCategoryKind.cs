@@ -7,6 +7,9 @@ namespace TelroVo.Legal.Mobile.Models.Timesheets
     {
         UnitBased = 1,
         Flat = 2,
-        TimeBased = 3
+        TimeBased = 3,
+        // The categories the app's quantity label converter names.
+        Quantity,
+        Active
     }
 }

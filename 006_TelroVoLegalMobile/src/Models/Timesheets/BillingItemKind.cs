@@ -9,6 +9,12 @@ namespace TelroVo.Legal.Mobile.Models.Timesheets
         Expense = 2,
         Disbursement = 3,
         Provision = 4,
-        Deposit = 5
+        Deposit = 5,
+        // The kinds the app's billing item icon converters name.
+        Amount,
+        Quantity,
+        Activity,
+        Cost,
+        Hours
     }
 }

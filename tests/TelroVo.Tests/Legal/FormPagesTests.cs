@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using TelroVo.Core.Mobile.Abstractions;
+using TelroVo.Core.Mobile.Abstractions.ViewModels;
+using TelroVo.Legal.Mobile.Models.Calendar;
+using TelroVo.Legal.Mobile.Models.NavigationParameters;
+using TelroVo.Legal.Mobile.ViewModels;
+using Xunit;
+
+namespace TelroVo.Tests
+{
+    /// <summary>
+    /// The rules that AppointmentHearingFormPage and TaskFormPage bind: each form is opened on a
+    /// stored item, as the calendar and the case pages open them, and edited through its fields.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class FormPagesTests
+    {
+        private static readonly DateTime Start = new DateTime(2026, 3, 5, 10, 0, 0);
+
+        public FormPagesTests() => AppFixture.Server.Reset();
+
+        private static async Task EnterAsync(WKViewModelBase form, object parameter)
+        {
+            form.OnEntered(parameter);
+            for (var i = 0; i < 100 && form.IsBusy; i++)
+            {
+                await Task.Delay(20);
+            }
+            await Task.Delay(20);
+        }
+
+        private static async Task<AppointmentHearingFormViewModel> OpenAppointmentAsync(string owner = "{\"id\":3}")
+        {
+            AppFixture.Server.Answer("POST CalendarModule/AppointmentForm_InitializeAppointmentForm",
+                "{\"success\":true,\"result\":{\"appointment\":{\"id\":5,\"type\":1,\"subject\":\"Hearing\",\"startDate\":\"2026-03-05T10:00:00\"," +
+                "\"endDate\":\"2026-03-05T11:00:00\",\"allDay\":false,\"reminder\":0,\"idColor\":1,\"participants\":[]}," +
+                $"\"appointmentOwner\":{owner},\"activiyTypes\":[{{\"id\":1,\"type\":{{\"id\":1,\"description\":\"Hearing\"}}}}],\"availableColors\":[{{\"id\":1,\"hex\":\"#FF0000\"}}]}}}}");
+            AppFixture.Server.Answer("PUT CalendarModule/AppointmentForm_Update", "{\"success\":true}");
+            var form = ServiceHost.Services.Resolve<AppointmentHearingFormViewModel>();
+            await EnterAsync(form, new AppointmentHearingNavigationParameters(WKCalendarCategory.Hearing, appointmentId: 5));
+            return form;
+        }
+
+        private static bool Updated(string route) => AppFixture.Server.Requests.Any(r => r.Request.RequestUri.AbsolutePath.EndsWith(route));
+
+        [Fact]
+        public async Task AppointmentFormRefusesAnEndBeforeTheStart()
+        {
+            var form = await OpenAppointmentAsync();
+
+            form.EndTimeOnly.Value = Start.AddHours(-1);
+            await Task.Delay(100);
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.False(form.EndTimeOnly.IsValid);
+            Assert.Contains("General.ErrorValidationEndTimeBeforeStartTime {0}", form.EndTimeOnly.Errors);
+            Assert.False(Updated("AppointmentForm_Update"));
+
+            form.EndTimeOnly.Value = Start.AddHours(2);
+            await Task.Delay(100);
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.True(form.EndTimeOnly.IsValid);
+            Assert.True(Updated("AppointmentForm_Update"));
+        }
+
+        [Fact]
+        public async Task AppointmentFormRefusesAnEndMoreThanThirtyDaysAfterTheStart()
+        {
+            var form = await OpenAppointmentAsync();
+
+            form.EndDateOnly.Value = Start.AddDays(31);
+            await Task.Delay(100);
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.False(form.EndDateOnly.IsValid);
+            Assert.False(Updated("AppointmentForm_Update"));
+        }
+
+        [Fact]
+        public async Task AppointmentFormNeedsAnOwner()
+        {
+            var form = await OpenAppointmentAsync(owner: "null");
+
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.Equal("General.MandatoryField {0}", form.ErrorOwnerMessage);
+            Assert.False(Updated("AppointmentForm_Update"));
+        }
+
+        [Fact]
+        public async Task AllDaySpansTheWholeDaysOfTheAppointment()
+        {
+            var form = await OpenAppointmentAsync();
+
+            form.AllDay = true;
+            await Task.Delay(100);
+
+            Assert.Equal(new DateTime(2026, 3, 5, 0, 0, 0), form.StartDateOnly.Value);
+            Assert.Equal(new DateTime(2026, 3, 5, 23, 59, 59), form.EndDateOnly.Value);
+            Assert.Equal(form.EndDateOnly.Value, form.EndTimeOnly.Value);
+        }
+
+        private static async Task<TaskFormViewModel> OpenTaskAsync(WKCalendarCategory category, string owner = "{\"id\":3}")
+        {
+            AppFixture.Server.Answer("POST TaskModule/TaskForm_InitializeTaskForm",
+                "{\"success\":true,\"result\":{\"task\":{\"id\":8,\"type\":{\"id\":1,\"description\":\"Filing\"},\"subject\":\"Filing\",\"dueDate\":\"2026-03-20T00:00:00\"," +
+                "\"reminder\":0,\"taskStatusID\":1,\"linkedTasks\":[{\"id\":9,\"reminder\":3,\"dueDate\":\"2026-03-17T00:00:00\"}]}," +
+                $"\"taskOwner\":{owner},\"activiyTypes\":[{{\"id\":1,\"type\":{{\"id\":1,\"description\":\"Filing\"}}}}],\"availableColors\":[{{\"id\":1,\"hex\":\"#FF0000\"}}]," +
+                "\"taskStatuses\":[{\"id\":1,\"name\":\"Open\"},{\"id\":12,\"name\":\"Deferred\"},{\"id\":13,\"name\":\"Completed\"}],\"taskPriorities\":[]}}");
+            AppFixture.Server.Answer("PUT TaskModule/TaskForm_Update", "{\"success\":true}");
+            var form = ServiceHost.Services.Resolve<TaskFormViewModel>();
+            await EnterAsync(form, new TasksNavigationParameters(category, taskId: 8));
+            return form;
+        }
+
+        [Fact]
+        public async Task TaskFormNeedsAnOwnerAndADeadlineACase()
+        {
+            var task = await OpenTaskAsync(WKCalendarCategory.Task, owner: "null");
+            await task.SaveCommand.ExecuteAsync(null);
+
+            Assert.Equal("General.MandatoryField {0}", task.ErrorOwnerMessage);
+            Assert.True(string.IsNullOrEmpty(task.ErrorCaseMessage));
+
+            var deadline = await OpenTaskAsync(WKCalendarCategory.Deadline);
+            await deadline.SaveCommand.ExecuteAsync(null);
+
+            Assert.True(string.IsNullOrEmpty(deadline.ErrorOwnerMessage));
+            Assert.Equal("General.MandatoryField {0}", deadline.ErrorCaseMessage);
+            Assert.False(Updated("TaskForm_Update"));
+        }
+
+        [Fact]
+        public async Task DeferredOrCompletedTaskNeedsItsDate()
+        {
+            var form = await OpenTaskAsync(WKCalendarCategory.Task);
+            form.FulfilmentDate.Value = null;
+
+            form.SelectedStatus = form.TaskStatuses.Single(s => s.Id == 13);
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.True(form.IsDateStatusVisibile);
+            Assert.Equal("Task.CompletionDate {0}", form.LabelDateStatus);
+            Assert.False(form.FulfilmentDate.IsValid);
+            Assert.False(Updated("TaskForm_Update"));
+
+            form.SelectedStatus = form.TaskStatuses.Single(s => s.Id == 1);
+
+            Assert.False(form.IsDateStatusVisibile);
+            Assert.True(form.FulfilmentDate.Validate());
+        }
+
+        [Fact]
+        public async Task DeadlineLinkedTasksFollowItsDueDate()
+        {
+            var form = await OpenTaskAsync(WKCalendarCategory.Deadline);
+
+            form.DueDate.Value = new DateTime(2026, 4, 10);
+
+            Assert.Equal(new DateTime(2026, 4, 7), form.LinkedTasks.Single().DueDate);
+        }
+    }
+}
