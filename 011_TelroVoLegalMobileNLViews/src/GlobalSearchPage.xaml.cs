@@ -1,5 +1,6 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Legal.Mobile.Views;
+using Global = TelroVo.Legal.Mobile.Features;
 
 namespace TelroVo.Legal.Mobile.NL.Views
 {

@@ -1,5 +1,4 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
-using TelroVo.Core.Mobile.Abstractions.Interfaces.Services;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.NL.Views

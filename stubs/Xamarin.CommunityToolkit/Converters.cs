@@ -86,9 +86,14 @@ namespace Xamarin.CommunityToolkit.Converters
     }
 
     /// <summary>True when the bound bool values meet the condition: all, any, none, or a count of them.</summary>
-    public class VariableMultiValueConverter : IMultiValueConverter
+    public class VariableMultiValueConverter : IMultiValueConverter, Xamarin.Forms.Xaml.IMarkupExtension<IMultiValueConverter>
     {
         public MultiBindingCondition ConditionType { get; set; }
+
+        /// <summary>Compiled XAML takes the converter as a markup extension that gives itself.</summary>
+        public IMultiValueConverter ProvideValue(IServiceProvider serviceProvider) => this;
+
+        object Xamarin.Forms.Xaml.IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => this;
 
         public int Count { get; set; }
 

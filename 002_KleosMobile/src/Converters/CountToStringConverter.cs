@@ -37,9 +37,13 @@ namespace Kleos.Mobile.Converters
 			return string.Format(this.translationService.GetString(messageKey), count);
 		}
 
+		/// <summary>
+		/// The text can't be read back into a count: a two-way property (the list headers) leaves its
+		/// source as it is.
+		/// </summary>
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			throw new NotImplementedException();
+			return Binding.DoNothing;
 		}
 	}
 }

@@ -66,9 +66,13 @@ namespace Kleos.Mobile.Converters
             return value;
         }
 
+        /// <summary>
+        /// The text can't be read back into a date: a two-way property (the case details cards)
+        /// leaves its source as it is.
+        /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return Binding.DoNothing;
         }
     }
 }

@@ -1,9 +1,11 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     [WKView("Case", typeof(CaseViewModel))]
     public partial class CasePage : TelroVo.Core.Mobile.Abstractions.Views.WKContentPageBase
     {

@@ -4,6 +4,8 @@ namespace TelroVo.Legal.Mobile.ES.Views {
     
     public partial class CaseDetailsPage : global::TelroVo.Legal.Mobile.Views.CaseDetailsPage {
         private sealed partial class CourtInfoDataTemplate {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 global::Xamarin.Forms.Xaml.ReferenceExtension nameReferenceExtension1 = new global::Xamarin.Forms.Xaml.ReferenceExtension();
                 global::Xamarin.Forms.Xaml.BindingExtension bindingExtension_BindingContext_Source1 = new global::Xamarin.Forms.Xaml.BindingExtension();

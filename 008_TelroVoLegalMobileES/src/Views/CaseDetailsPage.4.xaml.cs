@@ -10,7 +10,7 @@ namespace TelroVo.Legal.Mobile.ES.Views
         /// Builds the row template for related cases; each item's BindingContext is one case, and
         /// page-level commands are reached through PageRoot rather than the item.
         /// </summary>
-        protected override DataTemplate LoadDataTemplate()
+        private DataTemplate LoadSubCaseItemTemplate()
         {
             return new DataTemplate(() =>
             {
@@ -68,7 +68,7 @@ namespace TelroVo.Legal.Mobile.ES.Views
                 // The command is bound to the page's BindingContext through PageRoot because the
                 // row's own BindingContext is the case, while the parameter binds to that case
                 // itself.
-                bodyLayout.SetBinding(TouchEffect.CommandProperty, new Binding("BindingContext.GotoOverviewCommand", source: PageRoot));
+                bodyLayout.SetBinding(TouchEffect.CommandProperty, new Binding("BindingContext.GotoOverviewCommand", source: FindByName("PageRoot")));
                 bodyLayout.SetBinding(TouchEffect.CommandParameterProperty, new Binding("."));
 
                 Label titleLabel = new Label()
@@ -121,7 +121,7 @@ namespace TelroVo.Legal.Mobile.ES.Views
                 Grid.SetColumn(menuButton, 2);
                 // Like the body tap, the menu command comes from the page and receives the tapped
                 // case as its parameter.
-                menuButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.OpenMenuCommand", source: PageRoot));
+                menuButton.SetBinding(SfButton.CommandProperty, new Binding("BindingContext.OpenMenuCommand", source: FindByName("PageRoot")));
                 menuButton.SetBinding(SfButton.CommandParameterProperty, new Binding("."));
                 rowGrid.Children.Add(menuButton);
 

@@ -26,13 +26,15 @@ namespace TelroVo.Legal.Mobile.ES.Views
         private void InitializeComponent()
         {
             @this = this;
+            // The court info template finds the page by this name.
+            global::Xamarin.Forms.Internals.NameScope.GetNameScope(this).RegisterName("this", this);
 
             Shell.SetNavBarHasShadow(this, false);
             Shell.SetNavBarIsVisible(this, false);
             Shell.SetTabBarIsVisible(this, false);
 
-            Resources.Add("SpainCaseDetailsCourtInfoCardViewItemTemplate", new ControlTemplate(LoadCourtInfoCardViewItemTemplate));
-            Resources.Add("SpainSubCaseItemTemplate", new DataTemplate(LoadSubCaseItemTemplate));
+            Resources.Add("SpainCaseDetailsCourtInfoCardViewItemTemplate", new ControlTemplate(new CourtInfoDataTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
+            Resources.Add("SpainSubCaseItemTemplate", LoadSubCaseItemTemplate());
         }
     }
 }

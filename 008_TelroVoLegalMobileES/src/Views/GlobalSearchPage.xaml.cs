@@ -7,6 +7,7 @@ using TelroVo.Legal.Mobile.Resources;
 using TelroVo.Legal.Mobile.Views;
 using TelroVo.Legal.Mobile.ES.Models;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
+using LS = TelroVo.Legal.Mobile.Features;
 
 namespace TelroVo.Legal.Mobile.ES.Views
 {

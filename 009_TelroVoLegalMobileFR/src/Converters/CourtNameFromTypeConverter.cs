@@ -41,11 +41,11 @@ namespace TelroVo.Legal.Mobile.FR.Converters
 		}
 
 		/// <summary>
-		/// One-way only.
+		/// One-way only: a two-way property (the card's Description) leaves its source as it is.
 		/// </summary>
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			throw new NotSupportedException();
+			return Binding.DoNothing;
 		}
 	}
 }

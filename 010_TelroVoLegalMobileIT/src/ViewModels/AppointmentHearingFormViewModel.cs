@@ -400,7 +400,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
             }
         }
 
@@ -462,7 +462,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
                 }
                 else
                 {
-                    this.CaseComboBoxSelection.Selected = (Case)initializeAppointmentIT.AppointmentCase;
+                    this.CaseComboBoxSelection.Selected = (Models.Case)initializeAppointmentIT.AppointmentCase;
                     this.OwnerComboBoxSelection.OfficeMember = initializeAppointmentIT.AppointmentOwner;
                     // An unknown stored type falls back to the first available type.
                     this.SelectedType.Value = this.Types.FirstOrDefault(it => it.Id == this.initializeAppointmentIT.Appointment.Type) ?? this.Types.First();
@@ -509,7 +509,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
             }
         }
 
@@ -569,7 +569,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
                             return true;
                         }
 
-                        await this.ShowErrorAsync(!string.IsNullOrWhiteSpace(result.Error?.Message) ? result.Error?.Message : this.TranslationService.GetString("Appointment.GenericSaveError"), this.TranslationService.GetString("Generic.Warning"), logException: false);
+                        await this.ShowErrorAsync(!string.IsNullOrWhiteSpace(result.Error?.Message) ? result.Error?.Message : this.TranslationService.GetString("Appointment.GenericSaveError"), this.TranslationService.GetString("Generic.Warning"));
                         // After a failed update the fields are turned back to local time, so a
                         // retry does not convert values that are already in server time a second
                         // time.
@@ -605,12 +605,12 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
                     return true;
                 }
 
-                await this.ShowErrorAsync(!string.IsNullOrWhiteSpace(response.Error?.Message) ? response.Error?.Message : this.TranslationService.GetString("Appointment.GenericSaveError"), this.TranslationService.GetString("Generic.Warning"), logException: false);
+                await this.ShowErrorAsync(!string.IsNullOrWhiteSpace(response.Error?.Message) ? response.Error?.Message : this.TranslationService.GetString("Appointment.GenericSaveError"), this.TranslationService.GetString("Generic.Warning"));
                 return false;
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
                 return false;
             }
             finally
@@ -638,7 +638,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
             }
 
             return false;
@@ -662,7 +662,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
             }
 
             return false;
@@ -699,7 +699,7 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
             }
             catch (Exception ex)
             {
-                await this.ShowErrorAsync(ex, logException: false);
+                await this.ShowErrorAsync(ex);
             }
         }
         #endregion

@@ -23,15 +23,4 @@ namespace TelroVo.Legal.Mobile.IT.Views
             return saveTask != null && saveTask.IsSuccess;
         }
     }
-
-
-    [WKView("Calendar", null)]
-    public partial class CalendarPage : Legal.Mobile.Views.CalendarPage
-    {
-        public CalendarPage()
-        {
-            InitializeComponent();
-        }
-
-    }
 }

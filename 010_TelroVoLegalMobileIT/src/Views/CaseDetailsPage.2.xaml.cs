@@ -10,16 +10,12 @@ using Xamarin.Forms.Xaml;
 
 namespace TelroVo.Legal.Mobile.IT.Views
 {
-    [WKView("CaseDetails", null)]
     public partial class CaseDetailsPage : TelroVo.Legal.Mobile.Views.CaseDetailsPage
     {
-        public CaseDetailsPage()
-        {
-            InitializeComponent();
-        }
-
         private sealed partial class CourtInfoTemplate
         {
+            internal object[] parentValues;
+
             private const string ValueLabelStyleKey = "WkDetailsGeneralValueRegular14BlackStyle";
 
             internal object LoadDataTemplate()

@@ -2,7 +2,6 @@ using TelroVo.Core.Mobile.Abstractions.Annotations;
 
 namespace TelroVo.Legal.Mobile.IT.Views
 {
-    [WKView("CaseDetails", null)]
     public partial class CaseDetailsPage : TelroVo.Legal.Mobile.Views.CaseDetailsPage
     {
         /// <summary>

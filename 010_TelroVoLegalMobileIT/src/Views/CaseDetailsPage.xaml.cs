@@ -16,4 +16,14 @@ public partial class CaseDetailsPage : TelroVo.Legal.Mobile.Views.CaseDetailsPag
 		ReplaceStyle(StyleService.For("SubCaseItemStyle"), "ItalianSubCaseItemTemplate");
 		ReplaceStyle(StyleService.For("CaseDetailsCourtInfoCardViewStyle"), "ItalianCaseDetailsCourtInfoCardViewItemTemplate");
 	}
+
+	/// <summary>
+	/// The page's templates, built by its pieces; the sub-case template finds the page as "this".
+	/// </summary>
+	private void InitializeComponent()
+	{
+		Xamarin.Forms.Internals.NameScope.GetNameScope(this).RegisterName("this", this);
+		Resources.Add("ItalianSubCaseItemTemplate", new DataTemplate(LoadDataTemplate));
+		Resources.Add("ItalianCaseDetailsCourtInfoCardViewItemTemplate", new ControlTemplate(new CourtInfoTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
+	}
 }

@@ -1,6 +1,5 @@
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
-using TelroVo.Core.Mobile.Abstractions.Service;
 using Xamarin.Forms;
 
 namespace TelroVo.Legal.Mobile.IT.Views

@@ -48,7 +48,7 @@ namespace TelroVo.Tests.App
 
         // Run off the test's synchronization context, as the phone's main thread has none of the
         // test runner's: Forms.Init takes the caller's context as the main thread.
-        private static Kleos.Mobile.App Start() => Task.Run(() =>
+        internal static Kleos.Mobile.App Start() => Task.Run(() =>
         {
             Preferences.Set("AccessToken", default(string));
             Forms.Init();
