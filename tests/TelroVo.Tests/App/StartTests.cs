@@ -47,8 +47,9 @@ namespace TelroVo.Tests.App
         }
 
         // Run off the test's synchronization context, as the phone's main thread has none of the
-        // test runner's: Forms.Init takes the caller's context as the main thread.
-        internal static Kleos.Mobile.App Start() => Task.Run(() =>
+        // test runner's: Forms.Init takes the caller's context as the main thread. Awaited, not waited
+        // for, so that the start is never run inline on the test's thread.
+        internal static Task<Kleos.Mobile.App> Start() => Task.Run(() =>
         {
             Preferences.Set("AccessToken", default(string));
             Forms.Init();
@@ -60,17 +61,17 @@ namespace TelroVo.Tests.App
             var app = new Kleos.Mobile.App();
             app.SendStart();
             return app;
-        }).GetAwaiter().GetResult();
+        });
 
         [Fact]
         public async Task TheFirstPageIsTheLoginPageShowingTheSignInServer()
         {
-            var app = Start();
+            var app = await Start();
 
             var shell = Assert.IsType<AppShell>(app.MainPage);
             Assert.Equal("//login", shell.CurrentState.Location.OriginalString);
             var content = (IShellContentController)shell.CurrentItem.CurrentItem.CurrentItem;
-            var page = Assert.IsType<LoginPage>(Task.Run(content.GetOrCreateContent).Result);
+            var page = Assert.IsType<LoginPage>(await Task.Run(content.GetOrCreateContent));
             Assert.IsType<LoginViewModel>(page.BindingContext);
             Assert.Contains("general", CrossFirebasePushNotification.Current.SubscribedTopics);
 
@@ -84,9 +85,9 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public void ErrorsAreLoggedToAppCenter()
+        public async Task ErrorsAreLoggedToAppCenter()
         {
-            Start();
+            await Start();
 
             var logger = ServiceHost.SystemServices.GetRequiredService<ILoggerFactory>().CreateLogger("Start");
             logger.LogError("Start failed {Code}", 42);
