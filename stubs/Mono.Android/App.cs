@@ -17,6 +17,8 @@ namespace Android.App
 
         public bool IsFinishing { get; private set; }
 
+        public Application Application => Android.App.Application.Context as Application;
+
         protected internal virtual void OnCreate(Bundle savedInstanceState)
         {
         }

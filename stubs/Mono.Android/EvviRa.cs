@@ -83,6 +83,16 @@ namespace EvviRa.Configuration.Activity
 
 namespace EvviRa.UI
 {
+    /// <summary>The viewer activity: the phone stand-in shows the documents and configuration its intent gives it.</summary>
+    public class PdfActivity : AndroidX.AppCompat.App.AppCompatActivity
+    {
+        protected internal override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            System.Console.WriteLine($"[pdf viewer] {Intent?.Extras}");
+        }
+    }
+
     /// <summary>The intent that starts the viewer activity on documents.</summary>
     public sealed class PdfActivityIntentBuilder : Java.Lang.Object
     {

@@ -19,14 +19,14 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : AndroidX.AppCompat.App.AppCompatActivity
     {
-        private Application application;
+        private Xamarin.Forms.Application application;
         private Page shownPage;
         private bool paused;
 
-        protected void LoadApplication(Application application)
+        protected void LoadApplication(Xamarin.Forms.Application application)
         {
             this.application = application;
-            Application.Current = application;
+            Xamarin.Forms.Application.Current = application;
             application.PropertyChanged += OnApplicationPropertyChanged;
             application.SendStart();
             ShowMainPage();
@@ -51,7 +51,7 @@ namespace Xamarin.Forms.Platform.Android
 
         private void OnApplicationPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Application.MainPage))
+            if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage))
             {
                 ShowMainPage();
             }

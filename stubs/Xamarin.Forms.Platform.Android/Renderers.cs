@@ -91,11 +91,22 @@ namespace Xamarin.Forms.Platform.Android
     {
     }
 
+    public interface IShellContext
+    {
+    }
+
+    public class ShellItemRenderer : IShellItemRenderer
+    {
+        public ShellItemRenderer(IShellContext shellContext)
+        {
+        }
+    }
+
     /// <summary>
     /// The shell's renderer. The headless device shows the shell's current page itself
     /// (Headless.Children), so it asks for no item renderer or bottom bar tracker: the base gives none.
     /// </summary>
-    public class ShellRenderer
+    public class ShellRenderer : IShellContext
     {
         public ShellRenderer(Context context)
         {

@@ -196,7 +196,7 @@ namespace Kleos.Mobile.Droid.Services
         {
             // From API 26 this value differs per signing key and user, and it changes after a
             // factory reset.
-            string id = Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Settings.Secure.AndroidId);
+            string id = Android.Provider.Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
             return id;
         }
 
