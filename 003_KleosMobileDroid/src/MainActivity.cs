@@ -12,7 +12,7 @@ namespace Kleos.Mobile.Droid
     /// Runs the app, started by SplashActivity: Forms and the app's host are set up with the
     /// platform's services before the app is loaded.
     /// </summary>
-    [Activity(ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [Activity(LaunchMode = LaunchMode.SingleTask, ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     public class MainActivity : FormsAppCompatActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)

@@ -78,6 +78,8 @@ namespace Android.App
 
         public ScreenOrientation ScreenOrientation { get; set; }
 
+        public LaunchMode LaunchMode { get; set; }
+
         public ConfigChanges ConfigurationChanges { get; set; }
     }
 

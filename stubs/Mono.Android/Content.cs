@@ -198,6 +198,13 @@ namespace Android.Content.PM
         Portrait = 1,
     }
 
+    public enum LaunchMode
+    {
+        Multiple = 0,
+        SingleTop = 1,
+        SingleTask = 2,
+    }
+
     [Flags]
     public enum ConfigChanges
     {

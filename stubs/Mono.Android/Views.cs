@@ -47,6 +47,12 @@ namespace Android.Webkit
         public WebView(Context context) : base(context)
         {
         }
+
+        /// <summary>The address of the page shown.</summary>
+        public string Url { get; set; }
+
+        /// <summary>The title of the page shown.</summary>
+        public string Title { get; set; }
     }
 
     public sealed class CookieManager : Java.Lang.Object
@@ -57,7 +63,14 @@ namespace Android.Webkit
 
         public static CookieManager Instance { get; } = new CookieManager();
 
-        public void RemoveAllCookie() => System.Console.WriteLine("[webview] all cookies removed");
+        /// <summary>The cookies the web views keep, for every site.</summary>
+        public System.Net.CookieContainer Cookies { get; private set; } = new System.Net.CookieContainer();
+
+        public void RemoveAllCookie()
+        {
+            Cookies = new System.Net.CookieContainer();
+            System.Console.WriteLine("[webview] all cookies removed");
+        }
     }
 }
 

@@ -24,6 +24,8 @@ namespace Xamarin.Forms.Platform.Android
                 case ListView listView:
                     return ((ITemplatedItemsView<Cell>)listView).TemplatedItems.OfType<ViewCell>().Select(cell => (Element)cell.View).Where(view => view != null);
                 case Shell shell:
+                    // The shell's renderer makes the page of the current content when it shows it.
+                    (shell.CurrentItem?.CurrentItem?.CurrentItem as IShellContentController)?.GetOrCreateContent();
                     return shell.CurrentPage != null ? new Element[] { shell.CurrentPage } : Enumerable.Empty<Element>();
                 case IElementController controller:
                     return controller.LogicalChildren;

@@ -1,11 +1,15 @@
 // Stand-in for the renderer base classes of Xamarin.Forms.Platform.Android that a head derives its
 // renderers from, and for ExportRenderer, with which a head names the renderer of a kind of view. A
 // renderer holds its Forms element and its native control; Headless.RendererType finds the renderer
-// an assembly exports for an element's type.
+// an assembly exports for an element's type. The web view's renderer browses as the phone does.
 using System;
+using System.ComponentModel;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Android.Content;
+using Android.Webkit;
 using Android.Widget;
 
 namespace Xamarin.Forms
@@ -34,7 +38,13 @@ namespace Xamarin.Forms.Platform.Android
         public TElement NewElement { get; }
     }
 
-    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.View where TView : View where TNativeView : global::Android.Views.View
+    /// <summary>A renderer, as the device hands a shown element to it.</summary>
+    public interface IVisualElementRenderer
+    {
+        void SetElement(VisualElement element);
+    }
+
+    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.View, IVisualElementRenderer where TView : View where TNativeView : global::Android.Views.View
     {
         protected ViewRenderer(Context context) : base(context)
         {
@@ -76,10 +86,85 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
+    /// <summary>
+    /// Loads the web view's source as the phone's browser does: each address is announced to the web
+    /// view first (Navigating, which the app may cancel), an address of another scheme than http(s) is
+    /// left to the app that owns it, redirects are followed with the web views' cookies, and the page
+    /// reached is shown (its address and title) and announced (Navigated).
+    /// </summary>
     public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>
     {
         public WebViewRenderer(Context context) : base(context)
         {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null)
+            {
+                e.OldElement.PropertyChanged -= OnElementPropertyChanged;
+            }
+            if (e.NewElement != null)
+            {
+                if (Control == null)
+                {
+                    SetNativeControl(new global::Android.Webkit.WebView(Context));
+                }
+                e.NewElement.PropertyChanged += OnElementPropertyChanged;
+                Load(e.NewElement);
+            }
+        }
+
+        private void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == WebView.SourceProperty.PropertyName)
+            {
+                Load((WebView)sender);
+            }
+        }
+
+        private async void Load(WebView element)
+        {
+            var source = element.Source;
+            var url = (source as UrlWebViewSource)?.Url;
+            var controller = (IWebViewController)element;
+            try
+            {
+                for (var redirects = 0; url != null && redirects <= 20; redirects++)
+                {
+                    var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
+                    controller.SendNavigating(navigating);
+                    if (navigating.Cancel)
+                    {
+                        Console.WriteLine($"[webview] {url}: cancelled by the app");
+                        return;
+                    }
+                    if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                    {
+                        Console.WriteLine($"[webview] {url}: left to the app of its scheme");
+                        return;
+                    }
+                    using var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = CookieManager.Instance.Cookies });
+                    using var response = await client.GetAsync(url);
+                    if ((int)response.StatusCode >= 300 && (int)response.StatusCode < 400 && response.Headers.Location != null)
+                    {
+                        url = new Uri(new Uri(url), response.Headers.Location).ToString();
+                        continue;
+                    }
+                    var page = await response.Content.ReadAsStringAsync();
+                    Control.Url = url;
+                    Control.Title = Regex.Match(page, "<title>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline) is { Success: true } title ? title.Groups[1].Value.Trim() : url;
+                    controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url,
+                        response.IsSuccessStatusCode ? WebNavigationResult.Success : WebNavigationResult.Failure));
+                    return;
+                }
+            }
+            catch (HttpRequestException ex)
+            {
+                Console.WriteLine($"[webview] {url}: {ex.Message}");
+                controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Failure));
+            }
         }
     }
 

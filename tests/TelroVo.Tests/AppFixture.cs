@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -39,6 +40,20 @@ namespace TelroVo.Tests
             container.Register<IIdentityService, SignedOutIdentityService>().AsSingleton();
             container.Register<NavigationService>().AsSingleton();
             container.Register<IAuthorizationService, Legal.Mobile.Services.AuthorizationService>().AsSingleton();
+        }
+
+        /// <summary>
+        /// Puts back what starting the app changed: the service provider, the container's services, the
+        /// common pages, view models and models in place of a country's, and the services the loader made
+        /// singletons, which the other tests build afresh.
+        /// </summary>
+        public static Task RestoreAsync(IServiceProvider systemServices)
+        {
+            TelroVo.Legal.Mobile.Architecture.Loader.LoadCommonFeatures();
+            foreach (var service in typeof(Legal.Mobile.Bootstrapper).Assembly.GetTypes().Where(typeof(TelroVo.Core.Mobile.Abstractions.Services.WKServiceBase).IsAssignableFrom))
+                ServiceHost.Services.Unregister(service);
+            ServiceHost.SystemServices = systemServices;
+            return Task.Run(() => new AppFixture());
         }
 
         /// <summary>The server the app's "kleos" client talks to; each test sets its answers.</summary>

@@ -122,8 +122,7 @@ namespace TelroVo.Tests.App
 
         public async Task DisposeAsync()
         {
-            ServiceHost.SystemServices = systemServices;
-            await Task.Run(() => new AppFixture());
+            await AppFixture.RestoreAsync(systemServices);
             await server.DisposeAsync();
         }
 
