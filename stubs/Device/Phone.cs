@@ -204,6 +204,18 @@ namespace Device
             var command = parts.FirstOrDefault() ?? "";
             var argument = line.Trim().Length > command.Length ? line.Trim().Substring(command.Length).Trim() : "";
             screen.WriteLine($"> {line.Trim()}");
+            try
+            {
+                Execute(command, parts, argument);
+            }
+            catch (InvalidOperationException e)
+            {
+                screen.WriteLine($"[phone] {e.Message}");
+            }
+        }
+
+        private void Execute(string command, string[] parts, string argument)
+        {
             switch (command)
             {
                 case "tap":

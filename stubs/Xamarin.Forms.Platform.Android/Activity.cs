@@ -1,8 +1,12 @@
 // Stand-in for Xamarin.Forms.Platform.Android's Forms.Init(Context, Bundle) and FormsAppCompatActivity:
 // the activity that runs a Forms app. It makes the app the current one, starts it and shows its main
 // page (the page's Appearing, and the previous page's Disappearing when the app changes its main
-// page); when the phone pauses the activity the app sleeps, and it resumes with the activity.
+// page, on a new page stack as the platform gives it); when the phone pauses the activity the app
+// sleeps, and it resumes with the activity.
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.OS;
 
@@ -19,6 +23,49 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : AndroidX.AppCompat.App.AppCompatActivity
     {
+        /// <summary>The page stack the phone shows a main page on: the modal pages over it (the shell keeps its own pages).</summary>
+        private sealed class PageStack : INavigation
+        {
+            private readonly List<Page> modals = new List<Page>();
+
+            public IReadOnlyList<Page> ModalStack => modals;
+
+            public IReadOnlyList<Page> NavigationStack => Array.Empty<Page>();
+
+            public Task PushModalAsync(Page page) => PushModalAsync(page, true);
+
+            public Task PushModalAsync(Page page, bool animated)
+            {
+                modals.Add(page);
+                return Task.CompletedTask;
+            }
+
+            public Task<Page> PopModalAsync() => PopModalAsync(true);
+
+            public Task<Page> PopModalAsync(bool animated)
+            {
+                var page = modals[modals.Count - 1];
+                modals.RemoveAt(modals.Count - 1);
+                return Task.FromResult(page);
+            }
+
+            public void InsertPageBefore(Page page, Page before) => throw new NotSupportedException();
+
+            public Task<Page> PopAsync() => throw new NotSupportedException();
+
+            public Task<Page> PopAsync(bool animated) => throw new NotSupportedException();
+
+            public Task PopToRootAsync() => throw new NotSupportedException();
+
+            public Task PopToRootAsync(bool animated) => throw new NotSupportedException();
+
+            public Task PushAsync(Page page) => throw new NotSupportedException();
+
+            public Task PushAsync(Page page, bool animated) => throw new NotSupportedException();
+
+            public void RemovePage(Page page) => throw new NotSupportedException();
+        }
+
         private Xamarin.Forms.Application application;
         private Page shownPage;
         private bool paused;
@@ -64,6 +111,8 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
             shownPage?.SendDisappearing();
+            // Each main page is shown on a new page stack, with no modal page over it.
+            application.NavigationProxy.Inner = new PageStack();
             shownPage = application.MainPage;
             shownPage?.SendAppearing();
         }

@@ -17,6 +17,11 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>The elements shown inside an element, in order.</summary>
         public static IEnumerable<Element> Children(Element element)
         {
+            // Shown, so a page's alerts go out to the phone at once.
+            if (element is VisualElement visual)
+            {
+                visual.IsPlatformEnabled = true;
+            }
             switch (element)
             {
                 case ItemsView itemsView:

@@ -32,23 +32,78 @@ namespace TelroVo.Tests.App
             await server.StartAsync();
         }
 
-        [Fact]
-        public async Task TheLauncherStartsTheAppWhichShowsTheLoginPage()
+        /// <summary>Runs the phone with the app set up for the sign-in server until the user's commands end; returns what the screen showed.</summary>
+        private static async Task<string> RunPhoneAsync(string authority, string commands)
         {
-            Preferences.Set("AccessToken", default(string));
             var assets = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(assets, "appsettings.json"),
-                $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{server.Urls.First()}\", \"AuthorityAlternateUri\": \"{server.Urls.First()}\", \"EnableAlternateEnv\": \"false\" }} }}");
+                $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{authority}\", \"AuthorityAlternateUri\": \"{authority}\", \"EnableAlternateEnv\": \"false\" }} }}");
             var screen = new StringWriter();
             var ran = new TaskCompletionSource<int>();
-
-            new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(new StringReader("wait 5\nquit")))).Start();
-
+            new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(new StringReader(commands)))).Start();
             Assert.Equal(0, await ran.Task.WaitAsync(TimeSpan.FromMinutes(1)));
-            var shown = screen.ToString();
+            return screen.ToString();
+        }
+
+        private static string After(string shown, string text) => shown.Substring(shown.IndexOf(text, StringComparison.Ordinal) + text.Length);
+
+        [Fact]
+        public async Task TheLauncherStartsTheAppWhichSignsInWithTheSessionsCountryAndSignsOutFromTheSideMenu()
+        {
+            Preferences.Set("AccessToken", default(string));
+
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 5\ntap NavigationBar_OpenSideMenuButton\ntap WKRightSideMenu_Logout\nwait 5\nquit");
+
             Assert.Contains("[phone] launching Kleos.Mobile.Droid.SplashActivity", shown);
-            var login = shown.Substring(shown.IndexOf("(LoginPage) ==", StringComparison.Ordinal));
-            Assert.Contains("#1 WebView", login);
+            // With no stored session, only the sign-in page's web view can lead from the login page to the tabs.
+            var tabs = After(After(shown, "(LoginPage) =="), "(CasePage) ==");
+            Assert.Contains("Label \"Pratiche\"  [BottomShell_Case]", tabs);
+            Assert.StartsWith("TelroVo.Legal.Mobile.IT.", (await Task.Run(() => Xamarin.Forms.Routing.GetOrCreateContent("Case"))).GetType().FullName);
+            var signedOut = After(tabs, "> tap WKRightSideMenu_Logout");
+            Assert.Contains("(LoginPage) ==", After(signedOut, "(LogoutPage) =="));
+        }
+
+        [Fact]
+        public async Task TheNextStartSignsInFromTheStoredSessionWithoutTheSignInPage()
+        {
+            await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
+
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
+
+            Assert.Contains("(CasePage) ==", shown);
+            Assert.DoesNotContain("WebView", shown);
+        }
+
+        [Fact]
+        public async Task AnUnreachableSignInServerIsAskedAgainAfterAnAlert()
+        {
+            Preferences.Set("AccessToken", default(string));
+            var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            closed.Start();
+            var authority = $"http://127.0.0.1:{((System.Net.IPEndPoint)closed.LocalEndpoint).Port}/";
+            closed.Stop();
+
+            var shown = await RunPhoneAsync(authority, "wait 2\nanswer Retry\nanswer Riprova\nwait 2\nquit");
+
+            Assert.Matches("Alert \".*\": .*\\[(Retry|Riprova)\\]", shown);
+            Assert.Matches("> answer .*\\n(.*\\n)*Alert \"", shown.Replace("\r", ""));
+        }
+
+        [Fact]
+        public async Task AnAppBelowTheServersMinimumVersionShowsTheUpdateAlert()
+        {
+            Preferences.Set("AccessToken", default(string));
+            var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            data["environment"]["MobileMinimumVersion"] = "999.0";
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            File.WriteAllText(file, data.ToJsonString());
+            await using var newer = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
+            await newer.StartAsync();
+
+            var shown = await RunPhoneAsync(newer.Urls.First(), "wait 4\nquit");
+
+            Assert.Contains("Alert \"Login.MinimumVersionErrorTitle", shown);
+            Assert.DoesNotContain("(CasePage) ==", shown);
         }
 
         [Fact]
