@@ -164,8 +164,8 @@ namespace Device
             {
                 Start(intent);
             }
-            activities.RemoveAll(activity => activity.IsFinishing);
-            if (Top != null && !resumed.Contains(Top))
+            // When an activity finishes, the one below it comes back.
+            if (activities.RemoveAll(activity => activity.IsFinishing) > 0 && Top != null)
             {
                 Resume(Top);
             }

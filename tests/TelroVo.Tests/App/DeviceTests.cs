@@ -8,6 +8,8 @@ using Android.Content;
 using Device;
 using Kleos.Mobile.Droid;
 using Microsoft.AspNetCore.Builder;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Legal.Mobile.Services;
 using TelroVo.Server;
@@ -24,6 +26,7 @@ namespace TelroVo.Tests.App
     public class DeviceTests : IAsyncLifetime
     {
         private readonly IServiceProvider systemServices = ServiceHost.SystemServices;
+        private readonly IFingerprint fingerprint = CrossFingerprint.Current;
         private WebApplication server;
 
         public async Task InitializeAsync()
@@ -89,21 +92,56 @@ namespace TelroVo.Tests.App
             Assert.Matches("> answer .*\\n(.*\\n)*Alert \"", shown.Replace("\r", ""));
         }
 
+        /// <summary>A server stand-in on a loopback port whose data file is the tests' one, changed as given.</summary>
+        private static async Task<WebApplication> StartServerAsync(Action<System.Text.Json.Nodes.JsonNode> change)
+        {
+            var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            change(data);
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            File.WriteAllText(file, data.ToJsonString());
+            var changed = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
+            await changed.StartAsync();
+            return changed;
+        }
+
         [Fact]
         public async Task AnAppBelowTheServersMinimumVersionShowsTheUpdateAlert()
         {
             Preferences.Set("AccessToken", default(string));
-            var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
-            data["environment"]["MobileMinimumVersion"] = "999.0";
-            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
-            File.WriteAllText(file, data.ToJsonString());
-            await using var newer = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
-            await newer.StartAsync();
+            await using var newer = await StartServerAsync(data => data["environment"]["MobileMinimumVersion"] = "999.0");
 
             var shown = await RunPhoneAsync(newer.Urls.First(), "wait 4\nquit");
 
             Assert.Contains("Alert \"Login.MinimumVersionErrorTitle", shown);
             Assert.DoesNotContain("(CasePage) ==", shown);
+        }
+
+        [Fact]
+        public async Task ResumingPastTheBiometricTimeoutWithAFailedFingerprintSignsOut()
+        {
+            Preferences.Set("AccessToken", default(string));
+            Preferences.Set("IsBiometricEnabled", true);
+            CrossFingerprint.Current = new RefusingFingerprint();
+            await using var strict = await StartServerAsync(data =>
+                ((System.Text.Json.Nodes.JsonArray)data["user"]["profileProperties"]).First(p => (string)p["name"] == "MobileBiometricDefaultTimeoutMinutes")["value"] = "0");
+
+            var shown = await RunPhoneAsync(strict.Urls.First(), "wait 4\nsleep\nresume\nwait 4\nquit");
+
+            Assert.Equal(1, ((RefusingFingerprint)CrossFingerprint.Current).Asked);
+            Assert.Contains("(LoginPage) ==", After(After(shown, "> resume"), "(LogoutPage) =="));
+        }
+
+        private sealed class RefusingFingerprint : IFingerprint
+        {
+            public int Asked { get; private set; }
+
+            public Task<FingerprintAvailability> GetAvailabilityAsync() => Task.FromResult(FingerprintAvailability.Available);
+
+            public Task<FingerprintAuthenticationResult> AuthenticateAsync(AuthenticationRequestConfiguration configuration)
+            {
+                Asked++;
+                return Task.FromResult(new FingerprintAuthenticationResult { Status = FingerprintAuthenticationResultStatus.Failed });
+            }
         }
 
         [Fact]
@@ -125,6 +163,8 @@ namespace TelroVo.Tests.App
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();
+            Preferences.Set("IsBiometricEnabled", false);
+            CrossFingerprint.Current = fingerprint;
             Preferences.Set("AccessToken", default(string));
             Context.StartedActivities.Clear();
             await AppFixture.RestoreAsync(systemServices);
