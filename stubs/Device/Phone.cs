@@ -412,7 +412,7 @@ namespace Device
 
         private static string Quote(string text) => "\"" + (text ?? "").Replace("\n", " ") + "\"";
 
-        /// <summary>The web view's renderer: the one the app exports for web views, else Forms' own.</summary>
+        /// <summary>The web view's renderer: the one the app exports for web views, else Forms' own. The address bar shows each address the web view goes to.</summary>
         private WebViewRenderer Render(Xamarin.Forms.WebView webView)
         {
             if (!renderers.TryGetValue(webView, out var renderer))
@@ -420,6 +420,7 @@ namespace Device
                 var type = Headless.RendererType(typeof(Xamarin.Forms.WebView), app) ?? typeof(WebViewRenderer);
                 renderer = (IVisualElementRenderer)Activator.CreateInstance(type, (Context)Top);
                 renderers.Add(webView, renderer);
+                webView.Navigating += (_, e) => screen.WriteLine($"[web] {e.Url.Split('?')[0]}");
                 renderer.SetElement(webView);
             }
             return (WebViewRenderer)renderer;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -36,14 +37,16 @@ namespace TelroVo.Tests.App
         }
 
         /// <summary>Runs the phone with the app set up for the sign-in server until the user's commands end; returns what the screen showed.</summary>
-        private static async Task<string> RunPhoneAsync(string authority, string commands)
+        private static Task<string> RunPhoneAsync(string authority, string commands) => RunPhoneAsync(authority, new StringReader(commands));
+
+        private static async Task<string> RunPhoneAsync(string authority, TextReader commands)
         {
             var assets = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(assets, "appsettings.json"),
                 $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{authority}\", \"AuthorityAlternateUri\": \"{authority}\", \"EnableAlternateEnv\": \"false\" }} }}");
             var screen = new StringWriter();
             var ran = new TaskCompletionSource<int>();
-            new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(new StringReader(commands)))).Start();
+            new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(commands))).Start();
             Assert.Equal(0, await ran.Task.WaitAsync(TimeSpan.FromMinutes(1)));
             return screen.ToString();
         }
@@ -58,8 +61,7 @@ namespace TelroVo.Tests.App
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 5\ntap NavigationBar_OpenSideMenuButton\ntap WKRightSideMenu_Logout\nwait 5\nquit");
 
             Assert.Contains("[phone] launching Kleos.Mobile.Droid.SplashActivity", shown);
-            // With no stored session, only the sign-in page's web view can lead from the login page to the tabs.
-            var tabs = After(After(shown, "(LoginPage) =="), "(CasePage) ==");
+            var tabs = After(After(After(shown, "(LoginPage) =="), $"[web] {server.Urls.First()}/connect/authorize"), "(CasePage) ==");
             Assert.Contains("Label \"Pratiche\"  [BottomShell_Case]", tabs);
             Assert.StartsWith("TelroVo.Legal.Mobile.IT.", (await Task.Run(() => Xamarin.Forms.Routing.GetOrCreateContent("Case"))).GetType().FullName);
             var signedOut = After(tabs, "> tap WKRightSideMenu_Logout");
@@ -74,7 +76,53 @@ namespace TelroVo.Tests.App
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
 
             Assert.Contains("(CasePage) ==", shown);
-            Assert.DoesNotContain("WebView", shown);
+            Assert.DoesNotContain("[web]", shown);
+        }
+
+        /// <summary>The user's commands, each worked out when the phone asks for it (the screen has settled by then).</summary>
+        private sealed class Script : TextReader
+        {
+            private readonly Queue<Func<string>> lines;
+
+            public Script(params Func<string>[] lines) => this.lines = new Queue<Func<string>>(lines);
+
+            public override string ReadLine() => lines.Count == 0 ? null : lines.Dequeue()();
+        }
+
+        [Fact]
+        public async Task AnAccessTokenTheServerRefusesIsRefreshedOnceAndTheSessionGoesOn()
+        {
+            Preferences.Set("AccessToken", default(string));
+            string refused = null;
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () =>
+            {
+                // Signed by someone else, as a token the server no longer takes.
+                var token = Preferences.Get("AccessToken", "").Split('.');
+                refused = $"{token[0]}.{token[1]}.{new string(token[2].Reverse().ToArray())}";
+                Preferences.Set("AccessToken", refused);
+                return "tap BottomShell_ToDos";
+            }, () => "wait 3", () => "quit"));
+
+            var afterwards = After(shown, "> tap BottomShell_ToDos");
+            Assert.Contains("(ToDosPage) ==", afterwards);
+            Assert.DoesNotContain("(LoginPage) ==", afterwards);
+            Assert.NotEqual(refused, Preferences.Get("AccessToken", refused));
+        }
+
+        [Fact]
+        public async Task ASessionTheServerEndedLeadsToAFreshSignIn()
+        {
+            await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
+            using (var client = new System.Net.Http.HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
+                (await client.PostAsync(server.Urls.First() + "/api/WKServiceCore/Logout", null)).EnsureSuccessStatusCode();
+            }
+
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 6\nquit");
+
+            Assert.Contains("(CasePage) ==", After(After(shown, "(LoginPage) =="), $"[web] {server.Urls.First()}/connect/authorize"));
         }
 
         [Fact]
