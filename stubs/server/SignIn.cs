@@ -1,5 +1,5 @@
 // Stand-in for the OpenID sign-in server and the session calls of the back end: discovery and
-// keys, authorize (signs in the data file's user at once), token (authorization code with PKCE,
+// keys, authorize (signs in the data file's user at once, or sends it to the other provider), token (authorization code with PKCE,
 // refresh token), userinfo, end-session, api/EnvConfiguration, UserInfo/*, WKServiceCore/Logout
 // and WKServiceCore/LocalizationResources. Tokens are JWTs signed with a key made at start.
 using System.Security.Claims;
@@ -70,6 +70,11 @@ public sealed class SignIn(Store store)
                 return Results.BadRequest("redirect_uri is missing");
             }
             var separator = redirectUri.Contains('?') ? '&' : '?';
+            // The data file's user signs in with the other provider: the sign-in page's switch link, followed at once.
+            if (Settings.B("alternateProvider"))
+            {
+                return Results.Redirect($"{redirectUri}{separator}azure=True");
+            }
             if (q["response_type"] != "code" || string.IsNullOrEmpty(challenge) || string.IsNullOrEmpty(q["client_id"]))
             {
                 return Results.Redirect($"{redirectUri}{separator}error=invalid_request&state={Uri.EscapeDataString(q["state"].ToString())}");

@@ -37,13 +37,14 @@ namespace TelroVo.Tests.App
         }
 
         /// <summary>Runs the phone with the app set up for the sign-in server until the user's commands end; returns what the screen showed.</summary>
-        private static Task<string> RunPhoneAsync(string authority, string commands) => RunPhoneAsync(authority, new StringReader(commands));
+        private static Task<string> RunPhoneAsync(string authority, string commands, string alternateAuthority = null)
+            => RunPhoneAsync(authority, new StringReader(commands), alternateAuthority);
 
-        private static async Task<string> RunPhoneAsync(string authority, TextReader commands)
+        private static async Task<string> RunPhoneAsync(string authority, TextReader commands, string alternateAuthority = null)
         {
             var assets = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-            File.WriteAllText(Path.Combine(assets, "appsettings.json"),
-                $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{authority}\", \"AuthorityAlternateUri\": \"{authority}\", \"EnableAlternateEnv\": \"false\" }} }}");
+            File.WriteAllText(Path.Combine(assets, "appsettings.json"), $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{authority}\", " +
+                $"\"AuthorityAlternateUri\": \"{alternateAuthority ?? authority}\", \"EnableAlternateEnv\": \"{alternateAuthority != null}\" }} }}");
             var screen = new StringWriter();
             var ran = new TaskCompletionSource<int>();
             new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(commands))).Start();
@@ -123,6 +124,19 @@ namespace TelroVo.Tests.App
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 6\nquit");
 
             Assert.Contains("(CasePage) ==", After(After(shown, "(LoginPage) =="), $"[web] {server.Urls.First()}/connect/authorize"));
+        }
+
+        [Fact]
+        public async Task ASignInPageThatAsksForTheOtherProviderSwitchesToTheAlternateAuthority()
+        {
+            Preferences.Set("AccessToken", default(string));
+            await using var main = await StartServerAsync(data => data["signIn"]["alternateProvider"] = true);
+
+            var shown = await RunPhoneAsync(main.Urls.First(), "wait 5\nquit", alternateAuthority: server.Urls.First() + "/");
+
+            var switched = After(After(shown, $"[web] {main.Urls.First()}/connect/authorize"), $"[web] {server.Urls.First()}/connect/authorize");
+            Assert.Contains("(CasePage) ==", switched);
+            Assert.Equal(server.Urls.First() + "/", Preferences.Get("LoggedAuthority", ""));
         }
 
         [Fact]
@@ -212,6 +226,7 @@ namespace TelroVo.Tests.App
         {
             new ShareService().ClearShareTargetFilePath();
             Preferences.Set("IsBiometricEnabled", false);
+            Preferences.Set("LoggedAuthority", default(string));
             CrossFingerprint.Current = fingerprint;
             Preferences.Set("AccessToken", default(string));
             Context.StartedActivities.Clear();
