@@ -59,7 +59,13 @@ namespace TelroVo.Tests.App
         {
             Preferences.Set("AccessToken", default(string));
 
-            var shown = await RunPhoneAsync(server.Urls.First(), "wait 5\ntap NavigationBar_OpenSideMenuButton\ntap WKRightSideMenu_Logout\nwait 5\nquit");
+            string signedIn = null;
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 5", () =>
+            {
+                signedIn = Preferences.Get("AccessToken", "");
+                return "tap NavigationBar_OpenSideMenuButton";
+            }, () => "tap WKRightSideMenu_Logout", () => "wait 5", () => "quit"));
 
             Assert.Contains("[phone] launching Kleos.Mobile.Droid.SplashActivity", shown);
             var tabs = After(After(After(shown, "(LoginPage) =="), $"[web] {server.Urls.First()}/connect/authorize"), "(CasePage) ==");
@@ -67,6 +73,9 @@ namespace TelroVo.Tests.App
             Assert.StartsWith("TelroVo.Legal.Mobile.IT.", (await Task.Run(() => Xamarin.Forms.Routing.GetOrCreateContent("Case"))).GetType().FullName);
             var signedOut = After(tabs, "> tap WKRightSideMenu_Logout");
             Assert.Contains("(LoginPage) ==", After(signedOut, "(LogoutPage) =="));
+            using var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", signedIn);
+            Assert.Equal(System.Net.HttpStatusCode.Unauthorized, (await client.GetAsync(server.Urls.First() + "/api/UserInfo/GetSession")).StatusCode);
         }
 
         [Fact]
