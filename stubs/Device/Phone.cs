@@ -219,7 +219,13 @@ namespace Device
             switch (command)
             {
                 case "tap":
-                    if (!Headless.Tap(Find(argument)))
+                    // As a touch: the element under the finger takes it, else the nearest view around it that does.
+                    var touched = Find(argument);
+                    while (touched != null && !Headless.Tap(touched))
+                    {
+                        touched = touched.Parent;
+                    }
+                    if (touched == null)
                     {
                         screen.WriteLine("[phone] nothing answers the tap");
                     }
