@@ -43,12 +43,14 @@ namespace TelroVo.Tests
         }
 
         /// <summary>
-        /// Puts back what starting the app changed: the service provider, the container's services, the
+        /// Puts back what starting the app changed: the messenger, the service provider, the container's services, the
         /// common pages, view models and models in place of a country's, and the services the loader made
         /// singletons, which the other tests build afresh.
         /// </summary>
         public static Task RestoreAsync(IServiceProvider systemServices)
         {
+            // The started apps' shells and view models hear no later test's messages.
+            CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
             TelroVo.Legal.Mobile.Architecture.Loader.LoadCommonFeatures();
             foreach (var service in typeof(Legal.Mobile.Bootstrapper).Assembly.GetTypes().Where(typeof(TelroVo.Core.Mobile.Abstractions.Services.WKServiceBase).IsAssignableFrom))
                 ServiceHost.Services.Unregister(service);
