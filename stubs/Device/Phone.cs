@@ -402,15 +402,15 @@ namespace Device
                 case Xamarin.Forms.WebView webView:
                     var native = Render(webView).Control;
                     return ("WebView", native.Url == null ? "(loading)" : $"{native.Url} \"{native.Title}\"");
-                case View view when !(view is Layout):
-                    var value = view.GetType().GetProperty("Text", typeof(string))?.GetValue(view) as string;
-                    if (!string.IsNullOrWhiteSpace(value))
+                case View view:
+                    // A control suite's editor shows its text, even empty; another view its text when it has one.
+                    var text = view.GetType().GetProperty("Text", typeof(string));
+                    var value = text?.GetValue(view) as string;
+                    if (text?.CanWrite == true && (view is Layout || !string.IsNullOrWhiteSpace(value)))
                     {
                         return (view.GetType().Name, Quote(value));
                     }
                     return view.GestureRecognizers.Any() || !string.IsNullOrEmpty(view.AutomationId) ? (view.GetType().Name, "") : null;
-                case View view when view.GestureRecognizers.Any():
-                    return (view.GetType().Name, "");
                 default:
                     return null;
             }
