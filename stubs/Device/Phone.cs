@@ -33,7 +33,7 @@ namespace Device
         private readonly HashSet<Activity> resumed = new HashSet<Activity>();
         private readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
         private readonly List<Dialog> dialogs = new List<Dialog>();
-        private List<(Element Element, string Text)> shown = new List<(Element, string)>();
+        private List<(Element Element, string Text, int? Segment)> shown = new List<(Element, string, int?)>();
         private Xamarin.Forms.Application watchedApplication;
         private bool pageChanged;
         private string lastScreen;
@@ -219,6 +219,11 @@ namespace Device
             switch (command)
             {
                 case "tap":
+                    if (FindShown(argument).Segment is int segmentIndex)
+                    {
+                        FindShown(argument).Element.GetType().GetProperty("SelectedIndex").SetValue(FindShown(argument).Element, segmentIndex);
+                        break;
+                    }
                     // As a touch: the element under the finger takes it, else the nearest view around it that does.
                     var touched = Find(argument);
                     while (touched != null && !Headless.Tap(touched))
@@ -296,15 +301,17 @@ namespace Device
             }
         }
 
-        private Element Find(string reference)
+        private Element Find(string reference) => FindShown(reference).Element;
+
+        private (Element Element, string Text, int? Segment) FindShown(string reference)
         {
             if (reference.StartsWith("#") && int.TryParse(reference.Substring(1), out var number) && number >= 1 && number <= shown.Count)
             {
-                return shown[number - 1].Element;
+                return shown[number - 1];
             }
-            return shown.FirstOrDefault(item => item.Element.AutomationId == reference).Element
-                ?? shown.FirstOrDefault(item => string.Equals(item.Text, reference, StringComparison.OrdinalIgnoreCase)).Element
-                ?? throw new InvalidOperationException($"Nothing on the screen is {reference}");
+            var found = shown.FirstOrDefault(item => item.Element.AutomationId == reference);
+            found = found.Element != null ? found : shown.FirstOrDefault(item => string.Equals(item.Text, reference, StringComparison.OrdinalIgnoreCase));
+            return found.Element != null ? found : throw new InvalidOperationException($"Nothing on the screen is {reference}");
         }
 
         private static string MimeType(string file) => Path.GetExtension(file).ToLowerInvariant() switch
@@ -331,7 +338,7 @@ namespace Device
         private string Screen()
         {
             var lines = new List<string>();
-            shown = new List<(Element, string)>();
+            shown = new List<(Element, string, int?)>();
             if (Top == null || !resumed.Contains(Top))
             {
                 lines.Add("== (the app is in the background) ==");
@@ -362,9 +369,21 @@ namespace Device
                     Render(hidden);
                 }
             }
+            else if (element.GetType().GetProperty("SelectedIndex", typeof(int)) is { } selected && element.GetType().GetProperty("ItemsSource")?.GetValue(element) is System.Collections.IEnumerable segments)
+            {
+                // A segmented control: each segment can be tapped; the selected one is marked.
+                var index = 0;
+                foreach (var segment in segments)
+                {
+                    var name = (segment?.GetType().GetProperty("Text")?.GetValue(segment) ?? segment)?.ToString();
+                    shown.Add((element, name, index));
+                    lines.Add($"#{shown.Count} Segment \"{name}\"{((int)selected.GetValue(element) == index ? " (selected)" : "")}");
+                    index++;
+                }
+            }
             else if (Text(element) is var (kind, value))
             {
-                shown.Add((element, value.Trim('"')));
+                shown.Add((element, value.Trim('"'), null));
                 var automationId = string.IsNullOrEmpty(element.AutomationId) ? "" : $"  [{element.AutomationId}]";
                 lines.Add($"#{shown.Count} {kind} {value}{automationId}");
             }
