@@ -216,6 +216,20 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
+        public async Task TheCaseTabSearchesTheCasesAndKeepsTheChosenCategory()
+        {
+            Preferences.Set("CaseFilterIndex", 1);
+
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_SearchButton\ntap General.Filter.Cateogry.All\n" +
+                "type SearchNavigationBar_TextEdit Rossi\ntap SearchNavigationBar_SearchIcon\nwait 2\nquit");
+
+            Assert.Equal(0, Preferences.Get("CaseFilterIndex", 1));
+            var found = After(shown, "> tap SearchNavigationBar_SearchIcon");
+            Assert.Contains("Label \"Rossi Holding - revisione contratti\"", found);
+            Assert.DoesNotContain("Neri", found);
+        }
+
+        [Fact]
         public void AFileSharedToTheSplashActivityIsKeptForTheApp()
         {
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
@@ -236,6 +250,7 @@ namespace TelroVo.Tests.App
             new ShareService().ClearShareTargetFilePath();
             Preferences.Set("IsBiometricEnabled", false);
             Preferences.Set("LoggedAuthority", default(string));
+            Preferences.Set("CaseFilterIndex", default(string));
             CrossFingerprint.Current = fingerprint;
             Preferences.Set("AccessToken", default(string));
             Context.StartedActivities.Clear();
