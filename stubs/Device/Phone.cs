@@ -422,12 +422,13 @@ namespace Device
                     var native = Render(webView).Control;
                     return ("WebView", native.Url == null ? "(loading)" : $"{native.Url} \"{native.Title}\"");
                 case View view:
-                    // A control suite's editor shows its text, even empty; another view its text when it has one.
+                    // A control suite's editor shows its text, even empty, and its error; another view its text when it has one.
                     var text = view.GetType().GetProperty("Text", typeof(string));
                     var value = text?.GetValue(view) as string;
                     if (text?.CanWrite == true && (view is Layout || !string.IsNullOrWhiteSpace(value)))
                     {
-                        return (view.GetType().Name, Quote(value));
+                        var error = view.GetType().GetProperty("HasError")?.GetValue(view) is true ? $"  ! {view.GetType().GetProperty("ErrorText")?.GetValue(view)}" : "";
+                        return (view.GetType().Name, Quote(value) + error);
                     }
                     return view.GestureRecognizers.Any() || !string.IsNullOrEmpty(view.AutomationId) ? (view.GetType().Name, "") : null;
                 default:
