@@ -52,7 +52,12 @@ namespace TelroVo.Tests.App
             return screen.ToString();
         }
 
-        private static string After(string shown, string text) => shown.Substring(shown.IndexOf(text, StringComparison.Ordinal) + text.Length);
+        private static string After(string shown, string text)
+        {
+            var at = shown.IndexOf(text, StringComparison.Ordinal);
+            Assert.True(at >= 0, $"The screen never showed {text}");
+            return shown.Substring(at + text.Length);
+        }
 
         [Fact]
         public async Task TheLauncherStartsTheAppWhichSignsInWithTheSessionsCountryAndSignsOutFromTheSideMenu()
@@ -227,6 +232,18 @@ namespace TelroVo.Tests.App
             var found = After(shown, "> tap SearchNavigationBar_SearchIcon");
             Assert.Contains("Label \"Rossi Holding - revisione contratti\"", found);
             Assert.DoesNotContain("Neri", found);
+        }
+
+        [Fact]
+        public async Task ANoteIsRefusedWithoutItsCaseAndSavedWithTheCasePickedInTheSelector()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap CasePage_AddButton_OpenAddMenu\ntap ActionMenu_Note_Add\nwait 1\n" +
+                "tap NewCaseNotePage_Button_Create\ntap NewCaseNotePage_Case\nwait 2\ntap Neri - licenziamento Neri\nwait 1\n" +
+                "type NewCaseNotePage_Text Udienza rinviata\ntap NewCaseNotePage_Button_Create\nwait 3\nquit");
+
+            Assert.Contains("#5 TextEdit \"\"  ! ", After(shown, "> tap NewCaseNotePage_Button_Create"));
+            Assert.Contains("Label \"Neri - licenziamento Neri\"", After(After(shown, "(CaseSelectorPage) =="), "(NewCaseNotePage) =="));
+            Assert.Contains("(CasePage) ==", shown.Substring(shown.LastIndexOf("> tap NewCaseNotePage_Button_Create", StringComparison.Ordinal)));
         }
 
         [Fact]
