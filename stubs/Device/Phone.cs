@@ -219,13 +219,14 @@ namespace Device
             switch (command)
             {
                 case "tap":
-                    if (FindShown(argument).Segment is int segmentIndex)
+                    var target = FindShown(argument);
+                    if (target.Segment is int segment)
                     {
-                        FindShown(argument).Element.GetType().GetProperty("SelectedIndex").SetValue(FindShown(argument).Element, segmentIndex);
+                        target.Element.GetType().GetProperty("SelectedIndex").SetValue(target.Element, segment);
                         break;
                     }
                     // As a touch: the element under the finger takes it, else the nearest view around it that does.
-                    var touched = Find(argument);
+                    var touched = target.Element;
                     while (touched != null && !Headless.Tap(touched))
                     {
                         touched = touched.Parent;
@@ -236,13 +237,13 @@ namespace Device
                     }
                     break;
                 case "type":
-                    var target = Find(parts.Length > 1 ? parts[1] : "");
-                    var property = target.GetType().GetProperty("Text", typeof(string));
+                    var editor = Find(parts.Length > 1 ? parts[1] : "");
+                    var property = editor.GetType().GetProperty("Text", typeof(string));
                     if (property?.CanWrite != true)
                     {
                         throw new InvalidOperationException("No text can be typed there");
                     }
-                    property.SetValue(target, parts.Length > 2 ? parts[2] : "");
+                    property.SetValue(editor, parts.Length > 2 ? parts[2] : "");
                     break;
                 case "enter":
                     switch (Find(argument))

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using IdentityModel.OidcClient;
@@ -10,9 +9,9 @@ using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.Models.Remote;
 using TelroVo.Core.Mobile.Abstractions.Navigation;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Core.Mobile.Abstractions.Services.Interfaces.Enum;
 using TelroVo.Core.Mobile.Abstractions.Services.Remote;
 using TelroVo.Server;
+using TelroVo.Tests;
 using Xamarin.Forms;
 using Xunit;
 
@@ -61,7 +60,7 @@ namespace TelroVo.Server.Tests
             var container = ServiceHost.Services;
             container.Register<ITranslationService, KeyTranslationService>().AsSingleton();
             container.Register<ILocalizationService, InvariantLocalizationService>().AsSingleton();
-            container.Register<IIdentityService, SignedOutIdentityService>().AsSingleton();
+            container.Register<IIdentityService>(new TestIdentityService(null));
             container.Register<NavigationService>().AsSingleton();
             container.Register<IAuthorizationService, Legal.Mobile.Services.AuthorizationService>().AsSingleton();
 
@@ -116,24 +115,5 @@ namespace TelroVo.Server.Tests
         public Task LoadTranslationsAsync(string country, string culture) => Task.CompletedTask;
 
         public string GetString(string key, string defaultValue = null) => defaultValue ?? key;
-    }
-
-    internal sealed class InvariantLocalizationService : ILocalizationService
-    {
-        public string Country => "IT";
-        public CultureInfo CurrentCultureInfo => CultureInfo.InvariantCulture;
-        public void SetLocale() { }
-        public void SetLocale(string country, string culture) { }
-    }
-
-    internal sealed class SignedOutIdentityService : IIdentityService
-    {
-        public UserInformation User => null;
-        public Task<KleosLoginResult> LoginAsync(string state, string accessToken, string refreshToken) => Task.FromResult(KleosLoginResult.Error);
-        public Task<KleosLoginResult> TryAutoLoginAsync() => Task.FromResult(KleosLoginResult.Error);
-        public Task LogoutAsync() => Task.CompletedTask;
-        public Task RegisterDevice(string token) => Task.CompletedTask;
-        public Task TryRefreshTokenAsync() => Task.CompletedTask;
-        public Task SaveEnvironmentSettingsAsync() => Task.CompletedTask;
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -11,10 +10,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using TelroVo.Core.Mobile.Abstractions;
-using TelroVo.Core.Mobile.Abstractions.Models.Remote;
 using TelroVo.Core.Mobile.Abstractions.Navigation;
 using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
-using TelroVo.Core.Mobile.Abstractions.Services.Interfaces.Enum;
 using Xamarin.Forms;
 using Xunit;
 
@@ -37,7 +34,7 @@ namespace TelroVo.Tests
             var container = ServiceHost.Services;
             container.Register<ITranslationService, KeyTranslationService>().AsSingleton();
             container.Register<ILocalizationService, InvariantLocalizationService>().AsSingleton();
-            container.Register<IIdentityService, SignedOutIdentityService>().AsSingleton();
+            container.Register<IIdentityService>(new TestIdentityService(null));
             container.Register<NavigationService>().AsSingleton();
             container.Register<IAuthorizationService, Legal.Mobile.Services.AuthorizationService>().AsSingleton();
         }
@@ -101,24 +98,5 @@ namespace TelroVo.Tests
         public Task LoadTranslationsAsync(string country, string culture) => Task.CompletedTask;
 
         public string GetString(string key, string defaultValue = null) => key == null ? defaultValue : key + " {0}";
-    }
-
-    internal sealed class InvariantLocalizationService : ILocalizationService
-    {
-        public string Country => "IT";
-        public CultureInfo CurrentCultureInfo => CultureInfo.InvariantCulture;
-        public void SetLocale() { }
-        public void SetLocale(string country, string culture) { }
-    }
-
-    internal sealed class SignedOutIdentityService : IIdentityService
-    {
-        public UserInformation User => null;
-        public Task<KleosLoginResult> LoginAsync(string state, string accessToken, string refreshToken) => Task.FromResult(KleosLoginResult.Error);
-        public Task<KleosLoginResult> TryAutoLoginAsync() => Task.FromResult(KleosLoginResult.Error);
-        public Task LogoutAsync() => Task.CompletedTask;
-        public Task RegisterDevice(string token) => Task.CompletedTask;
-        public Task TryRefreshTokenAsync() => Task.CompletedTask;
-        public Task SaveEnvironmentSettingsAsync() => Task.CompletedTask;
     }
 }

@@ -30,11 +30,7 @@ namespace TelroVo.Tests.App
         private readonly IFingerprint fingerprint = CrossFingerprint.Current;
         private WebApplication server;
 
-        public async Task InitializeAsync()
-        {
-            server = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", Path.Combine(AppContext.BaseDirectory, "data.json") });
-            await server.StartAsync();
-        }
+        public async Task InitializeAsync() => server = await StartServerAsync(_ => { });
 
         /// <summary>Runs the phone with the app set up for the sign-in server until the user's commands end; returns what the screen showed.</summary>
         private static Task<string> RunPhoneAsync(string authority, string commands, string alternateAuthority = null)

@@ -27,7 +27,7 @@ namespace TelroVo.Tests
             var container = ServiceHost.Services;
             var authorization = (AuthorizationService)container.Resolve<IAuthorizationService>();
             authorization.Claims = new[] { "AppointmentAndHearings" };
-            container.Register<IIdentityService>(new SignedInIdentityService());
+            container.Register<IIdentityService>(new TestIdentityService(new UserInformation { IdentityId = 3 }));
             try
             {
                 // The phone's platform service is not used by the calendar's day rules.
@@ -46,19 +46,9 @@ namespace TelroVo.Tests
             finally
             {
                 authorization.Claims = null;
-                container.Register<IIdentityService, SignedOutIdentityService>().AsSingleton();
+                container.Register<IIdentityService>(new TestIdentityService(null));
             }
         }
 
-        private sealed class SignedInIdentityService : IIdentityService
-        {
-            public UserInformation User { get; } = new UserInformation { IdentityId = 3 };
-            public Task<KleosLoginResult> LoginAsync(string state, string accessToken, string refreshToken) => Task.FromResult(KleosLoginResult.Error);
-            public Task<KleosLoginResult> TryAutoLoginAsync() => Task.FromResult(KleosLoginResult.Error);
-            public Task LogoutAsync() => Task.CompletedTask;
-            public Task RegisterDevice(string token) => Task.CompletedTask;
-            public Task TryRefreshTokenAsync() => Task.CompletedTask;
-            public Task SaveEnvironmentSettingsAsync() => Task.CompletedTask;
-        }
     }
 }

@@ -28,10 +28,10 @@ namespace TelroVo.Tests
         public TimesheetPageTests()
         {
             AppFixture.Server.Reset();
-            ServiceHost.Services.Register<IIdentityService, SignedInIdentityService>().AsSingleton();
+            ServiceHost.Services.Register<IIdentityService>(new TestIdentityService(new UserInformation { IdentityId = 3, CurrencySign = "€" }));
         }
 
-        public void Dispose() => ServiceHost.Services.Register<IIdentityService, SignedOutIdentityService>().AsSingleton();
+        public void Dispose() => ServiceHost.Services.Register<IIdentityService>(new TestIdentityService(null));
 
         private static async Task<TimesheetFormViewModel> OpenAsync(string items = Items, string timeFormat = "0", string owner = "{\"id\":3}", bool locked = false, int status = 2)
         {
@@ -162,15 +162,5 @@ namespace TelroVo.Tests
             Assert.Contains("\"billingItemTypeId\":21", Sent("TimesheetForm_CalculateBillingItemRates").Single());
         }
 
-        private sealed class SignedInIdentityService : IIdentityService
-        {
-            public UserInformation User { get; } = new UserInformation { IdentityId = 3, CurrencySign = "€" };
-            public Task<KleosLoginResult> LoginAsync(string state, string accessToken, string refreshToken) => Task.FromResult(KleosLoginResult.Error);
-            public Task<KleosLoginResult> TryAutoLoginAsync() => Task.FromResult(KleosLoginResult.Error);
-            public Task LogoutAsync() => Task.CompletedTask;
-            public Task RegisterDevice(string token) => Task.CompletedTask;
-            public Task TryRefreshTokenAsync() => Task.CompletedTask;
-            public Task SaveEnvironmentSettingsAsync() => Task.CompletedTask;
-        }
     }
 }
