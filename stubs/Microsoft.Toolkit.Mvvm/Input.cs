@@ -48,8 +48,15 @@ namespace Microsoft.Toolkit.Mvvm.Input
 
     public sealed class AsyncRelayCommand<T> : AsyncRelayCommandBase, IAsyncRelayCommand<T>
     {
-        public AsyncRelayCommand(Func<T, Task> execute) => inner = new CT.AsyncRelayCommand<T>(execute, Options);
-        public AsyncRelayCommand(Func<T, Task> execute, Predicate<T> canExecute) => inner = new CT.AsyncRelayCommand<T>(execute, canExecute, Options);
-        public Task ExecuteAsync(T parameter) => ((CT.IAsyncRelayCommand<T>)inner).ExecuteAsync(parameter);
+        public AsyncRelayCommand(Func<T, Task> execute) : this(execute, _ => true)
+        {
+        }
+
+        // As in the toolkit these names come from, a command's argument is unboxed to T (an enum
+        // passes for its underlying number), and null never runs a command of a value type.
+        public AsyncRelayCommand(Func<T, Task> execute, Predicate<T> canExecute) =>
+            inner = new CT.AsyncRelayCommand<object>(p => execute((T)p), p => (p != null || default(T) == null) && canExecute((T)p), Options);
+
+        public Task ExecuteAsync(T parameter) => inner.ExecuteAsync(parameter);
     }
 }
