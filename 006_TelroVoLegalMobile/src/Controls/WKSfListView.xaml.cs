@@ -78,13 +78,13 @@ public partial class WKSfListView : ContentView
     public static BindableProperty IsVisibleAcceleratorInfoProperty = BindableProperty.Create(nameof(IsVisibleAcceleratorInfo), typeof(bool), typeof(WKSfListView), default,
         propertyChanging: Refresh);
 
-    public static BindableProperty IsAuthorizedProperty = BindableProperty.Create(nameof(IsAuthorized), typeof(bool), typeof(WKSfListView), false,
+    public static BindableProperty IsAuthorizedProperty = BindableProperty.Create(nameof(IsAuthorized), typeof(bool), typeof(WKSfListView), true,
         propertyChanging: Refresh);
 
     /// <summary>
     /// Setting a non-empty claim asks the authorization service and stores the answer in
     /// IsAuthorized. A null or empty claim leaves IsAuthorized at its current value, which defaults
-    /// to false.
+    /// to true, as in the other lists: a list that names no claim is shown.
     /// </summary>
     public static BindableProperty AuthorizationClaimProperty = BindableProperty.Create(nameof(AuthorizationClaim), typeof(string), typeof(WKSfListView), default(string),
         propertyChanged: OnAuthorizationChanged,
