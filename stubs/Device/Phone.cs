@@ -260,7 +260,7 @@ namespace Device
                     }
                     break;
                 case "scroll":
-                    Headless.ScrollToEnd(Find(argument) as ItemsView ?? throw new InvalidOperationException("That is not a list"));
+                    ScrollToEnd(Find(argument));
                     break;
                 case "back":
                     if (Xamarin.Forms.Application.Current?.MainPage?.SendBackButtonPressed() != true)
@@ -303,6 +303,27 @@ namespace Device
         }
 
         private Element Find(string reference) => FindShown(reference).Element;
+
+        /// <summary>The list that the shown element is in (or the first inside it) is scrolled to its end.</summary>
+        private static void ScrollToEnd(Element shown)
+        {
+            var around = new List<Element>();
+            for (var element = shown; element != null; element = element.Parent)
+            {
+                around.Add(element);
+            }
+            switch (around.Concat(Headless.Descendants(shown)).FirstOrDefault(e => e is ItemsView || e is Syncfusion.ListView.XForms.SfListView))
+            {
+                case Syncfusion.ListView.XForms.SfListView list:
+                    list.LoadMore();
+                    break;
+                case ItemsView items:
+                    Headless.ScrollToEnd(items);
+                    break;
+                default:
+                    throw new InvalidOperationException("That is not in a list");
+            }
+        }
 
         private (Element Element, string Text, int? Segment) FindShown(string reference)
         {

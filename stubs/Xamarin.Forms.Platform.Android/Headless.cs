@@ -13,6 +13,7 @@ namespace Xamarin.Forms.Platform.Android
     public static partial class Headless
     {
         private static readonly BindableProperty ItemViewsProperty = BindableProperty.CreateAttached("ItemViews", typeof(List<View>), typeof(Headless), null);
+        private static readonly BindableProperty HeaderViewProperty = BindableProperty.CreateAttached("HeaderView", typeof(View), typeof(Headless), null);
 
         /// <summary>The elements shown inside an element, in order.</summary>
         public static IEnumerable<Element> Children(Element element)
@@ -53,7 +54,7 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// One view per item of the items view (group headers too when grouped), made from its
+        /// The header, then one view per item of the items view (group headers too when grouped), made from its
         /// template or template selector with the item as binding context; the empty view when
         /// there are no items. Views are kept while the items stay the same.
         /// </summary>
@@ -63,6 +64,16 @@ namespace Xamarin.Forms.Platform.Android
             var grouped = itemsView is GroupableItemsView groupable && groupable.IsGrouped;
             var cached = (List<View>)itemsView.GetValue(ItemViewsProperty);
             var shown = new List<View>();
+            if (itemsView is StructuredItemsView structured && (structured.Header != null || structured.HeaderTemplate != null))
+            {
+                // The header is made once, from its template with the header as binding context, or is the header view.
+                var header = (View)itemsView.GetValue(HeaderViewProperty) ?? structured.Header as View ?? Make(structured.HeaderTemplate, structured.Header, itemsView);
+                itemsView.SetValue(HeaderViewProperty, header);
+                if (header != null)
+                {
+                    shown.Add(header);
+                }
+            }
             if (items.Count == 0)
             {
                 var empty = itemsView.EmptyView as View ?? itemsView.EmptyViewTemplate?.CreateContent() as View;
@@ -115,7 +126,7 @@ namespace Xamarin.Forms.Platform.Android
             return view;
         }
 
-        /// <summary>A tap on the element: a button is pressed, released and clicked, else its tap recognizers run.</summary>
+        /// <summary>A tap on the element: a button is pressed, released and clicked, else its tap recognizers run, else a list selects its item.</summary>
         public static bool Tap(Element element)
         {
             if (element is Button button)
@@ -136,6 +147,13 @@ namespace Xamarin.Forms.Platform.Android
                 foreach (var tap in taps)
                 {
                     tap.SendTapped(view);
+                }
+                if (taps.Count == 0 && view.Parent is SelectableItemsView list && list.SelectionMode == SelectionMode.Single
+                    && list.ItemsSource?.Cast<object>().Contains(view.BindingContext) == true)
+                {
+                    // The list selects the item whose view was tapped.
+                    list.SelectedItem = view.BindingContext;
+                    return true;
                 }
                 return taps.Count > 0;
             }

@@ -22,8 +22,8 @@ namespace TelroVo.Server.Tests
             var open = (await client.SearchCasesAsync(new CaseSearchParameters(true, 0, 25))).GetPaginatedResult();
             var secondPage = (await client.SearchCasesAsync(new CaseSearchParameters(true, 1, 1, "rossi"))).GetPaginatedResult();
 
-            Assert.Equal(4, all.TotalCount);
-            Assert.Equal(3, open.TotalCount);
+            Assert.Equal(28, all.TotalCount);
+            Assert.Equal(27, open.TotalCount);
             Assert.DoesNotContain(open.Items, c => c.IsArchived);
             Assert.Equal(2, secondPage.TotalCount);
             Assert.Equal("2024/002", Assert.Single(secondPage.Items).Reference);

@@ -36,12 +36,12 @@ namespace TelroVo.Tests.App
         private static Task<string> RunPhoneAsync(string authority, string commands, string alternateAuthority = null)
             => RunPhoneAsync(authority, new StringReader(commands), alternateAuthority);
 
-        private static async Task<string> RunPhoneAsync(string authority, TextReader commands, string alternateAuthority = null)
+        private static async Task<string> RunPhoneAsync(string authority, TextReader commands, string alternateAuthority = null, StringWriter screen = null)
         {
             var assets = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(assets, "appsettings.json"), $"{{ \"IdentitySettings\": {{ \"AuthorityUri\": \"{authority}\", " +
                 $"\"AuthorityAlternateUri\": \"{alternateAuthority ?? authority}\", \"EnableAlternateEnv\": \"{alternateAuthority != null}\" }} }}");
-            var screen = new StringWriter();
+            screen ??= new StringWriter();
             var ran = new TaskCompletionSource<int>();
             new Thread(() => ran.SetResult(new Phone(assets, typeof(SplashActivity).Assembly, screen).Run(commands))).Start();
             Assert.Equal(0, await ran.Task.WaitAsync(TimeSpan.FromMinutes(1)));
@@ -170,7 +170,8 @@ namespace TelroVo.Tests.App
             var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
             change(data);
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
-            File.WriteAllText(file, data.ToJsonString());
+            // Written as the data file is, with "today+1" unescaped, so that the server reads its dates.
+            File.WriteAllText(file, data.ToJsonString(new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             var changed = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
             await changed.StartAsync();
             return changed;
@@ -256,6 +257,83 @@ namespace TelroVo.Tests.App
             Assert.Equal(Path.Combine(FileSystem.CacheDirectory, Path.GetFileName(file)), kept);
             Assert.Equal("minutes of the hearing", File.ReadAllText(kept));
             Assert.Contains(Context.StartedActivities, intent => intent.Component.ClassName == typeof(MainActivity).FullName);
+        }
+
+        /// <summary>The number of the element shown the given count of lines below the last one showing the text.</summary>
+        private static string Below(StringWriter screen, string text, int lines)
+        {
+            var shown = screen.ToString();
+            var line = shown.LastIndexOf('\n', shown.LastIndexOf(text, StringComparison.Ordinal)) + 2;
+            return "#" + (int.Parse(shown.Substring(line, shown.IndexOf(' ', line) - line)) + lines);
+        }
+
+        /// <summary>The first case's overview, opened from its meeting's menu in the agenda.</summary>
+        private static Script ToOverviewThen(StringWriter screen, params string[] commands) => new Script(new Func<string>[]
+        {
+            () => "wait 4", () => "tap BottomShell_Calendar", () => "wait 2", () => "tap CalendarScheduleOptions", () => "tap Case.Calendar.Agenda",
+            () => "wait 8", () => "tap " + Below(screen, "Label \"Riunione con il cliente\"", 2), () => "tap ActionMenu_Appointment_OpenCase", () => "wait 4",
+        }.Concat(commands.Select(command => (Func<string>)(() => command.StartsWith("tap below ") ? "tap " + Below(screen, command.Substring(10), 2) : command)))
+            .Append(() => "quit").ToArray());
+
+        [Fact]
+        public async Task TheAgendaOpensACaseWhoseOverviewTabsLoadFromTheServerAndTheCaseBecomesRecent()
+        {
+            await using var noneRecent = await StartServerAsync(data => data["recentCaseIds"] = new System.Text.Json.Nodes.JsonArray());
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(noneRecent.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2",
+                "tap below [FilterItem]", "tap General.OrderBy.Name", "tap General.Confirm", "wait 2"), screen: screen);
+
+            var overview = After(shown, "> tap ActionMenu_Appointment_OpenCase");
+            foreach (var card in new[] { "Tribunale di Milano", "Preparare la memoria", "Parere legale", "Mario Rossi", "Il cliente chiede un aggiornamento entro venerdì." })
+            {
+                Assert.Contains($"Label \"{card}\"", overview);
+            }
+            var sorted = After(shown, "> tap General.Confirm");
+            Assert.True(sorted.IndexOf("Atto di citazione", StringComparison.Ordinal) < sorted.IndexOf("Parere legale", StringComparison.Ordinal));
+            using var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
+            Assert.Contains("Rossi c. Bianchi", await client.GetStringAsync(noneRecent.Urls.First() + "/api/CaseModule/RecentCasesPage_GetRecentCases"));
+        }
+
+        [Fact]
+        public async Task TheCaseDetailsShowTheSessionsCountryCourtFieldsAndTheSubCases()
+        {
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap CaseOverviewPage_DetailsButton", "wait 2",
+                "tap CaseDetail.SubCasesMobile", "wait 2"), screen: screen);
+
+            Assert.Contains("Label \"II civile\"", After(shown, "> tap CaseOverviewPage_DetailsButton"));
+            Assert.Contains("Label \"Rossi Holding - revisione contratti\"", After(shown, "> tap CaseDetail.SubCasesMobile"));
+        }
+
+        [Fact]
+        public async Task ANoteEditedAndDeletedInTheOverviewChangesItsNotesList()
+        {
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.Notes", "tap CaseOverviewPage_NoteItem_3DotsButton",
+                "tap ActionMenu_Note_Edit", "wait 1", "type NewCaseNotePage_Text Aggiornamento inviato", "tap NewCaseNotePage_Button_Save", "wait 2",
+                "tap CaseOverviewPage_NoteItem_3DotsButton", "tap ActionMenu_Note_Delete", "tap AlertConfirm_ConfirmButton", "wait 2"), screen: screen);
+
+            Assert.Contains("Label \"Aggiornamento inviato\"", After(shown, "> tap NewCaseNotePage_Button_Save"));
+            Assert.DoesNotContain("CaseOverviewPage_NoteItem]", After(shown, "> tap AlertConfirm_ConfirmButton"));
+        }
+
+        [Fact]
+        public async Task ScrollingTheFoundCasesToTheirEndAppendsTheNextPage()
+        {
+            Preferences.Set("CaseFilterIndex", 1);
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_SearchButton\nwait 2\nscroll Pratica 2026/009\nwait 2\nquit");
+
+            var firstPage = After(shown, "> tap NavigationBar_SearchButton");
+            firstPage = firstPage.Substring(0, firstPage.IndexOf("> scroll", StringComparison.Ordinal));
+            Assert.Contains("Pratica 2026/026", firstPage);
+            Assert.DoesNotContain("Pratica 2026/027", firstPage);
+            var appended = After(shown, "> scroll");
+            Assert.Contains("Label \"Pratica 2026/005\"", appended);
+            Assert.Contains("Label \"Pratica 2026/028\"", appended);
         }
 
         public async Task DisposeAsync()
