@@ -19,6 +19,14 @@ namespace TelroVo.Legal.Mobile.Views
             // Builds the controls declared in the XAML half of this partial class; the page has no
             // content before this runs.
             InitializeComponent();
+
+            // The templates that the page's pieces build.
+            TabsView.ItemTemplate = CreateTabItemTemplate();
+            TasksDeadlinesList.ItemTemplate = CreateTaskItemTemplate();
+            TasksDeadlinesList.FooterTemplate = CreateSearchAnywhereTemplate();
+            FollowUpsAssignedToMeList.EmptyViewTemplate = FollowUpsCreatedByMeList.EmptyViewTemplate = CreateFollowUpEmptyStateTemplate();
+            TaskCategoryFiltersList.ItemTemplate = TaskStatusFiltersList.ItemTemplate = CreateDescriptionTemplate();
+            FollowUpStatusFiltersList.ItemTemplate = FollowUpUrgentFiltersList.ItemTemplate = CreateDescriptionTemplate();
         }
     }
 }
