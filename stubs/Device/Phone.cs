@@ -238,12 +238,20 @@ namespace Device
                     break;
                 case "type":
                     var editor = Find(parts.Length > 1 ? parts[1] : "");
+                    var typed = parts.Length > 2 ? parts[2] : "";
+                    if (ValueProperty(editor) is { } value)
+                    {
+                        // A date, time or number editor takes what is typed as its value (2026-12-24, 09:30, 3).
+                        value.SetValue(editor, typed == "" ? null : value.PropertyType == typeof(decimal?)
+                            ? decimal.Parse(typed, System.Globalization.CultureInfo.InvariantCulture) : DateTime.Parse(typed, System.Globalization.CultureInfo.InvariantCulture));
+                        break;
+                    }
                     var property = editor.GetType().GetProperty("Text", typeof(string));
                     if (property?.CanWrite != true)
                     {
                         throw new InvalidOperationException("No text can be typed there");
                     }
-                    property.SetValue(editor, parts.Length > 2 ? parts[2] : "");
+                    property.SetValue(editor, typed);
                     break;
                 case "enter":
                     switch (Find(argument))
@@ -397,7 +405,9 @@ namespace Device
                 var index = 0;
                 foreach (var segment in segments)
                 {
-                    var name = (segment?.GetType().GetProperty("Text")?.GetValue(segment) ?? segment)?.ToString();
+                    // A combo box names its items by its display member.
+                    var member = element.GetType().GetProperty("DisplayMember")?.GetValue(element) as string ?? "Text";
+                    var name = (segment?.GetType().GetProperty(member)?.GetValue(segment) ?? segment)?.ToString();
                     shown.Add((element, name, index));
                     lines.Add($"#{shown.Count} Segment \"{name}\"{((int)selected.GetValue(element) == index ? " (selected)" : "")}");
                     index++;
@@ -444,12 +454,21 @@ namespace Device
                     var native = Render(webView).Control;
                     return ("WebView", native.Url == null ? "(loading)" : $"{native.Url} \"{native.Title}\"");
                 case View view:
-                    // A control suite's editor shows its text, even empty, and its error; another view its text when it has one.
+                    // A control suite's editor shows its text or value, even empty, and its error; another view its text when it has one.
+                    var error = view.GetType().GetProperty("HasError")?.GetValue(view) is true ? $"  ! {view.GetType().GetProperty("ErrorText")?.GetValue(view)}" : "";
+                    if (ValueProperty(view) is { } shownValue)
+                    {
+                        return (view.GetType().Name, Quote(shownValue.GetValue(view) switch
+                        {
+                            DateTime time when shownValue.Name == "Time" => time.ToString("HH:mm"),
+                            DateTime date => date.ToString("yyyy-MM-dd"),
+                            var number => number?.ToString(),
+                        }) + error);
+                    }
                     var text = view.GetType().GetProperty("Text", typeof(string));
                     var value = text?.GetValue(view) as string;
                     if (text?.CanWrite == true && (view is Layout || !string.IsNullOrWhiteSpace(value)))
                     {
-                        var error = view.GetType().GetProperty("HasError")?.GetValue(view) is true ? $"  ! {view.GetType().GetProperty("ErrorText")?.GetValue(view)}" : "";
                         return (view.GetType().Name, Quote(value) + error);
                     }
                     return view.GestureRecognizers.Any() || !string.IsNullOrEmpty(view.AutomationId) ? (view.GetType().Name, "") : null;
@@ -457,6 +476,11 @@ namespace Device
                     return null;
             }
         }
+
+        /// <summary>The value of a date, time or number editor.</summary>
+        private static System.Reflection.PropertyInfo ValueProperty(Element editor) => new[] { "Date", "Time", "Value" }
+            .Select(name => editor.GetType().GetProperty(name))
+            .FirstOrDefault(property => property?.PropertyType == typeof(DateTime?) || property?.PropertyType == typeof(decimal?));
 
         private static string Quote(string text) => "\"" + (text ?? "").Replace("\n", " ") + "\"";
 

@@ -336,6 +336,22 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"Pratica 2026/028\"", appended);
         }
 
+        [Fact]
+        public async Task ADeadlineIsRefusedWithoutItsCaseOrDeferralDateThenSavedAndListedOnTheToDosTab()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDosPage_AddButton_OpenNewMenu\n" +
+                "tap ActionMenu_Deadline_Add\nwait 3\ntap DeadlineForm_Button_Create\nwait 1\ntap TaskForm_Case\nwait 2\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 1\n" +
+                "type TaskForm_Subject Memoria di replica\ntap Deposito memoria\ntap Rinviata\ntype TaskForm_FulfilmentDate\ntap DeadlineForm_Button_Create\nwait 1\n" +
+                "type TaskForm_FulfilmentDate 2027-01-15\ntap DeadlineForm_Button_Create\nwait 3\nquit");
+
+            Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> tap BottomShell_ToDos"));
+            Assert.Contains("TextEdit \"\"  ! ", After(shown, "> tap DeadlineForm_Button_Create"));
+            var deferred = After(shown, "> type TaskForm_FulfilmentDate\n");
+            Assert.Contains("DateEdit \"\"  ! ", deferred.Substring(0, deferred.IndexOf("> type", StringComparison.Ordinal)));
+            var saved = After(shown, "> type TaskForm_FulfilmentDate 2027-01-15");
+            Assert.Contains("Label \"Memoria di replica\"", After(saved, "(ToDosPage) =="));
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();
