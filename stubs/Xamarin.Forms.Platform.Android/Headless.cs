@@ -139,6 +139,11 @@ namespace Xamarin.Forms.Platform.Android
                 controller.SendPressed();
                 controller.SendReleased();
                 controller.SendClicked();
+                // A touch effect on the button hears the touch too.
+                foreach (var tap in button.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                {
+                    tap.SendTapped(button);
+                }
                 return true;
             }
             if (element is View view && view.IsEnabled)

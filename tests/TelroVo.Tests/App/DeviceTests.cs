@@ -352,6 +352,45 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"Memoria di replica\"", After(saved, "(ToDosPage) =="));
         }
 
+        [Fact]
+        public async Task TheToDosTabsTaskMenuDeletesATaskAndOpensItsCase()
+        {
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2",
+                () => "tap " + Below(screen, "Label \"Deposito memoria conclusionale\"", 2), () => "tap ActionMenu_Deadline_Delete", () => "tap AlertConfirm_ConfirmButton",
+                () => "wait 2", () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2), () => "tap ActionMenu_Task_OpenCase", () => "wait 3", () => "quit"), screen: screen);
+
+            var deleted = After(shown, "> tap AlertConfirm_ConfirmButton");
+            Assert.DoesNotContain("Deposito memoria conclusionale", deleted.Substring(0, deleted.IndexOf("> tap", StringComparison.Ordinal)));
+            Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Task_OpenCase"));
+        }
+
+        [Fact]
+        public async Task ALinkedTaskAddedInTheTaskFormIsSavedWithItsTask()
+        {
+            var screen = new StringWriter();
+
+            await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2",
+                () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2), () => "tap ActionMenu_Task_Edit", () => "wait 3", () => "tap Task.AddLinkedTask",
+                () => "wait 2", () => "tap Adempimento collegato", () => "type LinkedTask_Description Raccogliere i documenti", () => "tap LinkedTask_Button_Save",
+                () => "wait 1", () => "tap TaskForm_Button_Save", () => "wait 2", () => "quit"), screen: screen);
+
+            using var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
+            Assert.Contains("Raccogliere i documenti", await client.GetStringAsync(server.Urls.First() + "/api/TaskModule/TaskForm_Get?id=3"));
+        }
+
+        [Fact]
+        public async Task AFollowUpAssignedToMeIsCompletedFromTheToDosTab()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDos.FollowUps\nwait 2\n" +
+                "tap ToDosPage_FollowUpsItem_3DotsButton\ntap ActionMenu_FollowUp_SetAsCompleted\ntap AlertConfirm_ConfirmButton\nwait 2\nquit");
+
+            Assert.Contains("Label \"Revisionare\"", After(shown, "> tap ToDos.FollowUps"));
+            Assert.Contains("Label \"ToDos.FollowUpEmptyState\"", After(shown, "> tap AlertConfirm_ConfirmButton"));
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();
