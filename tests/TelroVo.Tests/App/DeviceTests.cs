@@ -341,10 +341,10 @@ namespace TelroVo.Tests.App
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDosPage_AddButton_OpenNewMenu\n" +
                 "tap ActionMenu_Deadline_Add\nwait 3\ntap DeadlineForm_Button_Create\nwait 1\ntap TaskForm_Case\nwait 2\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 1\n" +
-                "type TaskForm_Subject Memoria di replica\ntap Deposito memoria\ntap Rinviata\ntype TaskForm_FulfilmentDate\ntap DeadlineForm_Button_Create\nwait 1\n" +
+                "type TaskForm_Subject Memoria di replica\ntype TaskForm_DueDate 2027-02-01\ntap Deposito memoria\ntap Rinviata\ntype TaskForm_FulfilmentDate\ntap DeadlineForm_Button_Create\nwait 1\n" +
                 "type TaskForm_FulfilmentDate 2027-01-15\ntap DeadlineForm_Button_Create\nwait 3\nquit");
 
-            Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> tap BottomShell_ToDos"));
+            Assert.Contains("Label \"Deposito memoria conclusionale\"", After(shown, "> tap BottomShell_ToDos"));
             Assert.Contains("TextEdit \"\"  ! ", After(shown, "> tap DeadlineForm_Button_Create"));
             var deferred = After(shown, "> type TaskForm_FulfilmentDate\n");
             Assert.Contains("DateEdit \"\"  ! ", deferred.Substring(0, deferred.IndexOf("> type", StringComparison.Ordinal)));
@@ -353,14 +353,18 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task TheToDosTabsTaskMenuDeletesATaskAndOpensItsCase()
+        public async Task TheToDosTabsTasksPageOnScrollAndTheirMenuDeletesATaskAndOpensItsCase()
         {
             var screen = new StringWriter();
 
-            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2",
-                () => "tap " + Below(screen, "Label \"Deposito memoria conclusionale\"", 2), () => "tap ActionMenu_Deadline_Delete", () => "tap AlertConfirm_ConfirmButton",
-                () => "wait 2", () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2), () => "tap ActionMenu_Task_OpenCase", () => "wait 3", () => "quit"), screen: screen);
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2", () => "scroll Adempimento 10",
+                () => "wait 2", () => "tap " + Below(screen, "Label \"Deposito memoria conclusionale\"", 2), () => "tap ActionMenu_Deadline_Delete",
+                () => "tap AlertConfirm_ConfirmButton", () => "wait 2", () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2),
+                () => "tap ActionMenu_Task_OpenCase", () => "wait 3", () => "quit"), screen: screen);
 
+            var firstPage = After(shown, "> tap BottomShell_ToDos");
+            Assert.DoesNotContain("Preparare la memoria", firstPage.Substring(0, firstPage.IndexOf("> scroll", StringComparison.Ordinal)));
+            Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> scroll"));
             var deleted = After(shown, "> tap AlertConfirm_ConfirmButton");
             Assert.DoesNotContain("Deposito memoria conclusionale", deleted.Substring(0, deleted.IndexOf("> tap", StringComparison.Ordinal)));
             Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Task_OpenCase"));
@@ -371,8 +375,8 @@ namespace TelroVo.Tests.App
         {
             var screen = new StringWriter();
 
-            await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2",
-                () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2), () => "tap ActionMenu_Task_Edit", () => "wait 3", () => "tap Task.AddLinkedTask",
+            await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2", () => "scroll Adempimento 10",
+                () => "wait 2", () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2), () => "tap ActionMenu_Task_Edit", () => "wait 3", () => "tap Task.AddLinkedTask",
                 () => "wait 2", () => "tap Adempimento collegato", () => "type LinkedTask_Description Raccogliere i documenti", () => "tap LinkedTask_Button_Save",
                 () => "wait 1", () => "tap TaskForm_Button_Save", () => "wait 2", () => "quit"), screen: screen);
 
