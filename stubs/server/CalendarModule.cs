@@ -289,7 +289,7 @@ public static class CalendarModule
             ownerFullName = t.S("owner.fullName"), ownerFirstName = t.S("owner.firstName"), ownerLastName = t.S("owner.lastName"),
             caseId = t.L("case.id"), caseReference = t.S("case.reference"), caseName = t.S("case.name"), caseDescription = t.S("case.description"),
             dueDate = t.S("dueDate"), reminder = t.L("reminder"), reminderDueDate = t.S("reminderDueDate"), fulfilmentDate = t.S("completionDate") ?? t.S("deferralDate"),
-            priority = t.L("priority"), creationDate = t.S("creationDate"), taskStatus = t.L("status"), taskStatusID = t.L("statusId") ?? t.L("status"),
+            priority = t.L("priority"), creationDate = t.S("creationDate"), taskStatus = t.L("status"), taskStatusID = s.All("taskStatuses").FirstOrDefault(x => x.L("status") == t.L("status"))?.L("id") ?? t.L("status"),
             isPrivateTask = t.B("isPrivateTask"), idColor = t.L("idColor"), color = t.S("colorHex"), linkedTasks = t["linkedTasks"] ?? new JsonArray()
         });
     }
@@ -299,13 +299,12 @@ public static class CalendarModule
         var type = s.Find("activityTypes", f.L("taskTypeId") ?? f.L("type.id"));
         var due = f.T("dueDate") ?? throw ApiError.Invalid("The task has no due date");
         var groupId = s.Find("groups", f.L("ownerGroupId")).L("id");
-        // The form sends the chosen status's id; the task keeps the state that status stands for.
+        // The form sends the chosen status's id; the task keeps the state that status stands for (the form shows it back).
         var statusId = f.L("taskStatusID") ?? f.L("taskStatus") ?? 1;
         var status = s.Find("taskStatuses", statusId).L("status") ?? statusId;
         Store.Copy(f, t, "description", "location", "reminder", "reminderDueDate", "priority", "isPrivateTask", "idColor", "linkedTasks");
         t["dueDate"] = Store.Stamp(due);
         t["status"] = status;
-        t["statusId"] = statusId;
         // The form's fulfilment date is the completion date of a completed task and the deferral date of a deferred one.
         var fulfilment = f.T("fulfilmentDate");
         t["completionDate"] = status == 3 ? Store.Stamp(fulfilment ?? DateTime.Now) : null;
