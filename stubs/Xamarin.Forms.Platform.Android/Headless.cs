@@ -129,40 +129,35 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>A tap on the element: a button is pressed, released and clicked, else its tap recognizers run, else a list selects its item.</summary>
         public static bool Tap(Element element)
         {
-            if (element is Button button)
+            if (!(element is View view) || !view.IsEnabled)
             {
-                if (!button.IsEnabled)
-                {
-                    return false;
-                }
+                return false;
+            }
+            if (view is Button button)
+            {
                 var controller = (IButtonController)button;
                 controller.SendPressed();
                 controller.SendReleased();
                 controller.SendClicked();
-                // A touch effect on the button hears the touch too.
-                foreach (var tap in button.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
-                {
-                    tap.SendTapped(button);
-                }
+            }
+            // A view's tap recognizers (a touch effect's too, on a button) hear the touch.
+            var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            foreach (var tap in taps)
+            {
+                tap.SendTapped(view);
+            }
+            if (view is Button)
+            {
                 return true;
             }
-            if (element is View view && view.IsEnabled)
+            if (taps.Count == 0 && view.Parent is SelectableItemsView list && list.SelectionMode == SelectionMode.Single
+                && list.ItemsSource?.Cast<object>().Contains(view.BindingContext) == true)
             {
-                var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
-                foreach (var tap in taps)
-                {
-                    tap.SendTapped(view);
-                }
-                if (taps.Count == 0 && view.Parent is SelectableItemsView list && list.SelectionMode == SelectionMode.Single
-                    && list.ItemsSource?.Cast<object>().Contains(view.BindingContext) == true)
-                {
-                    // The list selects the item whose view was tapped.
-                    list.SelectedItem = view.BindingContext;
-                    return true;
-                }
-                return taps.Count > 0;
+                // The list selects the item whose view was tapped.
+                list.SelectedItem = view.BindingContext;
+                return true;
             }
-            return false;
+            return taps.Count > 0;
         }
 
         /// <summary>What scrolling to the end of a list does: the list asks for more items.</summary>

@@ -55,6 +55,17 @@ namespace TelroVo.Tests.App
             return shown.Substring(at + text.Length);
         }
 
+        /// <summary>What was shown before the text (the next command, say).</summary>
+        private static string Before(string shown, string text) => shown.Substring(0, shown.IndexOf(text, StringComparison.Ordinal));
+
+        /// <summary>A client that calls the server as the holder of the access token.</summary>
+        private static System.Net.Http.HttpClient ClientWith(string accessToken)
+        {
+            var client = new System.Net.Http.HttpClient();
+            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", accessToken);
+            return client;
+        }
+
         [Fact]
         public async Task TheLauncherStartsTheAppWhichSignsInWithTheSessionsCountryAndSignsOutFromTheSideMenu()
         {
@@ -74,8 +85,7 @@ namespace TelroVo.Tests.App
             Assert.StartsWith("TelroVo.Legal.Mobile.IT.", (await Task.Run(() => Xamarin.Forms.Routing.GetOrCreateContent("Case"))).GetType().FullName);
             var signedOut = After(tabs, "> tap WKRightSideMenu_Logout");
             Assert.Contains("(LoginPage) ==", After(signedOut, "(LogoutPage) =="));
-            using var client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", signedIn);
+            using var client = ClientWith(signedIn);
             Assert.Equal(System.Net.HttpStatusCode.Unauthorized, (await client.GetAsync(server.Urls.First() + "/api/UserInfo/GetSession")).StatusCode);
         }
 
@@ -125,9 +135,8 @@ namespace TelroVo.Tests.App
         public async Task ASessionTheServerEndedLeadsToAFreshSignIn()
         {
             await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
-            using (var client = new System.Net.Http.HttpClient())
+            using (var client = ClientWith(Preferences.Get("AccessToken", "")))
             {
-                client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
                 (await client.PostAsync(server.Urls.First() + "/api/WKServiceCore/Logout", null)).EnsureSuccessStatusCode();
             }
 
@@ -291,8 +300,7 @@ namespace TelroVo.Tests.App
             }
             var sorted = After(shown, "> tap General.Confirm");
             Assert.True(sorted.IndexOf("Atto di citazione", StringComparison.Ordinal) < sorted.IndexOf("Parere legale", StringComparison.Ordinal));
-            using var client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
+            using var client = ClientWith(Preferences.Get("AccessToken", ""));
             Assert.Contains("Rossi c. Bianchi", await client.GetStringAsync(noneRecent.Urls.First() + "/api/CaseModule/RecentCasesPage_GetRecentCases"));
         }
 
@@ -327,8 +335,7 @@ namespace TelroVo.Tests.App
             Preferences.Set("CaseFilterIndex", 1);
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_SearchButton\nwait 2\nscroll Pratica 2026/009\nwait 2\nquit");
 
-            var firstPage = After(shown, "> tap NavigationBar_SearchButton");
-            firstPage = firstPage.Substring(0, firstPage.IndexOf("> scroll", StringComparison.Ordinal));
+            var firstPage = Before(After(shown, "> tap NavigationBar_SearchButton"), "> scroll");
             Assert.Contains("Pratica 2026/026", firstPage);
             Assert.DoesNotContain("Pratica 2026/027", firstPage);
             var appended = After(shown, "> scroll");
@@ -346,8 +353,7 @@ namespace TelroVo.Tests.App
 
             Assert.Contains("Label \"Deposito memoria conclusionale\"", After(shown, "> tap BottomShell_ToDos"));
             Assert.Contains("TextEdit \"\"  ! ", After(shown, "> tap DeadlineForm_Button_Create"));
-            var deferred = After(shown, "> type TaskForm_FulfilmentDate\n");
-            Assert.Contains("DateEdit \"\"  ! ", deferred.Substring(0, deferred.IndexOf("> type", StringComparison.Ordinal)));
+            Assert.Contains("DateEdit \"\"  ! ", Before(After(shown, "> type TaskForm_FulfilmentDate\n"), "> type"));
             var saved = After(shown, "> type TaskForm_FulfilmentDate 2027-01-15");
             Assert.Contains("Label \"Memoria di replica\"", After(saved, "(ToDosPage) =="));
         }
@@ -362,11 +368,9 @@ namespace TelroVo.Tests.App
                 () => "tap AlertConfirm_ConfirmButton", () => "wait 2", () => "tap " + Below(screen, "Label \"Preparare la memoria\"", 2),
                 () => "tap ActionMenu_Task_OpenCase", () => "wait 3", () => "quit"), screen: screen);
 
-            var firstPage = After(shown, "> tap BottomShell_ToDos");
-            Assert.DoesNotContain("Preparare la memoria", firstPage.Substring(0, firstPage.IndexOf("> scroll", StringComparison.Ordinal)));
+            Assert.DoesNotContain("Preparare la memoria", Before(After(shown, "> tap BottomShell_ToDos"), "> scroll"));
             Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> scroll"));
-            var deleted = After(shown, "> tap AlertConfirm_ConfirmButton");
-            Assert.DoesNotContain("Deposito memoria conclusionale", deleted.Substring(0, deleted.IndexOf("> tap", StringComparison.Ordinal)));
+            Assert.DoesNotContain("Deposito memoria conclusionale", Before(After(shown, "> tap AlertConfirm_ConfirmButton"), "> tap"));
             Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Task_OpenCase"));
         }
 
@@ -380,8 +384,7 @@ namespace TelroVo.Tests.App
                 () => "wait 2", () => "tap Adempimento collegato", () => "type LinkedTask_Description Raccogliere i documenti", () => "tap LinkedTask_Button_Save",
                 () => "wait 1", () => "tap TaskForm_Button_Save", () => "wait 2", () => "quit"), screen: screen);
 
-            using var client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Preferences.Get("AccessToken", ""));
+            using var client = ClientWith(Preferences.Get("AccessToken", ""));
             Assert.Contains("Raccogliere i documenti", await client.GetStringAsync(server.Urls.First() + "/api/TaskModule/TaskForm_Get?id=3"));
         }
 
