@@ -12,6 +12,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -52,6 +53,13 @@ namespace Device
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (_, sheet) =>
                 dialogs.Add(new Dialog($"Choose \"{sheet.Title}\"", sheet.Buttons.Concat(new[] { sheet.Destruction, sheet.Cancel }).Where(a => a != null).ToArray(),
                     sheet.SetResult)));
+            Xamarin.Essentials.Pickers.Answer = source =>
+            {
+                var picked = new TaskCompletionSource<string>();
+                dialogs.Add(new Dialog($"Pick from the {source}: answer a file's path or cancel", null,
+                    path => picked.SetResult(path.Equals("cancel", StringComparison.OrdinalIgnoreCase) ? null : Path.GetFullPath(path))));
+                return picked.Task;
+            };
         }
 
         /// <summary>
@@ -279,7 +287,7 @@ namespace Device
                     break;
                 case "answer":
                     var dialog = dialogs.FirstOrDefault() ?? throw new InvalidOperationException("No alert is shown");
-                    var answer = dialog.Answers.FirstOrDefault(a => a.Equals(argument, StringComparison.OrdinalIgnoreCase))
+                    var answer = dialog.Answers == null ? argument : dialog.Answers.FirstOrDefault(a => a.Equals(argument, StringComparison.OrdinalIgnoreCase))
                         ?? throw new InvalidOperationException($"The alert offers {string.Join(", ", dialog.Answers)}");
                     dialogs.Remove(dialog);
                     dialog.Answer(answer);
@@ -384,7 +392,7 @@ namespace Device
             {
                 lines.Add($"== {Top.GetType().Name} ==  {Top.Intent}");
             }
-            lines.AddRange(dialogs.Select(dialog => $"{dialog.Text}  [{string.Join("] [", dialog.Answers)}]"));
+            lines.AddRange(dialogs.Select(dialog => dialog.Answers == null ? dialog.Text : $"{dialog.Text}  [{string.Join("] [", dialog.Answers)}]"));
             return string.Join(Environment.NewLine, lines);
         }
 

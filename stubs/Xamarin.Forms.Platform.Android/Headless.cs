@@ -140,6 +140,12 @@ namespace Xamarin.Forms.Platform.Android
                 controller.SendReleased();
                 controller.SendClicked();
             }
+            if (view is CheckBox check)
+            {
+                // The check box's renderer turns it over on a touch.
+                check.IsChecked = !check.IsChecked;
+                return true;
+            }
             // A view's tap recognizers (a touch effect's too, on a button) hear the touch.
             var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
             foreach (var tap in taps)

@@ -398,6 +398,28 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"ToDos.FollowUpEmptyState\"", After(shown, "> tap AlertConfirm_ConfirmButton"));
         }
 
+        [Fact]
+        public async Task AFileUploadedFromTheCaseTabOpensTheFollowUpWhosePerformerIsMandatoryAndIsListedAsCreatedByMe()
+        {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "memoria.pdf");
+            File.WriteAllText(file, "%PDF-1.4");
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(new[] { "wait 4", "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument",
+                "tap General.AddImport", $"answer {file}", "wait 1", "tap DocumentForm_Case", "wait 2", "tap Rossi c. Bianchi Rossi c. Bianchi", "wait 2",
+                "tap DocumentForm_AddFollowUp", "tap DocumentForm_Add", "wait 3", null, "tap NewFollowUpPage_Button_Save", "tap NewFollowUpPage_OfficeMember", "wait 2",
+                "tap Luca Ferri", "wait 1", "tap NewFollowUpPage_Action", "tap Firmare", "tap NewFollowUpPage_Button_Save", "wait 2", "tap BottomShell_ToDos", "wait 2",
+                "tap ToDos.FollowUps", "wait 2", "tap General.Filter.Cateogry.CreatedByMe", "wait 2", "quit" }
+                .Select(command => (Func<string>)(() => command ?? "tap " + Below(screen, "Label \"Maria Conti\"", 1))).ToArray()), screen: screen);
+
+            Assert.Contains("Label \"Maria Conti\"", After(shown, "(NewFollowUpPage) =="));
+            Assert.Contains("TextEdit \"\"  ! Case.Follow.EmptyAssignedErrorDescription", Before(After(shown, "> tap NewFollowUpPage_Button_Save"), "> tap"));
+            var created = After(shown, "> tap General.Filter.Cateogry.CreatedByMe");
+            Assert.Contains("Label \"Firmare\"", created);
+            Assert.Contains("Label \"memoria\"", created);
+            Assert.Contains("Label \"LF\"", created);
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using TelroVo.Core.Mobile.Abstractions;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
+using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.Calendar;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
 using TelroVo.Legal.Mobile.ViewModels;
@@ -161,6 +162,33 @@ namespace TelroVo.Tests
             form.DueDate.Value = new DateTime(2026, 4, 10);
 
             Assert.Equal(new DateTime(2026, 4, 7), form.LinkedTasks.Single().DueDate);
+        }
+
+        [Fact]
+        public async Task FollowUpFormEditsTheStoredFollowUpOfItsDocument()
+        {
+            AppFixture.Server.Answer("GET DocumentModule/FollowUpForm_GetInitData", "{\"success\":true,\"result\":{\"actions\":[{\"id\":1,\"name\":\"revisionare\"}," +
+                "{\"id\":2,\"name\":\"firmare\"}],\"followUp\":{\"id\":4,\"actionId\":2,\"actionDescription\":\"firmare\",\"comment\":\"Entro venerdì\"," +
+                "\"performer\":{\"id\":2,\"firstName\":\"Luca\",\"lastName\":\"Ferri\",\"colorHex\":\"#007AC3\"},\"urgent\":true}}}");
+            AppFixture.Server.Answer("POST DocumentModule/FollowUpForm_SaveFollowUp", "{\"success\":true}");
+            var form = ServiceHost.Services.Resolve<NewFollowUpViewModel>();
+            await EnterAsync(form, new FollowUpNavigationParameter(new Document { Id = 7, FollowUpId = 4, HasFollowUp = true }, new Case { Id = 1 }));
+
+            Assert.Equal("Case.Document.EditFollowUp {0}", form.Title);
+            Assert.Equal("Entro venerdì", form.Comment);
+            Assert.True(form.Urgent);
+            Assert.False(form.IsOfficeMemberEditedMode);
+            Assert.Equal(new[] { false, true }, form.MenuItems.Select(item => item.Selected));
+
+            form.Comment = "Da firmare oggi";
+            await form.SaveFollowUpCommand.ExecuteAsync(null);
+
+            var body = AppFixture.Server.Requests.Single(r => r.Request.Method.Method == "POST").Body;
+            Assert.Contains("\"id\":4", body);
+            Assert.Contains("\"actionId\":2", body);
+            Assert.Contains("\"performerId\":2", body);
+            Assert.Contains("\"documentId\":7", body);
+            Assert.Contains("\"comment\":\"Da firmare oggi\"", body);
         }
     }
 }
