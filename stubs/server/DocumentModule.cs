@@ -92,7 +92,7 @@ public static class DocumentModule
                 folderId,
                 isPreviewAvailable = IsPdf(extension),
                 isPropertiesAvailable = true,
-                isShareAvailable = true
+                isDownloadAvailable = true
             });
             s.Uploads[s.Add("documents", document)] = content.ToArray();
             return document;

@@ -4,7 +4,6 @@ using System;
 using DevExpress.XamarinForms.Editors;
 using TelroVo.Core.Mobile.Abstractions.Annotations;
 using TelroVo.Core.Mobile.Abstractions.Controls.Forms;
-using TelroVo.Core.Mobile.Abstractions.DependencyInjection;
 using TelroVo.Core.Mobile.Abstractions.Extensions;
 using TelroVo.Core.Mobile.Abstractions.Resources;
 using TelroVo.Core.Mobile.Abstractions.Views;
@@ -19,8 +18,6 @@ using CoreControls = TelroVo.Core.Mobile.Abstractions.Controls;
 
 namespace TelroVo.Legal.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [WKView("DocumentPropertiesForm", typeof(DocumentPropertiesFormViewModel))]
     public partial class DocumentPropertiesFormPage : WKContentPageBase
     {
         #region Fields
@@ -29,15 +26,6 @@ namespace TelroVo.Legal.Mobile.Views
         /// Binding source for the scroll behavior, which reads the page's BindingContext.
         /// </summary>
         private DocumentPropertiesFormPage PageRoot = null!;
-
-        #endregion
-
-        #region Constructors
-
-        public DocumentPropertiesFormPage()
-        {
-            InitializeComponent();
-        }
 
         #endregion
 
@@ -82,7 +70,7 @@ namespace TelroVo.Legal.Mobile.Views
                 Title = Translate("Document.DocumentProperties")
             };
             Grid.SetRow(navigationBar, 0);
-            navigationBar.SetValue(Layout.PaddingProperty, new Thickness(16, 0, 0, 0));
+            navigationBar.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(16, 0, 0, 0));
             navigationBar.SetBinding(NavigationBar.BackButtonCommandProperty, new Binding("BackButtonCommand"));
             navigationBar.SetValue(NavigationBar.HiddenBackButtonProperty, false);
             navigationBar.SetValue(NavigationBar.IsAvatarVisibleProperty, false);
