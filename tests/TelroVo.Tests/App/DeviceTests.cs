@@ -178,11 +178,13 @@ namespace TelroVo.Tests.App
         {
             var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
             change(data);
-            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+            // Beside the data file, whose documents name their files by a path relative to it.
+            var file = Path.Combine(AppContext.BaseDirectory, Path.GetRandomFileName() + ".json");
             // Written as the data file is, with "today+1" unescaped, so that the server reads its dates.
             File.WriteAllText(file, data.ToJsonString(new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             var changed = StandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--data", file });
             await changed.StartAsync();
+            File.Delete(file);
             return changed;
         }
 
@@ -266,6 +268,20 @@ namespace TelroVo.Tests.App
             Assert.Equal(Path.Combine(FileSystem.CacheDirectory, Path.GetFileName(file)), kept);
             Assert.Equal("minutes of the hearing", File.ReadAllText(kept));
             Assert.Contains(Context.StartedActivities, intent => intent.Component.ClassName == typeof(MainActivity).FullName);
+        }
+
+        [Fact]
+        public async Task AFileAnotherAppSharesOpensTheUploadFormAfterSignInOrOnResumeWhenSignedIn()
+        {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "verbale.pdf");
+            File.WriteAllText(file, "%PDF-1.4");
+            Preferences.Set("AccessToken", default(string));
+
+            var beforeSignIn = await RunPhoneAsync(server.Urls.First(), $"share {file}\nwait 6\nquit");
+            var signedIn = await RunPhoneAsync(server.Urls.First(), $"wait 4\nshare {file}\nwait 3\nquit");
+
+            Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(beforeSignIn, $"[web] {server.Urls.First()}/connect/authorize"), "(DocumentFormPage) =="));
+            Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(signedIn, "> share"), "(DocumentFormPage) =="));
         }
 
         /// <summary>The number of the element shown the given count of lines below the last one showing the text.</summary>
@@ -407,17 +423,78 @@ namespace TelroVo.Tests.App
 
             var shown = await RunPhoneAsync(server.Urls.First(), new Script(new[] { "wait 4", "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument",
                 "tap General.AddImport", $"answer {file}", "wait 1", "tap DocumentForm_Case", "wait 2", "tap Rossi c. Bianchi Rossi c. Bianchi", "wait 2",
-                "tap DocumentForm_AddFollowUp", "tap DocumentForm_Add", "wait 3", null, "tap NewFollowUpPage_Button_Save", "tap NewFollowUpPage_OfficeMember", "wait 2",
+                "tap ..\\2024/001", "wait 3", "tap Atti", "wait 2", "tap FolderAndDocumentSelectorPage_BottomButton", "wait 1", "tap DocumentForm_AddFollowUp", "tap DocumentForm_Add", "wait 3", null, "tap NewFollowUpPage_Button_Save", "tap NewFollowUpPage_OfficeMember", "wait 2",
                 "tap Luca Ferri", "wait 1", "tap NewFollowUpPage_Action", "tap Firmare", "tap NewFollowUpPage_Button_Save", "wait 2", "tap BottomShell_ToDos", "wait 2",
                 "tap ToDos.FollowUps", "wait 2", "tap General.Filter.Cateogry.CreatedByMe", "wait 2", "quit" }
                 .Select(command => (Func<string>)(() => command ?? "tap " + Below(screen, "Label \"Maria Conti\"", 1))).ToArray()), screen: screen);
 
+            Assert.Contains("Label \"..\\Atti\"", Before(After(shown, "> tap FolderAndDocumentSelectorPage_BottomButton"), "> tap"));
             Assert.Contains("Label \"Maria Conti\"", After(shown, "(NewFollowUpPage) =="));
             Assert.Contains("TextEdit \"\"  ! Case.Follow.EmptyAssignedErrorDescription", Before(After(shown, "> tap NewFollowUpPage_Button_Save"), "> tap"));
             var created = After(shown, "> tap General.Filter.Cateogry.CreatedByMe");
             Assert.Contains("Label \"Firmare\"", created);
             Assert.Contains("Label \"memoria\"", created);
             Assert.Contains("Label \"LF\"", created);
+        }
+
+        [Fact]
+        public async Task TheUploadFormRefusesAFileOfAForbiddenType()
+        {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "setup.exe");
+            File.WriteAllText(file, "MZ");
+
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap CasePage_AddButton_OpenAddMenu\ntap General.AddDocument\ntap General.AddImport\n" +
+                $"answer {file}\nwait 1\ntap DocumentForm_Case\nwait 2\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap DocumentForm_Add\nwait 2\nquit");
+
+            Assert.Contains(": File.ExtensionNotSupportedDescription", After(shown, "> tap DocumentForm_Add"));
+            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            var documents = await client.PostAsync(server.Urls.First() + "/api/CommonModule/Search_SearchDocuments", new System.Net.Http.StringContent("{}", System.Text.Encoding.UTF8, "application/json"));
+            Assert.DoesNotContain("setup", await documents.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task WithoutTheDocumentAreaClaimADocumentIsSharedItsPropertiesEditedAndItsPreviewOpensInTheViewerActivity()
+        {
+            // Every document action reads the object check's true as "not authorised"; a session without the area's claim gets false.
+            await using var open = await StartServerAsync(data => data["user"]["claims"].AsArray().Remove(data["user"]["claims"].AsArray().First(c => (string)c == "Document")));
+            var screen = new StringWriter();
+            // What opens another app is shown on the phone's console.
+            var console = Console.Out;
+            var otherApps = new StringWriter();
+            Console.SetOut(otherApps);
+
+            var shown = await RunPhoneAsync(open.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap DocumentItem_3DotsButton",
+                "tap ActionMenu_Document_Share", "wait 2", "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_EditProperties", "wait 3", "tap below Label \"MC\"",
+                "tap ActionMenu_Document_SaveProperties", "wait 1", "tap DocumentPropertiesForm_Owner", "wait 2", "tap Luca Ferri", "wait 1",
+                "type DocumentPropertiesForm_Title_IsNotCheckedOut Parere legale definitivo", "tap ActionMenu_Document_SaveProperties", "wait 3",
+                "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_Preview", "wait 3"), screen: screen).ContinueWith(run => { Console.SetOut(console); return run.Result; });
+
+            Assert.Contains("Parere legale.pdf", After(otherApps.ToString(), "[share] "));
+            Assert.Contains("TextEdit \"\"  ! Campo obbligatorio", Before(After(shown, "> tap ActionMenu_Document_SaveProperties"), "> tap"));
+            Assert.Contains("Label \"Parere legale definitivo\"", After(shown, "> type DocumentPropertiesForm_Title_IsNotCheckedOut"));
+            var preview = After(shown, "> tap ActionMenu_Document_Preview");
+            Assert.Contains("== CustomPDFActivity ==", preview);
+            Assert.Contains("Parere legale definitivo.pdf", preview);
+        }
+
+        [Fact]
+        public async Task TheOverviewsFolderButtonBrowsesTheCasesFoldersSearchesOneAndGoesBackUp()
+        {
+            var screen = new StringWriter();
+
+            var shown = await RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap CaseOverviewPage_DocumentsFolderButton",
+                "wait 3", "tap 2024/001", "wait 2", "tap Atti", "wait 2", "tap SearchNavigationBar_BackButton", "wait 2", "tap Atti", "wait 2",
+                "type SearchNavigationBar_TextEdit citazione", "tap SearchNavigationBar_SearchIcon", "wait 2"), screen: screen);
+
+            var atti = Before(After(shown, "> tap Atti"), "> tap");
+            Assert.Contains("Label \"Parere legale\"", atti);
+            Assert.Contains("Label \"Atto di citazione\"", atti);
+            var up = Before(After(shown, "> tap SearchNavigationBar_BackButton"), "> tap");
+            Assert.Contains("Label \"Atti\"", up);
+            Assert.DoesNotContain("Atto di citazione", up);
+            var found = After(shown, "> tap SearchNavigationBar_SearchIcon");
+            Assert.Contains("Label \"Atto di citazione\"", found);
+            Assert.DoesNotContain("Parere legale", found);
         }
 
         public async Task DisposeAsync()

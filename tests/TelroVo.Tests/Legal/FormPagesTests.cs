@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using TelroVo.Core.Mobile.Abstractions;
+using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.Calendar;
@@ -189,6 +191,83 @@ namespace TelroVo.Tests
             Assert.Contains("\"performerId\":2", body);
             Assert.Contains("\"documentId\":7", body);
             Assert.Contains("\"comment\":\"Da firmare oggi\"", body);
+        }
+
+        [Fact]
+        public async Task DocumentPropertiesNeedOwnerCaseAndFolderUnlessCheckedOutAndAnEmailsTitleIsNotRequired()
+        {
+            const string Properties = "{{\"success\":true,\"result\":{{\"documentProperties\":{{\"id\":7,\"title\":\"\",\"extension\":\"{0}\",\"checkedOut\":{1}}}}}}}";
+            AppFixture.Server.Answer("GET DocumentModule/DocumentsCommon_GetDocumentProperties", string.Format(Properties, ".eml", "true"));
+            var checkedOutEmail = ServiceHost.Services.Resolve<DocumentPropertiesFormViewModel>();
+            await EnterAsync(checkedOutEmail, new DocumentPropertiesFormNavigationParameters(7));
+            await checkedOutEmail.SaveCommand.ExecuteAsync(null);
+
+            Assert.False(checkedOutEmail.IsTitleRequired);
+            Assert.True(checkedOutEmail.IsTitleReadOnly);
+            Assert.True(string.IsNullOrEmpty(checkedOutEmail.ErrorOwnerMessage));
+            Assert.True(string.IsNullOrEmpty(checkedOutEmail.ErrorCaseMessage));
+            Assert.Equal("General.MandatoryField {0}", checkedOutEmail.ErrorPathMessage);
+
+            AppFixture.Server.Answer("GET DocumentModule/DocumentsCommon_GetDocumentProperties", string.Format(Properties, ".pdf", "false"));
+            var document = ServiceHost.Services.Resolve<DocumentPropertiesFormViewModel>();
+            await EnterAsync(document, new DocumentPropertiesFormNavigationParameters(7));
+            await document.SaveCommand.ExecuteAsync(null);
+
+            Assert.True(document.IsTitleRequired);
+            Assert.Equal("General.MandatoryField {0}", document.ErrorOwnerMessage);
+            Assert.Equal("General.MandatoryField {0}", document.ErrorCaseMessage);
+            Assert.False(Updated("DocumentsCommon_UpdateDocumentProperties"));
+        }
+
+        [Fact]
+        public async Task DocumentPropertiesTheServerForbidsAreNotShown()
+        {
+            AppFixture.Server.Answer("GET DocumentModule/DocumentsCommon_GetDocumentProperties", "{\"success\":false}", System.Net.HttpStatusCode.Forbidden);
+            string warned = null;
+            // Shown, as on the phone, so that its alerts go out.
+            Xamarin.Forms.Platform.Android.Headless.Children(TestApp.Start());
+            Xamarin.Forms.MessagingCenter.Subscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (_, alert) =>
+            {
+                warned = alert.Message;
+                alert.SetResult(true);
+            });
+            var form = ServiceHost.Services.Resolve<DocumentPropertiesFormViewModel>();
+
+            await EnterAsync(form, new DocumentPropertiesFormNavigationParameters(7));
+            Xamarin.Forms.MessagingCenter.Unsubscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName);
+
+            Assert.Equal("Forbidden", warned);
+            Assert.Null(form.TitleObject);
+        }
+
+        [Fact]
+        public async Task DocumentUploadRefusesAFileOverTheSessionsSizeLimit()
+        {
+            // A session that names no limit may import 40 MB at a time.
+            ServiceHost.Services.Register<IIdentityService>(new TestIdentityService(new TelroVo.Core.Mobile.Abstractions.Models.Remote.UserInformation()));
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "scansione.pdf");
+            using (var large = File.Create(file))
+            {
+                large.SetLength(41L * 1024 * 1024);
+            }
+            AppFixture.Server.Answer("GET WKServiceCore/GetForbiddenFileExtensions", "{\"success\":true,\"result\":[\".exe\"]}");
+            string warned = null;
+            Xamarin.Forms.Platform.Android.Headless.Children(TestApp.Start());
+            Xamarin.Forms.MessagingCenter.Subscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (_, alert) =>
+            {
+                warned = alert.Message;
+                alert.SetResult(true);
+            });
+            var form = ServiceHost.Services.Resolve<DocumentFormViewModel>();
+            await EnterAsync(form, new DocumentFormNavigationParameters(new Xamarin.Essentials.FileResult(file), new Case { Id = 1 }));
+            form.PathComboBoxSelection.Selected = new FolderAndDocument { Id = 2, Name = "Atti" };
+
+            await form.SaveCommand.ExecuteAsync(null);
+            Xamarin.Forms.MessagingCenter.Unsubscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName);
+            ServiceHost.Services.Register<IIdentityService>(new TestIdentityService(null));
+
+            Assert.Equal("File.UploadMaxSizeErrorDescription scansione.pdf", warned);
+            Assert.False(Updated("DocumentsCommon_Upload"));
         }
     }
 }
