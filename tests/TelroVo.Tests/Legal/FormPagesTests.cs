@@ -185,7 +185,7 @@ namespace TelroVo.Tests
             form.Comment = "Da firmare oggi";
             await form.SaveFollowUpCommand.ExecuteAsync(null);
 
-            var body = AppFixture.Server.Requests.Single(r => r.Request.Method.Method == "POST").Body;
+            var body = AppFixture.Server.Requests.Single(r => r.Request.RequestUri.AbsolutePath.EndsWith("FollowUpForm_SaveFollowUp")).Body;
             Assert.Contains("\"id\":4", body);
             Assert.Contains("\"actionId\":2", body);
             Assert.Contains("\"performerId\":2", body);
