@@ -497,6 +497,19 @@ namespace TelroVo.Tests.App
             Assert.DoesNotContain("Parere legale", found);
         }
 
+        [Fact]
+        public async Task TheThreeDayViewShowsTomorrowsMeetingWhoseEditIsRefusedWithoutSubjectThenSavedAndShown()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarScheduleOptions\ntap Case.Calendar.ThreeDay\nwait 3\n" +
+                "tap Appointment_1\ntap ActionMenu_Appointment_Edit\nwait 4\ntype AppointmentForm_Subject\ntap AppointmentForm_Button_Save\nwait 1\n" +
+                "type AppointmentForm_Subject Riunione con il cliente e il perito\ntap AppointmentForm_Button_Save\nwait 4\nquit");
+
+            Assert.Contains("Riunione con il cliente\"  [Appointment_1]", Before(After(shown, "> tap Case.Calendar.ThreeDay"), "> tap"));
+            Assert.Contains("TextEdit \"\"  ! Campo obbligatorio  [AppointmentForm_Subject]", Before(After(shown, "> tap AppointmentForm_Button_Save"), "> type"));
+            var saved = After(shown, "> type AppointmentForm_Subject Riunione con il cliente e il perito");
+            Assert.Contains("Riunione con il cliente e il perito\"  [Appointment_1]", After(saved, "(CalendarPage) =="));
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();

@@ -70,6 +70,19 @@ namespace TelroVo.Tests
         }
 
         [Fact]
+        public async Task AppointmentFormSendsItsDatesInTheServersTimeZone()
+        {
+            var form = await OpenAppointmentAsync();
+
+            await form.SaveCommand.ExecuteAsync(null);
+
+            var rome = TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(Start, DateTimeKind.Local), TimeZoneInfo.FindSystemTimeZoneById("Europe/Rome"));
+            var body = AppFixture.Server.Requests.Single(r => r.Request.RequestUri.AbsolutePath.EndsWith("AppointmentForm_Update")).Body;
+            Assert.Contains($"\"startDate\":\"{rome:yyyy-MM-ddTHH:mm:ss}", body);
+            Assert.Contains($"\"endDate\":\"{rome.AddHours(1):yyyy-MM-ddTHH:mm:ss}", body);
+        }
+
+        [Fact]
         public async Task AppointmentFormRefusesAnEndMoreThanThirtyDaysAfterTheStart()
         {
             var form = await OpenAppointmentAsync();
