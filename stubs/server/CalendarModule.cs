@@ -39,6 +39,7 @@ public static class CalendarModule
                 activiyTypes = TypeTree(s, category),
                 availableActiviyTypes = Types(s, category),
                 availableColors = s.List("colors"),
+                statuses = s.List("appointmentStatuses"),
                 settings = s.Section("options")["calendar"]
             };
         });
@@ -246,7 +247,8 @@ public static class CalendarModule
         startDate = a.S("startingDateTime"), endDate = a.S("endingDateTime"), allDay = a.B("allDay"), subject = a.S("subject"),
         description = a.S("description"), owner = a.L("owner.id"), location = a.S("location"), reminder = a.L("reminder"),
         reminderDateTime = a.S("reminderDateTime"), idColor = a.L("idColor"), color = a.S("colorHex"), caseId = a.L("case.id"),
-        participants = a["participants"], isPrivateEvent = a.B("isPrivateEvent"), notes = a["notes"]
+        participants = a["participants"], isPrivateEvent = a.B("isPrivateEvent"), notes = a["notes"],
+        appointmentStatusID = a.L("appointmentStatusID"), courtOrder = a.S("courtOrder"), originDate = a.S("originDate")
     });
 
     static JsonObject SaveAppointment(Store s, JsonNode f, JsonObject a)
@@ -254,7 +256,8 @@ public static class CalendarModule
         var type = s.Find("activityTypes", f.L("type") ?? f.L("selectedType.id"));
         var start = f.T("startDate") ?? throw ApiError.Invalid("The appointment has no start");
         var end = f.T("endDate") ?? start.AddMinutes(s.Section("options").L("calendar.appointmentDefaultDurationMinutes") ?? 60);
-        Store.Copy(f, a, "description", "location", "allDay", "reminder", "reminderDateTime", "idColor", "participants", "isPrivateEvent", "notes");
+        Store.Copy(f, a, "description", "location", "allDay", "reminder", "reminderDateTime", "idColor", "participants", "isPrivateEvent", "notes",
+            "appointmentStatusID", "courtOrder", "originDate");
         return end < start ? throw ApiError.Invalid("The appointment ends before it starts")
             : Activity(s, a, f.L("eventCategoryType") ?? type.L("category") ?? 1, type, f.S("subject"), start, end, f.L("owner"), f.L("caseId"));
     }

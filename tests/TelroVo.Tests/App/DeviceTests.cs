@@ -510,6 +510,22 @@ namespace TelroVo.Tests.App
             Assert.Contains("Riunione con il cliente e il perito\"  [Appointment_1]", After(saved, "(CalendarPage) =="));
         }
 
+        [Fact]
+        public async Task AnItalianHearingIsCreatedFromTheCalendarWithItsStatusAndCourtOrderAndShownOnItsDay()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
+                "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
+                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 4\nquit");
+
+            Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
+            Assert.Contains("Udienza di trattazione\"  [Appointment_34]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
+            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
+            var form = await stored.Content.ReadAsStringAsync();
+            Assert.Contains("\"appointmentStatusID\":16", form);
+            Assert.Contains("\"courtOrder\":\"Rinvio\"", form);
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();
