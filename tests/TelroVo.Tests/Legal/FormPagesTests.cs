@@ -46,6 +46,21 @@ namespace TelroVo.Tests
             return form;
         }
 
+        /// <summary>The message of the alert that the action shows, on an app whose page is shown as on the phone (so that its alerts go out).</summary>
+        private async Task<string> AlertOfAsync(Func<Task> action)
+        {
+            string message = null;
+            Xamarin.Forms.Platform.Android.Headless.Children(TestApp.Start());
+            Xamarin.Forms.MessagingCenter.Subscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (_, alert) =>
+            {
+                message = alert.Message;
+                alert.SetResult(true);
+            });
+            await action();
+            Xamarin.Forms.MessagingCenter.Unsubscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName);
+            return message;
+        }
+
         private static bool Updated(string route) => AppFixture.Server.Requests.Any(r => r.Request.RequestUri.AbsolutePath.EndsWith(route));
 
         [Fact]
@@ -236,18 +251,9 @@ namespace TelroVo.Tests
         public async Task DocumentPropertiesTheServerForbidsAreNotShown()
         {
             AppFixture.Server.Answer("GET DocumentModule/DocumentsCommon_GetDocumentProperties", "{\"success\":false}", System.Net.HttpStatusCode.Forbidden);
-            string warned = null;
-            // Shown, as on the phone, so that its alerts go out.
-            Xamarin.Forms.Platform.Android.Headless.Children(TestApp.Start());
-            Xamarin.Forms.MessagingCenter.Subscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (_, alert) =>
-            {
-                warned = alert.Message;
-                alert.SetResult(true);
-            });
             var form = ServiceHost.Services.Resolve<DocumentPropertiesFormViewModel>();
 
-            await EnterAsync(form, new DocumentPropertiesFormNavigationParameters(7));
-            Xamarin.Forms.MessagingCenter.Unsubscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName);
+            var warned = await AlertOfAsync(() => EnterAsync(form, new DocumentPropertiesFormNavigationParameters(7)));
 
             Assert.Equal("Forbidden", warned);
             Assert.Null(form.TitleObject);
@@ -264,19 +270,11 @@ namespace TelroVo.Tests
                 large.SetLength(41L * 1024 * 1024);
             }
             AppFixture.Server.Answer("GET WKServiceCore/GetForbiddenFileExtensions", "{\"success\":true,\"result\":[\".exe\"]}");
-            string warned = null;
-            Xamarin.Forms.Platform.Android.Headless.Children(TestApp.Start());
-            Xamarin.Forms.MessagingCenter.Subscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (_, alert) =>
-            {
-                warned = alert.Message;
-                alert.SetResult(true);
-            });
             var form = ServiceHost.Services.Resolve<DocumentFormViewModel>();
             await EnterAsync(form, new DocumentFormNavigationParameters(new Xamarin.Essentials.FileResult(file), new Case { Id = 1 }));
             form.PathComboBoxSelection.Selected = new FolderAndDocument { Id = 2, Name = "Atti" };
 
-            await form.SaveCommand.ExecuteAsync(null);
-            Xamarin.Forms.MessagingCenter.Unsubscribe<Xamarin.Forms.Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName);
+            var warned = await AlertOfAsync(() => form.SaveCommand.ExecuteAsync(null));
             ServiceHost.Services.Register<IIdentityService>(new TestIdentityService(null));
 
             Assert.Equal("File.UploadMaxSizeErrorDescription scansione.pdf", warned);
