@@ -486,7 +486,7 @@ namespace Device
         }
 
         /// <summary>The value of a date, time or number editor.</summary>
-        private static System.Reflection.PropertyInfo ValueProperty(Element editor) => new[] { "Date", "Time", "Value" }
+        private static PropertyInfo ValueProperty(Element editor) => new[] { "Date", "Time", "Value" }
             .Select(name => editor.GetType().GetProperty(name))
             .FirstOrDefault(property => property?.PropertyType == typeof(DateTime?) || property?.PropertyType == typeof(decimal?));
 

@@ -58,9 +58,18 @@ namespace TelroVo.Tests.App
         /// <summary>What was shown before the text (the next command, say).</summary>
         private static string Before(string shown, string text) => shown.Substring(0, shown.IndexOf(text, StringComparison.Ordinal));
 
-        /// <summary>A client that calls the server as the holder of the access token.</summary>
-        private static System.Net.Http.HttpClient ClientWith(string accessToken)
+        /// <summary>A file on the phone, in a folder of its own, for the user to pick or another app to share.</summary>
+        private static string FileOnThePhone(string name, string content)
         {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, name);
+            File.WriteAllText(file, content);
+            return file;
+        }
+
+        /// <summary>A client that calls the server as the holder of the access token (the one the app keeps when none is given).</summary>
+        private static System.Net.Http.HttpClient ClientWith(string accessToken = null)
+        {
+            accessToken ??= Preferences.Get("AccessToken", "");
             var client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", accessToken);
             return client;
@@ -135,7 +144,7 @@ namespace TelroVo.Tests.App
         public async Task ASessionTheServerEndedLeadsToAFreshSignIn()
         {
             await RunPhoneAsync(server.Urls.First(), "wait 4\nquit");
-            using (var client = ClientWith(Preferences.Get("AccessToken", "")))
+            using (var client = ClientWith())
             {
                 (await client.PostAsync(server.Urls.First() + "/api/WKServiceCore/Logout", null)).EnsureSuccessStatusCode();
             }
@@ -273,8 +282,7 @@ namespace TelroVo.Tests.App
         [Fact]
         public async Task AFileAnotherAppSharesOpensTheUploadFormAfterSignInOrOnResumeWhenSignedIn()
         {
-            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "verbale.pdf");
-            File.WriteAllText(file, "%PDF-1.4");
+            var file = FileOnThePhone("verbale.pdf", "%PDF-1.4");
             Preferences.Set("AccessToken", default(string));
 
             var beforeSignIn = await RunPhoneAsync(server.Urls.First(), $"share {file}\nwait 6\nquit");
@@ -316,7 +324,7 @@ namespace TelroVo.Tests.App
             }
             var sorted = After(shown, "> tap General.Confirm");
             Assert.True(sorted.IndexOf("Atto di citazione", StringComparison.Ordinal) < sorted.IndexOf("Parere legale", StringComparison.Ordinal));
-            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            using var client = ClientWith();
             Assert.Contains("Rossi c. Bianchi", await client.GetStringAsync(noneRecent.Urls.First() + "/api/CaseModule/RecentCasesPage_GetRecentCases"));
         }
 
@@ -400,7 +408,7 @@ namespace TelroVo.Tests.App
                 () => "wait 2", () => "tap Adempimento collegato", () => "type LinkedTask_Description Raccogliere i documenti", () => "tap LinkedTask_Button_Save",
                 () => "wait 1", () => "tap TaskForm_Button_Save", () => "wait 2", () => "quit"), screen: screen);
 
-            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            using var client = ClientWith();
             Assert.Contains("Raccogliere i documenti", await client.GetStringAsync(server.Urls.First() + "/api/TaskModule/TaskForm_Get?id=3"));
         }
 
@@ -417,8 +425,7 @@ namespace TelroVo.Tests.App
         [Fact]
         public async Task AFileUploadedFromTheCaseTabOpensTheFollowUpWhosePerformerIsMandatoryAndIsListedAsCreatedByMe()
         {
-            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "memoria.pdf");
-            File.WriteAllText(file, "%PDF-1.4");
+            var file = FileOnThePhone("memoria.pdf", "%PDF-1.4");
             var screen = new StringWriter();
 
             var shown = await RunPhoneAsync(server.Urls.First(), new Script(new[] { "wait 4", "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument",
@@ -440,14 +447,13 @@ namespace TelroVo.Tests.App
         [Fact]
         public async Task TheUploadFormRefusesAFileOfAForbiddenType()
         {
-            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "setup.exe");
-            File.WriteAllText(file, "MZ");
+            var file = FileOnThePhone("setup.exe", "MZ");
 
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap CasePage_AddButton_OpenAddMenu\ntap General.AddDocument\ntap General.AddImport\n" +
                 $"answer {file}\nwait 1\ntap DocumentForm_Case\nwait 2\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap DocumentForm_Add\nwait 2\nquit");
 
             Assert.Contains(": File.ExtensionNotSupportedDescription", After(shown, "> tap DocumentForm_Add"));
-            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            using var client = ClientWith();
             var documents = await client.PostAsync(server.Urls.First() + "/api/CommonModule/Search_SearchDocuments", new System.Net.Http.StringContent("{}", System.Text.Encoding.UTF8, "application/json"));
             Assert.DoesNotContain("setup", await documents.Content.ReadAsStringAsync());
         }
@@ -519,7 +525,7 @@ namespace TelroVo.Tests.App
 
             Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
             Assert.Contains("Udienza di trattazione\"  [Appointment_34]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
-            using var client = ClientWith(Preferences.Get("AccessToken", ""));
+            using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
             var form = await stored.Content.ReadAsStringAsync();
             Assert.Contains("\"appointmentStatusID\":16", form);
