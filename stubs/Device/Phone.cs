@@ -276,7 +276,24 @@ namespace Device
                     }
                     break;
                 case "scroll":
-                    ScrollToEnd(Find(argument));
+                    var up = argument.EndsWith(" up", StringComparison.Ordinal);
+                    Scroll(Find(up ? argument.Substring(0, argument.Length - 3) : argument), up);
+                    break;
+                case "swipe":
+                    // As a finger moved over REF: the nearest view around it with a swipe recognizer for that direction takes it.
+                    var direction = Enum.Parse<SwipeDirection>(parts.Length > 2 ? parts[2] : "Up", true);
+                    var swiped = Find(parts.Length > 1 ? parts[1] : "");
+                    SwipeGestureRecognizer swipe = null;
+                    while (swiped != null && (swipe = (swiped as View)?.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(r => r.Direction.HasFlag(direction))) == null)
+                    {
+                        swiped = swiped.Parent;
+                    }
+                    if (swipe == null)
+                    {
+                        screen.WriteLine("[phone] nothing answers the swipe");
+                        break;
+                    }
+                    swipe.SendSwiped((View)swiped, direction);
                     break;
                 case "back":
                     if (Xamarin.Forms.Application.Current?.MainPage?.SendBackButtonPressed() != true)
@@ -320,8 +337,8 @@ namespace Device
 
         private Element Find(string reference) => FindShown(reference).Element;
 
-        /// <summary>The list that the shown element is in (or the first inside it) is scrolled to its end.</summary>
-        private static void ScrollToEnd(Element shown)
+        /// <summary>The list that the shown element is in (or the first inside it) is scrolled to its end, or back to its start.</summary>
+        private static void Scroll(Element shown, bool toStart)
         {
             var around = new List<Element>();
             for (var element = shown; element != null; element = element.Parent)
@@ -330,9 +347,14 @@ namespace Device
             }
             switch (around.Concat(Headless.Descendants(shown)).FirstOrDefault(e => e is ItemsView || e is Syncfusion.ListView.XForms.SfListView))
             {
+                case Syncfusion.ListView.XForms.SfListView list when toStart:
+                    list.ScrollToStart();
+                    break;
                 case Syncfusion.ListView.XForms.SfListView list:
                     list.LoadMore();
                     break;
+                case ItemsView when toStart:
+                    throw new InvalidOperationException("This list loads nothing at its start");
                 case ItemsView items:
                     Headless.ScrollToEnd(items);
                     break;

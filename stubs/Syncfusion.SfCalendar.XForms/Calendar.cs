@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion.SfCalendar.XForms (a licensed control suite, not to be used here): the
 // calendar's day markers and view modes, and the calendar itself: it shows the days of the weeks in
-// view (a day with a marker of DataSource is starred), a tapped day is told of and selected.
+// view (a day with a marker of DataSource is starred while indicators are shown), a tapped day is told of and selected.
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -44,8 +44,8 @@ namespace Syncfusion.SfCalendar.XForms
         public static readonly BindableProperty DisplayDateProperty = BindableProperty.Create(nameof(DisplayDate), typeof(DateTime), typeof(SfCalendar), DateTime.Today, propertyChanged: (b, o, n) => ((SfCalendar)b).ShowDays());
         public static readonly BindableProperty NumberOfWeeksInViewProperty = BindableProperty.Create(nameof(NumberOfWeeksInView), typeof(int), typeof(SfCalendar), 6, propertyChanged: (b, o, n) => ((SfCalendar)b).ShowDays());
         public static readonly BindableProperty ViewModeProperty = BindableProperty.Create(nameof(ViewMode), typeof(ViewMode), typeof(SfCalendar), ViewMode.MonthView, BindingMode.TwoWay);
-        public static readonly BindableProperty DataSourceProperty = BindableProperty.Create(nameof(DataSource), typeof(CalendarEventCollection), typeof(SfCalendar), null, propertyChanged: (b, o, n) => ((SfCalendar)b).ShowDays());
-        public static readonly BindableProperty MaximumEventIndicatorCountProperty = BindableProperty.Create(nameof(MaximumEventIndicatorCount), typeof(int), typeof(SfCalendar), 1);
+        public static readonly BindableProperty DataSourceProperty = BindableProperty.Create(nameof(DataSource), typeof(CalendarEventCollection), typeof(SfCalendar), null, propertyChanged: (b, o, n) => ((SfCalendar)b).Watch((CalendarEventCollection)o, (CalendarEventCollection)n));
+        public static readonly BindableProperty MaximumEventIndicatorCountProperty = BindableProperty.Create(nameof(MaximumEventIndicatorCount), typeof(int), typeof(SfCalendar), 1, propertyChanged: (b, o, n) => ((SfCalendar)b).ShowDays());
 
         public SfCalendar()
         {
@@ -68,6 +68,22 @@ namespace Syncfusion.SfCalendar.XForms
         /// <summary>Draws the weeks in view again.</summary>
         public void Refresh() => ShowDays();
 
+        /// <summary>The days are drawn again whenever the markers change.</summary>
+        private void Watch(CalendarEventCollection old, CalendarEventCollection markers)
+        {
+            if (old != null)
+            {
+                old.CollectionChanged -= OnMarkersChanged;
+            }
+            if (markers != null)
+            {
+                markers.CollectionChanged += OnMarkersChanged;
+            }
+            ShowDays();
+        }
+
+        private void OnMarkersChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowDays();
+
         /// <summary>Shows the days of the weeks in view, from the week of DisplayDate (of its month's first week when a whole month is in view).</summary>
         private void ShowDays()
         {
@@ -77,7 +93,7 @@ namespace Syncfusion.SfCalendar.XForms
             for (var day = from; day < from.AddDays(7 * NumberOfWeeksInView); day = day.AddDays(1))
             {
                 var date = day;
-                var marked = DataSource?.Any(e => e.StartTime.Date <= date && date <= e.EndTime.Date) == true;
+                var marked = MaximumEventIndicatorCount > 0 && DataSource?.Any(e => e.StartTime.Date <= date && date <= e.EndTime.Date) == true;
                 var label = new Label { Text = date.Day + (marked ? "*" : string.Empty), AutomationId = date.ToString("yyyy-MM-dd") };
                 label.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() =>
                 {

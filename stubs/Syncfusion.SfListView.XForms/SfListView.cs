@@ -121,6 +121,13 @@ namespace Syncfusion.ListView.XForms
             }
         }
 
+        /// <summary>What scrolling back to the start does: the list scrolls and its header comes into view.</summary>
+        public void ScrollToStart()
+        {
+            ScrollView.SetScrolledPosition(0, 1);
+            header.Visibility = true;
+        }
+
         public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 
         /// <summary>Brings the item into view: headless every item is in view, so only the scroll is told of.</summary>

@@ -69,6 +69,23 @@ namespace TelroVo.Legal.Mobile.Views
             });
         }
 
+        private DataTemplate CreateAppointmentItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var appointmentItem = new AppointmentItem();
+
+                appointmentItem.SetBinding(AppointmentItem.AppointmentProperty, new Binding("."));
+                appointmentItem.SetValue(AppointmentItem.IsVisibleReferenceNameProperty, true);
+                // Bound through PageRoot because each item's BindingContext is its appointment,
+                // not the page's view model.
+                appointmentItem.SetBinding(AppointmentItem.TapItemCommandProperty, new Binding("BindingContext.EditAppointmentsCommand", source: PageRoot));
+                appointmentItem.SetBinding(AppointmentItem.TreeDotsCommandProperty, new Binding("BindingContext.OpenMenuAppointmentsCommand", source: PageRoot));
+
+                return appointmentItem;
+            });
+        }
+
         private static string Translate(string key)
         {
             // ProvideValue is called with no service provider, so the result depends only on the

@@ -53,26 +53,5 @@ namespace TelroVo.Legal.Mobile.Views
         }
 
         #endregion
-
-        #region Templates
-
-        private DataTemplate CreateAppointmentItemTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var appointmentItem = new AppointmentItem();
-
-                appointmentItem.SetBinding(AppointmentItem.AppointmentProperty, new Binding("."));
-                appointmentItem.SetValue(AppointmentItem.IsVisibleReferenceNameProperty, true);
-                // Bound through PageRoot because each item's BindingContext is its appointment,
-                // not the page's view model.
-                appointmentItem.SetBinding(AppointmentItem.TapItemCommandProperty, new Binding("BindingContext.EditAppointmentsCommand", source: PageRoot));
-                appointmentItem.SetBinding(AppointmentItem.TreeDotsCommandProperty, new Binding("BindingContext.OpenMenuAppointmentsCommand", source: PageRoot));
-
-                return appointmentItem;
-            });
-        }
-
-        #endregion
     }
 }

@@ -53,6 +53,8 @@ namespace TelroVo.Legal.Mobile.Views
             ((Xamarin.Forms.ScrollView)this.scrollview).Scrolled += this.Scrollview_Scrolled;
             this.visualContainer = SfListViewHelper.GetVisualContainer(this.AgendaListView);
             BindableLayout.SetItemTemplate(this.ScheduleOptions, new DataTemplate(this.LoadDataTemplate));
+            this.SearchAppointmentsList.ItemTemplate = this.CreateAppointmentItemTemplate();
+            this.SearchAppointmentsList.EmptyViewTemplate = this.CreateSearchAnywhereTemplate();
             this.vm = this.BindingContext as CalendarViewModel;
         }
 
@@ -143,6 +145,7 @@ namespace TelroVo.Legal.Mobile.Views
 
         private async void LoadMoreOnTop()
         {
+            await this.vm.LoadMoreItemsOnTop();
         }
 
         private void Scrollview_Scrolled(object sender, ScrolledEventArgs e)
@@ -151,6 +154,7 @@ namespace TelroVo.Legal.Mobile.Views
             // counters.
             if (e.ScrollY == 0)
                 return;
+            this.isScrolled = true;
 
             // Consecutive scroll events in one direction are counted, and a change of direction
             // resets the other counter; an equal offset counts as scrolling up.

@@ -517,6 +517,29 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
+        public async Task TheCalendarOpensToFourWeeksWithMarkersFindsAHearingByTextAndItsAgendaLoadsThirtyDaysEitherWay()
+        {
+            var tomorrow = DateTime.Today.AddDays(1);
+            var shown = await RunPhoneAsync(server.Urls.First(), $"wait 4\ntap BottomShell_Calendar\nwait 2\nswipe {tomorrow:yyyy-MM-dd} down\n" +
+                "tap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit precisazione\nwait 2\ntap SearchNavigationBar_BackButton\nwait 1\n" +
+                "tap CalendarScheduleOptions\ntap Case.Calendar.Agenda\nwait 3\nscroll General.Scheduler.EmptyAppointment\nwait 3\nscroll General.Scheduler.EmptyAppointment up\nwait 3\nquit");
+
+            string Day(int days) => $" - {DateTime.Today.AddDays(days).Day} {DateTime.Today.AddDays(days):MMMM}\"";
+            Assert.Contains($"Label \"{tomorrow.Day}\"  [{tomorrow:yyyy-MM-dd}]", Before(shown, "> swipe"));
+            var month = Before(After(shown, "> swipe"), "> tap");
+            Assert.Contains($"Label \"{tomorrow.Day}*\"  [{tomorrow:yyyy-MM-dd}]", month);
+            Assert.Contains($"[{DateTime.Today.AddDays(21):yyyy-MM-dd}]", month);
+            Assert.Contains("Label \"Udienza di precisazione conclusioni\"", Before(After(shown, "> type SearchNavigationBar_TextEdit"), "> tap"));
+            var agenda = Before(After(shown, "> tap Case.Calendar.Agenda"), "> scroll");
+            Assert.Contains(Day(30), agenda);
+            Assert.DoesNotContain(Day(31), agenda);
+            Assert.Contains(Day(60), Before(After(shown, "> scroll General.Scheduler.EmptyAppointment\n"), "> scroll"));
+            var earlier = After(shown, "> scroll General.Scheduler.EmptyAppointment up");
+            Assert.Contains(Day(-30), earlier);
+            Assert.DoesNotContain(Day(60), earlier);
+        }
+
+        [Fact]
         public async Task AnItalianHearingIsCreatedFromTheCalendarWithItsStatusAndCourtOrderAndShownOnItsDay()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
