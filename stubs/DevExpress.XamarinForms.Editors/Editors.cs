@@ -165,6 +165,16 @@ namespace DevExpress.XamarinForms.Editors
         public bool IsDropDownOpen { get => (bool)GetValue(IsDropDownOpenProperty); set => SetValue(IsDropDownOpenProperty, value); }
         public FilteredItemsSourceProvider ItemsSourceProvider { get; set; }
 
+        /// <summary>Typing opens the drop-down when there is something to offer for the text.</summary>
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(Text))
+            {
+                IsDropDownOpen = !string.IsNullOrEmpty(Text) && Suggestions?.Count > 0;
+            }
+        }
+
         /// <summary>What the drop-down offers for the current text.</summary>
         public IList Suggestions => ItemsSourceProvider?.GetSuggestions(Text) ?? ItemsSource?.Cast<object>().ToList();
 

@@ -228,9 +228,14 @@ namespace Device
             {
                 case "tap":
                     var target = FindShown(argument);
-                    if (target.Segment is int segment)
+                    if (target.Segment is int segment && target.Element is DevExpress.XamarinForms.Editors.AutoCompleteEdit suggesting)
                     {
-                        target.Element.GetType().GetProperty("SelectedIndex").SetValue(target.Element, segment);
+                        suggesting.ChooseSuggestion(suggesting.Suggestions[segment]);
+                        break;
+                    }
+                    if (target.Segment is int index)
+                    {
+                        target.Element.GetType().GetProperty("SelectedIndex").SetValue(target.Element, index);
                         break;
                     }
                     // As a touch: the element under the finger takes it, else the nearest view around it that does.
@@ -448,6 +453,17 @@ namespace Device
                 shown.Add((element, value.Trim('"'), null));
                 var automationId = string.IsNullOrEmpty(element.AutomationId) ? "" : $"  [{element.AutomationId}]";
                 lines.Add($"#{shown.Count} {kind} {value}{automationId}");
+            }
+            if (visible && element is DevExpress.XamarinForms.Editors.AutoCompleteEdit { IsDropDownOpen: true } autoComplete)
+            {
+                // The open drop-down: each suggestion can be tapped.
+                for (var index = 0; index < autoComplete.Suggestions.Count; index++)
+                {
+                    var item = autoComplete.Suggestions[index];
+                    var name = (autoComplete.DisplayMember == null ? item : item?.GetType().GetProperty(autoComplete.DisplayMember)?.GetValue(item))?.ToString();
+                    shown.Add((element, name, index));
+                    lines.Add($"#{shown.Count} Suggestion \"{name}\"");
+                }
             }
             foreach (var child in Headless.Children(element).ToList())
             {

@@ -80,9 +80,9 @@ namespace TelroVo.Legal.Mobile.Controls
         }
 
         /// <summary>
-        /// The editor reads this one way only, so typed text is never written back here. Typed text
-        /// reaches the screen through SearchTextChangedCommad, which the behavior runs once typing
-        /// stops for 500 ms and the text is at least 3 characters long.
+        /// The editor writes typed text back here, for the screen to search with when
+        /// SearchTextChangedCommad runs: the behavior runs it once typing stops for 500 ms and the
+        /// text is at least 3 characters long.
         /// </summary>
         public static BindableProperty SearchTextProperty = BindableProperty.Create(nameof(SearchText),
           typeof(string),

@@ -555,6 +555,28 @@ namespace TelroVo.Tests.App
             Assert.Contains("\"courtOrder\":\"Rinvio\"", form);
         }
 
+        [Fact]
+        public async Task AHearingTakesItsLocationFromTheCasesAndAParticipantFoundByNameAndIsStoredPrivateWithItsTypesColour()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
+                "tap Udienza\ntype AppointmentForm_Subject Udienza di discussione\ntap AppointmentForm_Case\nwait 3\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 3\n" +
+                "type AppointmentForm_Location Trib\ntap Tribunale di Milano\ntap AppointmentForm_Partecipants\nwait 3\ntype #2 Ferri\nwait 3\ntap Luca Ferri\nwait 1\n" +
+                "tap NavigationBar_RightButton\nwait 2\ntap AppointmentForm_Private\ntap HearingForm_Button_Create\nwait 4\nquit");
+
+            Assert.Contains("Suggestion \"Tribunale di Milano\"", After(shown, "> type AppointmentForm_Location Trib"));
+            var found = Before(After(shown, "> type #2 Ferri"), "> tap");
+            Assert.Contains("Luca Ferri", found);
+            Assert.DoesNotContain("Mario Rossi", found);
+            Assert.Contains("Udienza di discussione\"  [Appointment_34]", After(shown, "> tap HearingForm_Button_Create"));
+            using var client = ClientWith();
+            var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
+            var form = await stored.Content.ReadAsStringAsync();
+            foreach (var field in new[] { "\"location\":\"Tribunale di Milano\"", "\"idColor\":2", "\"fullName\":\"Luca Ferri\"", "\"isPrivateEvent\":true", "\"caseId\":1" })
+            {
+                Assert.Contains(field, form);
+            }
+        }
+
         public async Task DisposeAsync()
         {
             new ShareService().ClearShareTargetFilePath();

@@ -98,6 +98,17 @@ namespace TelroVo.Tests
         }
 
         [Fact]
+        public async Task AForbiddenUpdateOpensTheNotAuthorisedPopup()
+        {
+            var form = await OpenAppointmentAsync();
+            AppFixture.Server.Answer("PUT CalendarModule/AppointmentForm_Update", "{\"success\":false,\"error\":{\"code\":403,\"message\":\"Forbidden\"}}", System.Net.HttpStatusCode.Forbidden);
+
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.True(form.IsOpenedNotAuthorized);
+        }
+
+        [Fact]
         public async Task AppointmentFormRefusesAnEndMoreThanThirtyDaysAfterTheStart()
         {
             var form = await OpenAppointmentAsync();
