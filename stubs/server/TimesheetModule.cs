@@ -1,7 +1,8 @@
 // Stand-in for the back end's timesheet module. A timesheet record holds both shapes the app
 // reads: the list row (TimesheetBaseDto: owner, case, duration, totalAmount...) and the form
 // (TimesheetFormSaveDto: ownerID, caseID, timesheetTypeId, billingItems...). Rates, amounts and
-// durations are computed from the billing item types and fee tables of the data file.
+// durations are computed from the billing item types and fee tables of the data file; a save past
+// the case's cap on hours is answered with the cap's error code until the app forces it.
 using System.Text.Json.Nodes;
 
 namespace TelroVo.Server;
@@ -63,6 +64,10 @@ public static class TimesheetModule
             {
                 throw ApiError.Invalid("The case is archived");
             }
+            if (CapExceeded(s, c.Body, null))
+            {
+                return new { success = false, errorCode = CapOnHoursExceeded };
+            }
             var id = s.Add("timesheets", Save(s, c.Body, Store.New()));
             return new { id, timesheetId = id, success = true };
         });
@@ -73,6 +78,10 @@ public static class TimesheetModule
             if (timesheet.B("isLocked"))
             {
                 throw ApiError.Invalid("The timesheet is locked");
+            }
+            if (CapExceeded(s, c.Body, timesheet.L("id")))
+            {
+                return new { success = false, errorCode = CapOnHoursExceeded };
             }
             Save(s, c.Body, timesheet);
             return new { id = timesheet.L("id"), timesheetId = timesheet.L("id"), success = true };
@@ -164,6 +173,17 @@ public static class TimesheetModule
         return dto;
     }
 
+    /// <summary>The error code of a save that takes the case past its cap on hours.</summary>
+    const int CapOnHoursExceeded = 1;
+
+    /// <summary>Whether the timesheet, unless forced, takes its case's timesheets past the case's cap on hours.</summary>
+    static bool CapExceeded(Store s, JsonNode dto, long? id) =>
+        !dto.B("forceCaseBudgetExceeds") && s.Find("cases", dto.L("caseID"))?.D("capOnHours") is { } cap
+        && s.All("timesheets").Where(t => t.L("case.id") == dto.L("caseID") && t.L("id") != id).Sum(t => t.D("duration") ?? 0) + Minutes(Rates(s, (JsonObject)dto.DeepClone())) > cap * 60;
+
+    /// <summary>The minutes of the timesheet's time-based billing items.</summary>
+    static double Minutes(JsonObject timesheet) => CaseModule.Nested(timesheet, "billingItems").Where(i => i["billingCategoryKind"].Is("TimeBased", 3)).Sum(i => i.D("quantity") ?? 0);
+
     /// <summary>Stores the form as sent, with its rates and the list row's fields computed.</summary>
     static JsonObject Save(Store s, JsonNode dto, JsonObject timesheet)
     {
@@ -176,7 +196,7 @@ public static class TimesheetModule
             timesheet[name] = value?.DeepClone();
         }
         var items = CaseModule.Nested(timesheet, "billingItems").ToList();
-        var minutes = items.Where(i => i["billingCategoryKind"].Is("TimeBased", 3)).Sum(i => i.D("quantity") ?? 0);
+        var minutes = Minutes(timesheet);
         timesheet["id"] = id;
         timesheet["recordingDateTime"] = Store.Stamp(when);
         timesheet["ownerID"] ??= s.MeId;

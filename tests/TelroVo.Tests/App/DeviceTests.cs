@@ -301,12 +301,15 @@ namespace TelroVo.Tests.App
         }
 
         /// <summary>The first case's overview, opened from its meeting's menu in the agenda.</summary>
-        private static Script ToOverviewThen(StringWriter screen, params string[] commands) => new Script(new Func<string>[]
+        private static Script ToOverviewThen(StringWriter screen, params string[] commands) => Steps(screen, new[]
         {
-            () => "wait 4", () => "tap BottomShell_Calendar", () => "wait 2", () => "tap CalendarScheduleOptions", () => "tap Case.Calendar.Agenda",
-            () => "wait 8", () => "tap " + Below(screen, "Label \"Riunione con il cliente\"", 2), () => "tap ActionMenu_Appointment_OpenCase", () => "wait 4",
-        }.Concat(commands.Select(command => (Func<string>)(() => command.StartsWith("tap below ") ? "tap " + Below(screen, command.Substring(10), 2) : command)))
-            .Append(() => "quit").ToArray());
+            "wait 4", "tap BottomShell_Calendar", "wait 2", "tap CalendarScheduleOptions", "tap Case.Calendar.Agenda",
+            "wait 8", "tap below Label \"Riunione con il cliente\"", "tap ActionMenu_Appointment_OpenCase", "wait 4",
+        }.Concat(commands).ToArray());
+
+        /// <summary>The commands, then quit; "tap below TEXT" taps what is shown two lines below the text (a row's menu button).</summary>
+        private static Script Steps(StringWriter screen, params string[] commands) =>
+            new Script(commands.Select(command => (Func<string>)(() => command.StartsWith("tap below ") ? "tap " + Below(screen, command.Substring(10), 2) : command)).Append(() => "quit").ToArray());
 
         [Fact]
         public async Task TheAgendaOpensACaseWhoseOverviewTabsLoadFromTheServerAndTheCaseBecomesRecent()
@@ -575,6 +578,64 @@ namespace TelroVo.Tests.App
             {
                 Assert.Contains(field, form);
             }
+        }
+
+        [Fact]
+        public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingAReviewedOneAndSavesAnEditRecalculatedByTheServer()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Timesheet\nwait 3\ntap #33\nwait 1\n" +
+                "tap ActionMenu_Timesheet_Delete\ntap AlertConfirm_ConfirmButton\nwait 2\ntap TimesheetPage_TimesheetItem_3DotsButton\nwait 1\ntap ActionMenu_Timesheet_Edit\nwait 4\n" +
+                "type Timesheet_BillingItem_Hours 2\nwait 2\ntap Timesheet_AddBillingItem\ntap Trasferta\nwait 2\ntap Timesheet_Button_Save\nwait 4\ntap TimesheetPage_SwipeCalendarButton\nquit");
+
+            var day = Before(After(shown, "> tap BottomShell_Timesheet"), "> tap");
+            Assert.Contains("Label \"2:30 on 8:00\"", day);
+            Assert.Contains("Label \"Revisione contratti\"", day);
+            var refused = Before(After(shown, "> tap AlertConfirm_ConfirmButton"), "> tap");
+            Assert.Contains("Label \"Eliminazione non consentita\"", refused);
+            Assert.Contains("Label \"Revisione contratti\"", refused);
+            Assert.Contains("Label \"€ 300.00\"", Before(After(shown, "> type Timesheet_BillingItem_Hours 2"), "> tap"));
+            Assert.Contains("NumericEdit \"0\"  [Timesheet_BillingItem_Quantity]", Before(After(shown, "> tap Trasferta"), "> tap"));
+            var saved = Before(After(shown, "> tap Timesheet_Button_Save"), "> tap");
+            Assert.Contains("Label \"3:00 on 8:00\"", saved);
+            Assert.Contains("Label \"300.000\"", saved);
+            Assert.Contains($"Label \"{DateTime.Today.Day}*\"  [{DateTime.Today:yyyy-MM-dd}]", After(shown, "> tap TimesheetPage_SwipeCalendarButton"));
+        }
+
+        [Fact]
+        public async Task ANewTimesheetIsRefusedBeforeTheClosingDateAndPastTheCasesCapUntilConfirmedThenListed()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Timesheet\nwait 3\ntap TimesheetPage_AddButton\nwait 4\ntap Timesheet_Case\nwait 3\n" +
+                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 3\ntype Timesheet_Date 2026-11-30\ntype Timesheet_Description Ricerca giurisprudenza\ntap Timesheet_Button_Create\nwait 2\n" +
+                $"type Timesheet_Date {DateTime.Today:yyyy-MM-dd}\ntype Timesheet_BillingItem_Hours 120\nwait 2\ntap Timesheet_Button_Create\nwait 2\ntap AlertConfirm_ConfirmButton\nwait 4\nquit");
+
+            var late = Before(After(shown, "> type Timesheet_Date 2026-11-30"), "> type Timesheet_Date");
+            Assert.Contains("DateEdit \"2026-11-30\"  ! General.ErrorHigherDateTimeValidation  [Timesheet_Date]", late);
+            Assert.Contains("(TimesheetFormPage)", Before(After(shown, "> tap Timesheet_Button_Create"), "> type"));
+            var capped = Before(After(After(shown, "> type Timesheet_BillingItem_Hours 120"), "> tap Timesheet_Button_Create"), "> tap");
+            Assert.Contains("Label \"Timesheet.CapOnHourExceedsMessage\"", capped);
+            var listed = After(shown, "> tap AlertConfirm_ConfirmButton");
+            Assert.Contains("Label \"Ricerca giurisprudenza\"", listed);
+            Assert.Contains("Label \"122:30 on 8:00\"", listed);
+        }
+
+        [Fact]
+        public async Task ACasesTimesheetTakesItsTypesItemsPricedByTheServerAndAnArchivedCaseOffersNoNewOne()
+        {
+            var screen = new StringWriter();
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_ToDos", "wait 3", "tap NavigationBar_SearchButton",
+                "type SearchNavigationBar_TextEdit Adempimento 33", "wait 2", "tap below Label \"Adempimento 33\"", "tap ActionMenu_Task_OpenCase", "wait 3",
+                "tap Case.Overview.Timesheets", "wait 1", "back", "wait 1", "type SearchNavigationBar_TextEdit memoria", "wait 2", "tap below Label \"Deposito memoria conclusionale\"",
+                "tap ActionMenu_Deadline_OpenCase", "wait 3", "tap Case.Overview.Timesheets", "wait 1", "tap CaseOverviewPage_AddButton_NewTimesheet", "wait 3",
+                "tap Partecipazione udienza", "wait 2", "tap Timesheet_Button_Create", "wait 3"), screen: screen);
+
+            Assert.DoesNotContain("CaseOverviewPage_AddButton_NewTimesheet", Before(After(shown, "> tap Case.Overview.Timesheets"), "> back"));
+            var form = Before(After(shown, "> tap Partecipazione udienza"), "> tap");
+            Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", form);
+            Assert.Contains("NumericEdit \"30\"  [Timesheet_BillingItem_Quantity]", form);
+            Assert.Contains("Label \"€ 315.00\"", form);
+            var listed = After(shown, "> tap Timesheet_Button_Create");
+            Assert.Contains("Label \"Partecipazione udienza\"", listed);
+            Assert.Contains("Label \"315.000\"", listed);
         }
 
         public async Task DisposeAsync()
