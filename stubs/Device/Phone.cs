@@ -322,6 +322,24 @@ namespace Device
                     Pause(Top);
                     Start(share);
                     break;
+                case "push":
+                    // A push notification arrives (received) or is tapped (opened), its data given as key=value pairs.
+                    var data = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(pair => pair.Split('=', 2))
+                        .ToDictionary(pair => pair[0], pair => (object)(pair.Length > 1 ? pair[1] : ""));
+                    screen.WriteLine($"[push] {parts.ElementAtOrDefault(1)} {string.Join(", ", data.Select(pair => $"{pair.Key}={pair.Value}"))}");
+                    if (parts.ElementAtOrDefault(1) == "opened")
+                    {
+                        Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.Open(data);
+                    }
+                    else
+                    {
+                        Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.Receive(data);
+                    }
+                    break;
+                case "notifications":
+                    // The phone's settings: the app's notifications on or off.
+                    AndroidX.Core.App.NotificationManagerCompat.Enabled = argument != "off";
+                    break;
                 case "sleep":
                     Pause(Top);
                     break;
@@ -488,6 +506,8 @@ namespace Device
                     return (input.GetType().Name, Quote(input.Text) + (string.IsNullOrEmpty(placeholder) ? "" : $" ({placeholder})"));
                 case Switch toggle:
                     return ("Switch", toggle.IsToggled ? "on" : "off");
+                case Syncfusion.XForms.Buttons.SfSwitch switchButton:
+                    return ("Switch", switchButton.IsOn == true ? "on" : "off");
                 case CheckBox check:
                     return ("CheckBox", check.IsChecked ? "checked" : "unchecked");
                 case DatePicker date:

@@ -10,8 +10,8 @@ namespace Device
         public static void Main(string[] args)
         {
             var assets = args.Length == 2 && args[0] == "--assets" ? args[1] : Path.Combine(AppContext.BaseDirectory, "Assets");
-            Console.WriteLine("[phone] commands: tap REF | type REF TEXT | enter REF | scroll REF | back | answer TEXT | share FILE [MIME]"
-                + " | sleep | resume | wait SECONDS | show | quit   (REF: #n, an AutomationId or a shown text)");
+            Console.WriteLine("[phone] commands: tap REF | type REF TEXT | enter REF | scroll REF [up] | swipe REF DIRECTION | back | answer TEXT | share FILE [MIME]"
+                + " | push received|opened KEY=VALUE... | notifications on|off | sleep | resume | wait SECONDS | show | quit   (REF: #n, an AutomationId or a shown text)");
             Environment.ExitCode = new Phone(assets, typeof(Kleos.Mobile.Droid.SplashActivity).Assembly, Console.Out).Run(Console.In);
         }
     }

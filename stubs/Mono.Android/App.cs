@@ -143,7 +143,9 @@ namespace AndroidX.Core.App
 
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
 
-        /// <summary>The app-wide switch of the stand-in phone, on as after an install.</summary>
-        public bool AreNotificationsEnabled() => true;
+        /// <summary>The app-wide switch of the stand-in phone, on as after an install; the phone's settings turn it off.</summary>
+        public static bool Enabled { get; set; } = true;
+
+        public bool AreNotificationsEnabled() => Enabled;
     }
 }

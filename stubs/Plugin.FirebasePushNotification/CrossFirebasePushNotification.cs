@@ -1,6 +1,6 @@
 // Stand-in for Plugin.FirebasePushNotification (not served here): the push service of the phone. It has
 // no token until the device sets one (which raises OnTokenRefresh), keeps the topics subscribed to, and
-// raises no notification by itself.
+// raises a notification only when the device delivers one (received) or the user taps it (opened).
 using System;
 using System.Collections.Generic;
 
@@ -33,6 +33,12 @@ namespace Plugin.FirebasePushNotification
         public event EventHandler<FirebasePushNotificationDataEventArgs> OnNotificationDeleted;
 
         public void Subscribe(string topic) => topics.Add(topic);
+
+        /// <summary>A notification with this data arrived.</summary>
+        public void Receive(IDictionary<string, object> data) => OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
+
+        /// <summary>The user tapped a notification with this data.</summary>
+        public void Open(IDictionary<string, object> data) => OnNotificationOpened?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data));
 
         /// <summary>The device was given a (new) token.</summary>
         public void SetToken(string token)

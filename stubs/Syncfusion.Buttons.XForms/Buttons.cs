@@ -48,9 +48,14 @@ namespace Syncfusion.XForms.Buttons
         public bool? NewValue { get; set; }
     }
 
-    /// <summary>A switch that keeps its state and tells when it changes.</summary>
+    /// <summary>A switch that keeps its state, turns over when touched and tells when it changes.</summary>
     public class SfSwitch : ContentView
     {
+        public SfSwitch()
+        {
+            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => IsOn = IsOn != true) });
+        }
+
         public static readonly BindableProperty IsOnProperty = BindableProperty.Create(nameof(IsOn), typeof(bool?), typeof(SfSwitch), false, BindingMode.TwoWay,
             propertyChanged: (b, o, n) => ((SfSwitch)b).StateChanged?.Invoke(b, new SwitchStateChangedEventArgs { NewValue = (bool?)n }));
         public static readonly BindableProperty SwitchSettingsProperty = BindableProperty.Create(nameof(SwitchSettings), typeof(object), typeof(SfSwitch));

@@ -300,6 +300,22 @@ namespace TelroVo.Tests.App
             return "#" + (int.Parse(shown.Substring(line, shown.IndexOf(' ', line) - line)) + lines);
         }
 
+        /// <summary>What the phone showed, and what it handed to other apps (dialer, mail, browser, share...), shown on its console.</summary>
+        private static async Task<(string Shown, string OtherApps)> WithOtherAppsAsync(Func<Task<string>> run)
+        {
+            var console = Console.Out;
+            var otherApps = new StringWriter();
+            Console.SetOut(otherApps);
+            try
+            {
+                return (await run(), otherApps.ToString());
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
         /// <summary>The first case's overview, opened from its meeting's menu in the agenda.</summary>
         private static Script ToOverviewThen(StringWriter screen, params string[] commands) => Steps(screen, new[]
         {
@@ -467,18 +483,14 @@ namespace TelroVo.Tests.App
             // Every document action reads the object check's true as "not authorised"; a session without the area's claim gets false.
             await using var open = await StartServerAsync(data => data["user"]["claims"].AsArray().Remove(data["user"]["claims"].AsArray().First(c => (string)c == "Document")));
             var screen = new StringWriter();
-            // What opens another app is shown on the phone's console.
-            var console = Console.Out;
-            var otherApps = new StringWriter();
-            Console.SetOut(otherApps);
 
-            var shown = await RunPhoneAsync(open.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap DocumentItem_3DotsButton",
+            var (shown, otherApps) = await WithOtherAppsAsync(() => RunPhoneAsync(open.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap DocumentItem_3DotsButton",
                 "tap ActionMenu_Document_Share", "wait 2", "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_EditProperties", "wait 3", "tap below Label \"MC\"",
                 "tap ActionMenu_Document_SaveProperties", "wait 1", "tap DocumentPropertiesForm_Owner", "wait 2", "tap Luca Ferri", "wait 1",
                 "type DocumentPropertiesForm_Title_IsNotCheckedOut Parere legale definitivo", "tap ActionMenu_Document_SaveProperties", "wait 3",
-                "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_Preview", "wait 3"), screen: screen).ContinueWith(run => { Console.SetOut(console); return run.Result; });
+                "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_Preview", "wait 3"), screen: screen));
 
-            Assert.Contains("Parere legale.pdf", After(otherApps.ToString(), "[share] "));
+            Assert.Contains("Parere legale.pdf", After(otherApps, "[share] "));
             Assert.Contains("TextEdit \"\"  ! Campo obbligatorio", Before(After(shown, "> tap ActionMenu_Document_SaveProperties"), "> tap"));
             Assert.Contains("Label \"Parere legale definitivo\"", After(shown, "> type DocumentPropertiesForm_Title_IsNotCheckedOut"));
             var preview = After(shown, "> tap ActionMenu_Document_Preview");
@@ -636,6 +648,83 @@ namespace TelroVo.Tests.App
             var listed = After(shown, "> tap Timesheet_Button_Create");
             Assert.Contains("Label \"Partecipazione udienza\"", listed);
             Assert.Contains("Label \"315.000\"", listed);
+        }
+
+        [Fact]
+        public async Task TheContactsTabFindsAContactAndAContactsNumbersMailAddressAndSiteOpenTheirApps()
+        {
+            var (shown, otherApps) = await WithOtherAppsAsync(() => RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Identities\nwait 3\ntap Verdi S.r.l.\nwait 3\n" +
+                "tap #7\ntap #8\ntap #11\nback\nwait 2\ntap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit Rossi\nwait 3\ntap Mario Rossi\nwait 3\ntap #10\ntap #13\nquit"));
+
+            var found = Before(shown, "> tap Mario Rossi");
+            found = found.Substring(found.LastIndexOf("(IdentitiesPage)", StringComparison.Ordinal));
+            Assert.Contains("Label \"Mario Rossi\"", found);
+            Assert.DoesNotContain("Verdi S.r.l.", found);
+            foreach (var app in new[] { "[launcher] dial +39 333 1234567", "[launcher] sms +39 333 1234567", "[browser] open http://www.verdi.example/",
+                "[launcher] open mailto:mario.rossi@example.com", "[launcher] map Via Roma 1, 20121 Milano" })
+            {
+                Assert.Contains(app, otherApps);
+            }
+        }
+
+        [Fact]
+        public async Task TheGlobalSearchCountsEachAreaAndOpensAContactFoundThere()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Identities\nwait 2\ntap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit Rossi\nwait 3\n" +
+                "tap SearchAnywhereItem_SearchButton\nwait 12\ntap General.GlobaSearch.Identities (1)\nwait 3\ntap Mario Rossi\nwait 3\nquit");
+
+            var counted = Before(After(shown, "> tap SearchAnywhereItem_SearchButton"), "> tap");
+            Assert.Contains("Label \"General.GlobaSearch.Cases (2)\"", counted);
+            Assert.Contains("Label \"Rossi Holding - revisione contratti\"", counted);
+            Assert.Contains("Label \"mario.rossi@example.com\"", After(After(shown, "> tap Mario Rossi"), "(IdentityPage)"));
+        }
+
+        [Fact]
+        public async Task APushOpenedBeforeSignInIsHandledAfterItOpeningTheFollowUpsDocumentAndDismissingTheNotification()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "push opened area=FollowUps correlationId=f1a2b3c4-0001 contentId=1 title=Follow-up body=Revisionare\nwait 8\nquit");
+
+            Assert.Contains("(LoginPage)", Before(shown, "> push"));
+            Assert.Contains("== CustomPDFActivity ==", After(After(shown, "> push"), "(CasePage)"));
+            using var client = ClientWith();
+            var count = await client.PostAsync(server.Urls.First() + "/api/NotificationModule/MobileNotificationPage_CountPendingNotifications", null);
+            Assert.Contains("\"result\":0", await count.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task TheBellOpensThePendingNotificationsWhichDismissAllClears()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_NotificationsButton\nwait 4\ntap NotificationCenterPage_DismissAllButton\nwait 3\nquit");
+
+            var pending = Before(After(shown, "> tap NavigationBar_NotificationsButton"), "> tap");
+            Assert.Contains("Label \"Parere legale\"", pending);
+            Assert.Contains("Label \"2024/001 Rossi c. Bianchi\"", pending);
+            Assert.Contains("Label \"NotificationCenter.NoDataMessage\"", After(shown, "> tap NotificationCenterPage_DismissAllButton"));
+        }
+
+        [Fact]
+        public async Task TheSideMenuSavesANotificationSettingKeepsBiometricsAndWithThePhonesNotificationsOffTurnsAllOffWithAnAlert()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_OpenSideMenuButton\nwait 2\ntap #43\nwait 2\ntap #39\nwait 1\n" +
+                "notifications off\ntap #43\nwait 2\nquit");
+            AndroidX.Core.App.NotificationManagerCompat.Enabled = true;
+
+            Assert.Contains("Label \"maria.conti@studio.example\"", After(shown, "> tap NavigationBar_OpenSideMenuButton"));
+            Assert.True(Preferences.Get("IsBiometricEnabled", false));
+            Assert.Contains("Alert \"General.TitleNotificationDisabled\"", After(shown, "> notifications off"));
+            using var client = ClientWith();
+            var settings = await client.GetStringAsync(server.Urls.First() + "/api/NotificationModule/MobileNotificationPage_GetNotificationSettings");
+            Assert.Contains("\"followUp\":false,\"events\":false", settings);
+        }
+
+        [Fact]
+        public async Task AGroupPickedInTheOfficeMemberSelectorBecomesTheTasksOwner()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 3\ntap ToDosPage_AddButton_OpenNewMenu\ntap ActionMenu_Task_Add\nwait 4\n" +
+                "tap TaskForm_Owner\nwait 3\ntap SearchNavigationBar_DeleteIcon\nwait 3\ntap General.Filter.Cateogry.Groups\nwait 3\ntap Team contenzioso\nwait 3\nquit");
+
+            Assert.Contains("Label \"Luca Ferri\"", Before(After(shown, "> tap SearchNavigationBar_DeleteIcon"), "> tap"));
+            Assert.Contains("Label \"Team contenzioso\"", After(After(shown, "> tap Team contenzioso"), "(TaskFormPage)"));
         }
 
         public async Task DisposeAsync()
