@@ -559,7 +559,7 @@ namespace TelroVo.Tests.App
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
                 "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
-                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 4\nquit");
+                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 7\nquit");
 
             Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
             Assert.Contains("Udienza di trattazione\"  [Appointment_34]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
@@ -576,10 +576,11 @@ namespace TelroVo.Tests.App
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
                 "tap Udienza\ntype AppointmentForm_Subject Udienza di discussione\ntap AppointmentForm_Case\nwait 3\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 3\n" +
                 "type AppointmentForm_Location Trib\ntap Tribunale di Milano\ntap AppointmentForm_Partecipants\nwait 3\ntype #2 Ferri\nwait 3\ntap Luca Ferri\nwait 1\n" +
-                "tap NavigationBar_RightButton\nwait 2\ntap AppointmentForm_Private\ntap HearingForm_Button_Create\nwait 4\nquit");
+                "tap NavigationBar_RightButton\nwait 2\ntap AppointmentForm_Private\ntap HearingForm_Button_Create\nwait 7\nquit");
 
             Assert.Contains("Suggestion \"Tribunale di Milano\"", After(shown, "> type AppointmentForm_Location Trib"));
-            var found = Before(After(shown, "> type #2 Ferri"), "> tap");
+            var found = Before(shown, "> tap Luca Ferri");
+            found = found.Substring(found.LastIndexOf("(PartecipantsSelectorPage)", StringComparison.Ordinal));
             Assert.Contains("Luca Ferri", found);
             Assert.DoesNotContain("Mario Rossi", found);
             Assert.Contains("Udienza di discussione\"  [Appointment_34]", After(shown, "> tap HearingForm_Button_Create"));
@@ -692,14 +693,24 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task TheBellOpensThePendingNotificationsWhichDismissAllClears()
+        public async Task TheBellOpensThePendingNotificationsWhichDismissAllClearsAndAReceivedPushRefreshesTheSettingsThatShowIt()
         {
-            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap NavigationBar_NotificationsButton\nwait 4\ntap NotificationCenterPage_DismissAllButton\nwait 3\nquit");
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(() => "wait 4", () => "tap NavigationBar_NotificationsButton", () => "wait 4",
+                () => "tap NotificationCenterPage_DismissAllButton", () => "wait 3", () => "back", () => "wait 2", () =>
+                {
+                    // Another device of the user turns both kinds of notification off.
+                    using var client = ClientWith();
+                    client.PostAsync(server.Urls.First() + "/api/NotificationModule/MobileNotificationPage_SaveNotificationSettings",
+                        new System.Net.Http.StringContent("{\"followUp\":false,\"events\":false}", System.Text.Encoding.UTF8, "application/json")).Wait();
+                    return "push received area=Events correlationId=x contentId=2";
+                }, () => "wait 3", () => "quit"));
 
             var pending = Before(After(shown, "> tap NavigationBar_NotificationsButton"), "> tap");
             Assert.Contains("Label \"Parere legale\"", pending);
             Assert.Contains("Label \"2024/001 Rossi c. Bianchi\"", pending);
-            Assert.Contains("Label \"NotificationCenter.NoDataMessage\"", After(shown, "> tap NotificationCenterPage_DismissAllButton"));
+            Assert.Contains("Label \"NotificationCenter.NoDataMessage\"", Before(After(shown, "> tap NotificationCenterPage_DismissAllButton"), "> back"));
+            Assert.Contains("NavigationBar_NotificationsButton", Before(After(shown, "> back"), "> push"));
+            Assert.DoesNotContain("NavigationBar_NotificationsButton", After(shown, "> push"));
         }
 
         [Fact]
