@@ -745,6 +745,9 @@ namespace TelroVo.Tests.App
             Preferences.Set("LoggedAuthority", default(string));
             Preferences.Set("CaseFilterIndex", default(string));
             CrossFingerprint.Current = fingerprint;
+            // Every app started in this process stays subscribed to the push service; an earlier app's handler of an opened
+            // notification sets this flag and may never finish on its stopped phone, which would keep the calendar from loading.
+            TelroVo.Core.Mobile.Abstractions.Services.Notifications.NotificationService.WaitWhenReceivePushCalendarAndroidBug = false;
             Preferences.Set("AccessToken", default(string));
             Context.StartedActivities.Clear();
             await AppFixture.RestoreAsync(systemServices);
