@@ -37,17 +37,17 @@ namespace TelroVo.Legal.Mobile.Services
         }
 
         /// <summary>
-        /// Checks if Operation (Update/Insert/Select/Delete) is allowed on specified entityId and authorizationMethod.
-        /// Example: if you want to check if a specific user can access a specific case, then
+        /// Checks if Operation (Update/Insert/Select/Delete) is refused on specified entityId and authorizationMethod.
+        /// Example: if you want to check if a specific user is denied access to a specific case, then
         /// you can use this method as the following:
-        /// bool authorize = await CheckAuthorizationAsync(case.CaseId, "Case", "Select");
+        /// bool notAuthorized = await CheckAuthorizationAsync(case.CaseId, "Case", "Select");
         /// </summary>
         public async Task<bool> CheckAuthorizationAsync(long entityId, string authorizationArea, string operation)
         {
             ApiResponse<bool> response = await IsObjectAuthorizedAsync(entityId, authorizationArea, operation);
-            // A failed call counts as not authorized, so callers never act on a result the server
+            // A failed call counts as refused, so callers never act on a result the server
             // did not confirm.
-            return response.Success && response.Result;
+            return !(response.Success && response.Result);
         }
     }
 }

@@ -911,7 +911,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             // The flag is only applied after the await.
             Task<bool> isAuthorizedToViewCaseTask = authorizationService.CheckAuthorizationAsync(@case.Id, "Case", "View");
 
-            return await isAuthorizedToViewCaseTask && IsAppointmentCaseOpenOptionEnable;
+            return !await isAuthorizedToViewCaseTask && IsAppointmentCaseOpenOptionEnable;
         }
 
         protected override async Task OnOpenGlobalSearchAsync()

@@ -278,7 +278,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             // action, and no authorization call is made.
             if (!caseId.HasValue)
                 return false;
-            bool isOpenCaseAutorized = await this.authorizationService.CheckAuthorizationAsync(caseId.Value, "Case", "View");
+            bool isOpenCaseAutorized = !await this.authorizationService.CheckAuthorizationAsync(caseId.Value, "Case", "View");
             // Permission to view the case is not enough. The screen must also enable the open-case
             // option through IsTaskCaseOpenOptionEnable, so both conditions have to hold.
             return isOpenCaseAutorized && IsTaskCaseOpenOptionEnable;

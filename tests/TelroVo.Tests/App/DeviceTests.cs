@@ -360,6 +360,31 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
+        public async Task TheCaseTabOpensACaseFromItsRowItsDetailsAndLinkedCasesFromItsMenuAndASubCaseFromTheDetails()
+        {
+            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap Rossi c. Bianchi\nwait 3\nback\nwait 2\ntap CasePage_CaseItem_3DotsButton\n" +
+                "tap ActionMenu_CaseDetails\nwait 3\nback\nwait 2\ntap CasePage_CaseItem_3DotsButton\ntap ActionMenu_ShowLinkedCases\nwait 3\n" +
+                "tap Rossi Holding - revisione contratti\nwait 3\nquit");
+
+            Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", After(Before(After(shown, "> tap Rossi c. Bianchi"), "> back"), "(CaseOverviewPage) =="));
+            Assert.Contains("Label \"RG 1234/2024\"", After(Before(After(shown, "> tap ActionMenu_CaseDetails"), "> back"), "(CaseDetailsPage) =="));
+            Assert.Contains("CaseDetailsPage_SubCaseItem_3DotsButton", Before(After(shown, "> tap ActionMenu_ShowLinkedCases"), "> tap"));
+            Assert.Contains("Label \"Rossi Holding - revisione contratti Rossi Holding\"", After(After(shown, "> tap Rossi Holding"), "(CaseOverviewPage) =="));
+        }
+
+        [Fact]
+        public async Task WithoutTheCaseClaimATappedCaseShowsTheNotAuthorisedPopupAndOpensNothing()
+        {
+            await using var refused = await StartServerAsync(data => data["user"]["claims"].AsArray().Remove(data["user"]["claims"].AsArray().First(c => (string)c == "Case")));
+
+            var shown = await RunPhoneAsync(refused.Urls.First(), "wait 4\ntap Rossi c. Bianchi\nwait 3\nquit");
+
+            var tapped = After(shown, "> tap Rossi c. Bianchi");
+            Assert.Contains("Label \"Non autorizzato\"", tapped);
+            Assert.DoesNotContain("(CaseOverviewPage)", tapped);
+        }
+
+        [Fact]
         public async Task ANoteEditedAndDeletedInTheOverviewChangesItsNotesList()
         {
             var screen = new StringWriter();
@@ -432,12 +457,14 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task AFollowUpAssignedToMeIsCompletedFromTheToDosTab()
+        public async Task AFollowUpAssignedToMeIsOpenedForEditAndCompletedFromTheToDosTab()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDos.FollowUps\nwait 2\n" +
+                "tap ToDosPage_FollowUpsItem_3DotsButton\ntap ActionMenu_FollowUp_Edit\nwait 3\nback\nwait 2\n" +
                 "tap ToDosPage_FollowUpsItem_3DotsButton\ntap ActionMenu_FollowUp_SetAsCompleted\ntap AlertConfirm_ConfirmButton\nwait 2\nquit");
 
             Assert.Contains("Label \"Revisionare\"", After(shown, "> tap ToDos.FollowUps"));
+            Assert.Contains("TextEdit \"Revisionare\"", After(Before(After(shown, "> tap ActionMenu_FollowUp_Edit"), "> back"), "Label \"Modifica follow-up\""));
             Assert.Contains("Label \"ToDos.FollowUpEmptyState\"", After(shown, "> tap AlertConfirm_ConfirmButton"));
         }
 
@@ -478,13 +505,11 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task WithoutTheDocumentAreaClaimADocumentIsSharedItsPropertiesEditedAndItsPreviewOpensInTheViewerActivity()
+        public async Task ADocumentIsSharedItsPropertiesEditedAndItsPreviewOpensInTheViewerActivity()
         {
-            // Every document action reads the object check's true as "not authorised"; a session without the area's claim gets false.
-            await using var open = await StartServerAsync(data => data["user"]["claims"].AsArray().Remove(data["user"]["claims"].AsArray().First(c => (string)c == "Document")));
             var screen = new StringWriter();
 
-            var (shown, otherApps) = await WithOtherAppsAsync(() => RunPhoneAsync(open.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap DocumentItem_3DotsButton",
+            var (shown, otherApps) = await WithOtherAppsAsync(() => RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap DocumentItem_3DotsButton",
                 "tap ActionMenu_Document_Share", "wait 2", "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_EditProperties", "wait 3", "tap below Label \"MC\"",
                 "tap ActionMenu_Document_SaveProperties", "wait 1", "tap DocumentPropertiesForm_Owner", "wait 2", "tap Luca Ferri", "wait 1",
                 "type DocumentPropertiesForm_Title_IsNotCheckedOut Parere legale definitivo", "tap ActionMenu_Document_SaveProperties", "wait 3",
@@ -505,7 +530,8 @@ namespace TelroVo.Tests.App
 
             var shown = await RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap CaseOverviewPage_DocumentsFolderButton",
                 "wait 3", "tap 2024/001", "wait 2", "tap Atti", "wait 2", "tap SearchNavigationBar_BackButton", "wait 2", "tap Atti", "wait 2",
-                "type SearchNavigationBar_TextEdit citazione", "tap SearchNavigationBar_SearchIcon", "wait 2"), screen: screen);
+                "type SearchNavigationBar_TextEdit citazione", "tap SearchNavigationBar_SearchIcon", "wait 2", "tap DocumentItem_3DotsButton",
+                "tap ActionMenu_Document_Preview", "wait 3"), screen: screen);
 
             var atti = Before(After(shown, "> tap Atti"), "> tap");
             Assert.Contains("Label \"Parere legale\"", atti);
@@ -513,9 +539,10 @@ namespace TelroVo.Tests.App
             var up = Before(After(shown, "> tap SearchNavigationBar_BackButton"), "> tap");
             Assert.Contains("Label \"Atti\"", up);
             Assert.DoesNotContain("Atto di citazione", up);
-            var found = After(shown, "> tap SearchNavigationBar_SearchIcon");
+            var found = Before(After(shown, "> tap SearchNavigationBar_SearchIcon"), "> tap");
             Assert.Contains("Label \"Atto di citazione\"", found);
             Assert.DoesNotContain("Parere legale", found);
+            Assert.Contains("Atto di citazione.pdf", After(After(shown, "> tap ActionMenu_Document_Preview"), "== CustomPDFActivity =="));
         }
 
         [Fact]
@@ -594,11 +621,12 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingAReviewedOneAndSavesAnEditRecalculatedByTheServer()
+        public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingAReviewedOneAndSavesAnEditRecalculatedByTheServerAndOpensItsCase()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Timesheet\nwait 3\ntap #33\nwait 1\n" +
                 "tap ActionMenu_Timesheet_Delete\ntap AlertConfirm_ConfirmButton\nwait 2\ntap TimesheetPage_TimesheetItem_3DotsButton\nwait 1\ntap ActionMenu_Timesheet_Edit\nwait 4\n" +
-                "type Timesheet_BillingItem_Hours 2\nwait 2\ntap Timesheet_AddBillingItem\ntap Trasferta\nwait 2\ntap Timesheet_Button_Save\nwait 4\ntap TimesheetPage_SwipeCalendarButton\nquit");
+                "type Timesheet_BillingItem_Hours 2\nwait 2\ntap Timesheet_AddBillingItem\ntap Trasferta\nwait 2\ntap Timesheet_Button_Save\nwait 4\ntap TimesheetPage_SwipeCalendarButton\n" +
+                "tap TimesheetPage_TimesheetItem_3DotsButton\nwait 1\ntap ActionMenu_Timesheet_OpenCase\nwait 3\nquit");
 
             var day = Before(After(shown, "> tap BottomShell_Timesheet"), "> tap");
             Assert.Contains("Label \"2:30 on 8:00\"", day);
@@ -612,6 +640,7 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"3:00 on 8:00\"", saved);
             Assert.Contains("Label \"300.000\"", saved);
             Assert.Contains($"Label \"{DateTime.Today.Day}*\"  [{DateTime.Today:yyyy-MM-dd}]", After(shown, "> tap TimesheetPage_SwipeCalendarButton"));
+            Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Timesheet_OpenCase"));
         }
 
         [Fact]
@@ -669,14 +698,16 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task TheGlobalSearchCountsEachAreaAndOpensAContactFoundThere()
+        public async Task TheGlobalSearchCountsEachAreaAndOpensACaseAndAContactFoundThere()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Identities\nwait 2\ntap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit Rossi\nwait 3\n" +
-                "tap SearchAnywhereItem_SearchButton\nwait 12\ntap General.GlobaSearch.Identities (1)\nwait 3\ntap Mario Rossi\nwait 3\nquit");
+                "tap SearchAnywhereItem_SearchButton\nwait 12\ntap Rossi Holding - revisione contratti\nwait 3\nback\nwait 2\n" +
+                "tap General.GlobaSearch.Identities (1)\nwait 3\ntap Mario Rossi\nwait 3\nquit");
 
             var counted = Before(After(shown, "> tap SearchAnywhereItem_SearchButton"), "> tap");
             Assert.Contains("Label \"General.GlobaSearch.Cases (2)\"", counted);
             Assert.Contains("Label \"Rossi Holding - revisione contratti\"", counted);
+            Assert.Contains("Label \"Rossi Holding - revisione contratti Rossi Holding\"", After(Before(After(shown, "> tap Rossi Holding"), "> back"), "(CaseOverviewPage) =="));
             Assert.Contains("Label \"mario.rossi@example.com\"", After(After(shown, "> tap Mario Rossi"), "(IdentityPage)"));
         }
 

@@ -80,6 +80,21 @@ namespace TelroVo.Tests
         }
 
         [Fact]
+        public async Task AFoundCaseOpensOnlyWhenTheServerConfirmsItIsAuthorised()
+        {
+            const string check = "POST CommonModule/Authorizations_IsObjectAuthorized";
+            var search = GlobalSearch();
+
+            AppFixture.Server.Answer(check, "{\"success\":false,\"result\":true}");
+            await search.GotoOverviewCommand.ExecuteAsync(new Case { Id = 1 });
+            Assert.True(search.IsOpenedNotAuthorized);
+
+            AppFixture.Server.Answer(check, "{\"success\":true,\"result\":true}");
+            await search.GotoOverviewCommand.ExecuteAsync(new Case { Id = 1 });
+            Assert.False(search.IsOpenedNotAuthorized);
+        }
+
+        [Fact]
         public async Task AnAppliedNotificationFilterBecomesAChipAndRemovingItSearchesAllAgain()
         {
             var center = await NotificationCenterAsync();
