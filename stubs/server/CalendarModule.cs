@@ -137,7 +137,7 @@ public static class CalendarModule
             var members = CaseModule.Nested(s.Find("cases", c.QL("caseId")) ?? Store.New(), "officeMembers").Select(m => m.L("id")).ToList();
             return s.Find("identities", members.Count == 0 || members.Contains(s.MeId) ? s.MeId : members[0]);
         });
-        // The tasks the activity type says follow it, due the given number of days from today.
+        // The tasks the activity type says go with it, each due its reminder's days before the deadline (from today until one is chosen).
         api.Map(s, "GET", "TaskModule/TaskForm_GetDefaultLinkedTasks", c =>
         {
             var owner = s.UserOf(c.QL("ownerId"));
@@ -147,7 +147,8 @@ public static class CalendarModule
                 subject = l.S("subject"),
                 taskTypeId = l.L("taskTypeId"),
                 taskTypeName = s.Find("activityTypes", l.L("taskTypeId")).S("description"),
-                dueDate = Store.Stamp(DateTime.Today.AddDays(l.L("days") ?? 0)),
+                dueDate = Store.Stamp(DateTime.Today.AddDays(-(l.L("days") ?? 0))),
+                reminder = l.L("days"),
                 ownerId = c.QB("isGroup") ? null : c.QL("ownerId"),
                 ownerGroupId = c.QB("isGroup") ? c.QL("ownerId") : null,
                 ownerFullName = owner.S("fullName"),

@@ -2749,11 +2749,11 @@ namespace TelroVo.Legal.Mobile.ViewModels
             if (OpenedTask != null)
             {
                 if (OpenedTask.Status == TaskStatusState.Completed &&
-                    SelectedTaskStatusFilter.Value == StatusFilterTask.All)
+                    SelectedTaskStatusFilter.Value == StatusFilterTask.ToDo)
                 {
-                    // A completed task is removed locally only when no status filter is set. With
-                    // a status filter the list shows whatever the filter returned. The total is
-                    // decremented by hand to match the removal.
+                    // A completed task is removed locally only under the To-do filter, which leaves
+                    // completed tasks out. Under the other filters the list shows whatever the filter
+                    // returned. The total is decremented by hand to match the removal.
                     TasksDeadlines.Remove(it => it.Id == OpenedTask.Id);
 
                     --caseService.TotalTasksDeadlines;

@@ -1415,10 +1415,10 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             await base.ConfirmCompletedTasksAsync();
 
-            // A completed task is removed from the list only when the status filter is All, and
-            // the service total is lowered to match. Under any other status filter the item stays
-            // and its status change alone is shown.
-            if (this.OpenedTask != null && this.OpenedTask.Status == TaskStatusState.Completed && SelectedTaskStatusFilter.Value == StatusFilterTask.All)
+            // A completed task is removed from the list only when the status filter is To-do, which
+            // leaves completed tasks out, and the service total is lowered to match. Under any other
+            // status filter the item stays and its status change alone is shown.
+            if (this.OpenedTask != null && this.OpenedTask.Status == TaskStatusState.Completed && SelectedTaskStatusFilter.Value == StatusFilterTask.ToDo)
             {
                 this.TasksDeadlines.Remove(this.OpenedTask as SearchTask);
                 this.caseService.TasksDeadlinesGeneralTotalCount--;

@@ -412,18 +412,25 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task ADeadlineIsRefusedWithoutItsCaseOrDeferralDateThenSavedAndListedOnTheToDosTab()
+        public async Task ADeadlineIsRefusedWithoutItsCaseOrDeferralDateThenSavedWithItsLinkedTaskListedAndOpenedAgainOnTheToDosTab()
         {
-            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDosPage_AddButton_OpenNewMenu\n" +
-                "tap ActionMenu_Deadline_Add\nwait 3\ntap DeadlineForm_Button_Create\nwait 1\ntap TaskForm_Case\nwait 2\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 1\n" +
-                "type TaskForm_Subject Memoria di replica\ntype TaskForm_DueDate 2027-02-01\ntap Deposito memoria\ntap Rinviata\ntype TaskForm_FulfilmentDate\ntap DeadlineForm_Button_Create\nwait 1\n" +
-                "type TaskForm_FulfilmentDate 2027-01-15\ntap DeadlineForm_Button_Create\nwait 3\nquit");
+            var screen = new StringWriter();
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_ToDos", "wait 2", "tap ToDosPage_AddButton_OpenNewMenu",
+                "tap ActionMenu_Deadline_Add", "wait 3", "tap DeadlineForm_Button_Create", "wait 1", "tap TaskForm_Case", "wait 2", "tap Rossi c. Bianchi Rossi c. Bianchi", "wait 1",
+                "tap Deposito memoria", "wait 1", "type TaskForm_Subject Memoria di replica", "type TaskForm_DueDate 2027-02-01", "wait 1", "tap Rinviata", "type TaskForm_FulfilmentDate",
+                "tap DeadlineForm_Button_Create", "wait 1", "type TaskForm_FulfilmentDate 2027-01-15", "tap DeadlineForm_Button_Create", "wait 3",
+                "tap below Label \"Memoria di replica\"", "tap ActionMenu_Deadline_Edit", "wait 4"), screen: screen);
 
             Assert.Contains("Label \"Deposito memoria conclusionale\"", After(shown, "> tap BottomShell_ToDos"));
             Assert.Contains("TextEdit \"\"  ! ", After(shown, "> tap DeadlineForm_Button_Create"));
             Assert.Contains("DateEdit \"\"  ! ", Before(After(shown, "> type TaskForm_FulfilmentDate\n"), "> type"));
+            // The type's linked task falls its reminder's five days before the deadline.
+            Assert.Contains("Label \"27 gen 2027\"", Before(After(shown, "> type TaskForm_DueDate"), "> tap"));
             var saved = After(shown, "> type TaskForm_FulfilmentDate 2027-01-15");
             Assert.Contains("Label \"Memoria di replica\"", After(saved, "(ToDosPage) =="));
+            var reopened = After(shown, "> tap ActionMenu_Deadline_Edit");
+            Assert.Contains("DateEdit \"2027-02-01\"  [TaskForm_DueDate]", reopened);
+            Assert.Contains("Label \"27 gen 2027\"", reopened);
         }
 
         [Fact]
@@ -440,6 +447,28 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> scroll"));
             Assert.DoesNotContain("Deposito memoria conclusionale", Before(After(shown, "> tap AlertConfirm_ConfirmButton"), "> tap"));
             Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Task_OpenCase"));
+        }
+
+        [Fact]
+        public async Task ATaskSetAsCompletedLeavesTheListUnderTheToDoFilterAndStaysUnderAllOnTheToDosTabAndInACasesOverview()
+        {
+            var screen = new StringWriter();
+            Func<string> filters = () => "tap " + Below(screen, "Label \"Case.Results\"", 3);
+            Func<string>[] complete(string task, string kind) => new Func<string>[] { () => "tap " + Below(screen, $"Label \"{task}\"", 2),
+                () => $"tap ActionMenu_{kind}_SetAsCompleted", () => "tap AlertConfirm_ConfirmButton", () => "wait 2" };
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(new Func<string>[] { () => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2" }
+                .Concat(complete("Adempimento 10", "Task")).Concat(new Func<string>[] { filters, () => "tap General.Filter.Status.All", () => "tap General.Confirm", () => "wait 2" })
+                .Concat(complete("Adempimento 11", "Task")).Concat(new Func<string>[] { () => "tap BottomShell_Case", () => "wait 2", () => "tap Rossi c. Bianchi", () => "wait 3",
+                    () => "tap Case.Overview.TasksAndDeadlines", () => "wait 2", filters, () => "tap General.Filter.Status.All", () => "tap General.Confirm", () => "wait 2" })
+                .Concat(complete("Deposito memoria conclusionale", "Deadline")).Concat(new Func<string>[] { filters, () => "tap General.Filter.Status.ToDo", () => "tap General.Confirm", () => "wait 2" })
+                .Concat(complete("Preparare la memoria", "Task")).Append(() => "quit").ToArray()), screen: screen);
+
+            var completed = shown.Split("> tap AlertConfirm_ConfirmButton").Skip(1).Select(after => Before(after + "> tap", "> tap")).ToArray();
+            Assert.DoesNotContain("Label \"Adempimento 10\"", completed[0]);
+            Assert.Contains("Label \"Adempimento 11\"", completed[1]);
+            Assert.Contains("Label \"Deposito memoria conclusionale\"", completed[2]);
+            Assert.DoesNotContain("Label \"Preparare la memoria\"", completed[3]);
         }
 
         [Fact]
