@@ -26,7 +26,13 @@ public static class CaseModule
             return found;
         });
         // The case record holds the details too (creation, office members, court case).
-        api.Map(s, "GET", "CaseModule/CaseDetailPage_GetCaseDetails", c => s.Get("cases", c.QL("caseId")));
+        // The details name the case's type typeName (the lists call it type).
+        api.Map(s, "GET", "CaseModule/CaseDetailPage_GetCaseDetails", c =>
+        {
+            var details = (JsonObject)s.Get("cases", c.QL("caseId")).DeepClone();
+            details["typeName"] = details.S("type");
+            return details;
+        });
         api.Map(s, "GET", "CaseModule/CaseDetailPage_GetSubCases", c => s.All("cases")
             .Where(x => Guid.TryParse(c.Q("groupId"), out var group) && group != Guid.Empty && Guid.TryParse(x.S("groupId"), out var other) && other == group && x.L("id") != c.QL("caseId"))
             .ToList());

@@ -255,10 +255,12 @@ namespace TelroVo.Tests.App
         public async Task ANoteIsRefusedWithoutItsCaseAndSavedWithTheCasePickedInTheSelector()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap CasePage_AddButton_OpenAddMenu\ntap ActionMenu_Note_Add\nwait 1\n" +
-                "tap NewCaseNotePage_Button_Create\ntap NewCaseNotePage_Case\nwait 2\ntap Neri - licenziamento Neri\nwait 1\n" +
-                "type NewCaseNotePage_Text Udienza rinviata\ntap NewCaseNotePage_Button_Create\nwait 3\nquit");
+                "tap NewCaseNotePage_Button_Create\ntap NewCaseNotePage_Case\nwait 2\ntap Neri - licenziamento Neri\nwait 1\ntap NewCaseNotePage_Case\nwait 2\n" +
+                "back\nwait 1\ntype NewCaseNotePage_Text Udienza rinviata\ntap NewCaseNotePage_Button_Create\nwait 3\nquit");
 
             Assert.Contains("#5 TextEdit \"\"  ! ", After(shown, "> tap NewCaseNotePage_Button_Create"));
+            // The selector opens again with the case already chosen.
+            Assert.Contains("Label \"Neri - licenziamento Neri\"", Before(After(After(shown, "> tap Neri - licenziamento Neri"), "(CaseSelectorPage) =="), "> back"));
             Assert.Contains("Label \"Neri - licenziamento Neri\"", After(After(shown, "(CaseSelectorPage) =="), "(NewCaseNotePage) =="));
             Assert.Contains("(CasePage) ==", shown.Substring(shown.LastIndexOf("> tap NewCaseNotePage_Button_Create", StringComparison.Ordinal)));
         }
@@ -382,6 +384,22 @@ namespace TelroVo.Tests.App
             var tapped = After(shown, "> tap Rossi c. Bianchi");
             Assert.Contains("Label \"Non autorizzato\"", tapped);
             Assert.DoesNotContain("(CaseOverviewPage)", tapped);
+        }
+
+        [Fact]
+        public async Task InACountryWithoutItsOwnPagesTheDetailsShowTheCourtCardTheTypeAndFirstNamesAndTheCaseSelectorListsCases()
+        {
+            await using var dutch = await StartServerAsync(data => data["user"]["countryCode"] = "NL");
+
+            var shown = await RunPhoneAsync(dutch.Urls.First(), "wait 4\ntap CasePage_CaseItem_3DotsButton\ntap ActionMenu_CaseDetails\nwait 3\nback\nwait 2\n" +
+                "tap CasePage_AddButton_OpenAddMenu\ntap ActionMenu_Note_Add\nwait 1\ntap NewCaseNotePage_Case\nwait 3\nquit");
+
+            var details = Before(After(shown, "> tap ActionMenu_CaseDetails"), "> back");
+            Assert.Contains("Label \"Contenzioso\"", details);
+            Assert.Contains("Label \"Maria\"", details);
+            Assert.Contains("Label \"CaseDetail.CourtCase.Section\"", details);
+            Assert.Contains("Label \"II civile\"", details);
+            Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", After(shown, "(CaseSelectorPage) =="));
         }
 
         [Fact]
