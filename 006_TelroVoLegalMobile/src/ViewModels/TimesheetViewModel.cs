@@ -540,6 +540,11 @@ namespace TelroVo.Legal.Mobile.ViewModels
             return Task.CompletedTask;
         }
 
+        protected override async Task OnOpenGlobalSearchAsync()
+        {
+            await NavigationService.NavigateToAsync("GlobalSearch", new GlobalSearchNavigationParameters(SearchText));
+        }
+
         protected override Task OnLoadItemsAsync(bool clear = false, CancellationToken cancellationToken = default)
         {
             return Task.CompletedTask;

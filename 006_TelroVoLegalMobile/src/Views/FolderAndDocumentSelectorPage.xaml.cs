@@ -29,7 +29,7 @@ namespace TelroVo.Legal.Mobile.Views
 				DocumentItemTemplate = CreateDocumentItemTemplate()
 			});
 			ReplaceStyle((typeof(SfListView), "FolderAndDocumentItemStyle"), "FolderAndDocumentItemTemplate");
-			FoldersAndDocumentsList.HeaderTemplate = SearchAnywhereItemTemplate;
+			FoldersAndDocumentsList.EmptyViewTemplate = SearchAnywhereItemTemplate;
 			FoldersAndDocumentsList.FooterTemplate = SpacerTemplate;
 		}
 	}

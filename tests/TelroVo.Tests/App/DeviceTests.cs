@@ -577,16 +577,19 @@ namespace TelroVo.Tests.App
 
             var shown = await RunPhoneAsync(server.Urls.First(), ToOverviewThen(screen, "tap Case.Overview.AllDocumentsMobile", "wait 2", "tap CaseOverviewPage_DocumentsFolderButton",
                 "wait 3", "tap 2024/001", "wait 2", "tap Atti", "wait 2", "tap SearchNavigationBar_BackButton", "wait 2", "tap Atti", "wait 2",
+                "type SearchNavigationBar_TextEdit ricorso", "tap SearchNavigationBar_SearchIcon", "wait 2",
                 "type SearchNavigationBar_TextEdit citazione", "tap SearchNavigationBar_SearchIcon", "wait 2", "tap DocumentItem_3DotsButton",
                 "tap ActionMenu_Document_Preview", "wait 3"), screen: screen);
 
             var atti = Before(After(shown, "> tap Atti"), "> tap");
             Assert.Contains("Label \"Parere legale\"", atti);
             Assert.Contains("Label \"Atto di citazione\"", atti);
+            Assert.DoesNotContain("General.Search.NoResultsFound", atti);
+            Assert.Contains("Label \"General.Search.NoResultsFound\"", Before(After(shown, "> type SearchNavigationBar_TextEdit ricorso"), "> type"));
             var up = Before(After(shown, "> tap SearchNavigationBar_BackButton"), "> tap");
             Assert.Contains("Label \"Atti\"", up);
             Assert.DoesNotContain("Atto di citazione", up);
-            var found = Before(After(shown, "> tap SearchNavigationBar_SearchIcon"), "> tap");
+            var found = Before(After(shown, "> type SearchNavigationBar_TextEdit citazione"), "> tap DocumentItem");
             Assert.Contains("Label \"Atto di citazione\"", found);
             Assert.DoesNotContain("Parere legale", found);
             Assert.Contains("Atto di citazione.pdf", After(After(shown, "> tap ActionMenu_Document_Preview"), "== CustomPDFActivity =="));
@@ -670,10 +673,11 @@ namespace TelroVo.Tests.App
         [Fact]
         public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingAReviewedOneAndSavesAnEditRecalculatedByTheServerAndOpensItsCase()
         {
-            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Timesheet\nwait 3\ntap #33\nwait 1\n" +
-                "tap ActionMenu_Timesheet_Delete\ntap AlertConfirm_ConfirmButton\nwait 2\ntap TimesheetPage_TimesheetItem_3DotsButton\nwait 1\ntap ActionMenu_Timesheet_Edit\nwait 4\n" +
-                "type Timesheet_BillingItem_Hours 2\nwait 2\ntap Timesheet_AddBillingItem\ntap Trasferta\nwait 2\ntap Timesheet_Button_Save\nwait 4\ntap TimesheetPage_SwipeCalendarButton\n" +
-                "tap TimesheetPage_TimesheetItem_3DotsButton\nwait 1\ntap ActionMenu_Timesheet_OpenCase\nwait 3\nquit");
+            var screen = new StringWriter();
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_Timesheet", "wait 3", "tap below Label \"200.000\"", "wait 1",
+                "tap ActionMenu_Timesheet_Delete", "tap AlertConfirm_ConfirmButton", "wait 2", "tap TimesheetPage_TimesheetItem_3DotsButton", "wait 1", "tap ActionMenu_Timesheet_Edit", "wait 4",
+                "type Timesheet_BillingItem_Hours 2", "wait 2", "tap Timesheet_AddBillingItem", "tap Trasferta", "wait 2", "tap Timesheet_Button_Save", "wait 4", "tap TimesheetPage_SwipeCalendarButton",
+                "tap TimesheetPage_TimesheetItem_3DotsButton", "wait 1", "tap ActionMenu_Timesheet_OpenCase", "wait 3"), screen: screen);
 
             var day = Before(After(shown, "> tap BottomShell_Timesheet"), "> tap");
             Assert.Contains("Label \"2:30 on 8:00\"", day);
@@ -804,6 +808,28 @@ namespace TelroVo.Tests.App
             using var client = ClientWith();
             var settings = await client.GetStringAsync(server.Urls.First() + "/api/NotificationModule/MobileNotificationPage_GetNotificationSettings");
             Assert.Contains("\"followUp\":false,\"events\":false", settings);
+        }
+
+        [Fact]
+        public async Task TheToDosCalendarAndTimesheetTabsOpenTheSideMenuAndTheTimesheetTabsBellAndSearchOpenTheNotificationsAndTheGlobalSearch()
+        {
+            var screen = new StringWriter();
+            // The side menu closes when the dimmed area beside it (shown just before its avatar) is touched.
+            var tabs = new[] { "ToDos", "Calendar", "Timesheet" }.SelectMany(tab => new Func<string>[] { () => $"tap BottomShell_{tab}", () => "wait 2",
+                () => "tap NavigationBar_OpenSideMenuButton", () => "wait 1", () => "tap " + Below(screen, "Label \"Maria Conti\"", -3) });
+
+            var shown = await RunPhoneAsync(server.Urls.First(), new Script(tabs.Prepend(() => "wait 4").Concat(new Func<string>[] { () => "tap NavigationBar_NotificationsButton",
+                () => "wait 3", () => "tap NotificationCenterPage_BackButton", () => "wait 2", () => "tap NavigationBar_SearchButton", () => "wait 2", () => "quit" }).ToArray()), screen: screen);
+
+            var menus = shown.Split("> tap NavigationBar_OpenSideMenuButton").Skip(1).Select(after => Before(after, "> tap")).ToArray();
+            Assert.Equal(3, menus.Length);
+            foreach (var (menu, page) in menus.Zip(new[] { "(ToDosPage)", "(CalendarPage)", "(TimesheetPage)" }))
+            {
+                Assert.Contains(page, menu);
+                Assert.Contains("[WKRightSideMenu_Logout]", menu);
+            }
+            Assert.Contains("(NotificationCenterPage) ==", After(shown, "> tap NavigationBar_NotificationsButton"));
+            Assert.Contains("(GlobalSearchPage) ==", After(shown, "> tap NavigationBar_SearchButton"));
         }
 
         [Fact]
