@@ -46,6 +46,9 @@ namespace Device
         {
             this.app = app;
             this.screen = screen;
+            // A phone of the practice: its clock runs in the practice's zone, whatever the machine's.
+            Environment.SetEnvironmentVariable("TZ", "Europe/Rome");
+            TimeZoneInfo.ClearCachedData();
             Application.Context = new Application(assetsFolder);
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (_, alert) =>
                 dialogs.Add(new Dialog($"Alert \"{alert.Title}\": {alert.Message}", new[] { alert.Accept, alert.Cancel }.Where(a => a != null).ToArray(),

@@ -605,7 +605,11 @@ namespace TelroVo.Tests.App
             Assert.Contains("Riunione con il cliente\"  [Appointment_1]", Before(After(shown, "> tap Case.Calendar.ThreeDay"), "> tap"));
             Assert.Contains("TextEdit \"\"  ! Campo obbligatorio  [AppointmentForm_Subject]", Before(After(shown, "> tap AppointmentForm_Button_Save"), "> type"));
             var saved = After(shown, "> type AppointmentForm_Subject Riunione con il cliente e il perito");
-            Assert.Contains("Riunione con il cliente e il perito\"  [Appointment_1]", After(saved, "(CalendarPage) =="));
+            // The phone is in the practice's zone: the edit keeps the meeting at 10:00 (the day view shows starts a minute on).
+            Assert.Matches(@" 10:01(\sAM)? Riunione con il cliente e il perito""  \[Appointment_1\]", After(saved, "(CalendarPage) =="));
+            using var client = ClientWith();
+            var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=1&id=1", null);
+            Assert.Contains($"\"startDate\":\"{DateTime.Today.AddDays(1):yyyy-MM-dd}T10:00:00\"", await stored.Content.ReadAsStringAsync());
         }
 
         [Fact]
@@ -635,16 +639,18 @@ namespace TelroVo.Tests.App
         public async Task AnItalianHearingIsCreatedFromTheCalendarWithItsStatusAndCourtOrderAndShownOnItsDay()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
-                "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
+                "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntype AppointmentForm_StartTime 15:00\ntype AppointmentForm_EndTime 16:00\n" +
+                "tap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
                 "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 7\nquit");
 
             Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
-            Assert.Contains("Udienza di trattazione\"  [Appointment_34]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
+            Assert.Matches(@" (3:01\sPM|15:01) Udienza di trattazione""  \[Appointment_34\]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
             using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
             var form = await stored.Content.ReadAsStringAsync();
             Assert.Contains("\"appointmentStatusID\":16", form);
             Assert.Contains("\"courtOrder\":\"Rinvio\"", form);
+            Assert.Contains($"\"startDate\":\"{DateTime.Today:yyyy-MM-dd}T15:00:00\"", form);
         }
 
         [Fact]
