@@ -10,5 +10,7 @@ namespace DevExpress.XamarinForms.Scheduler
         public DateTime Start { get; set; }
         public DateTime End { get; set; }
         public string Subject { get; set; }
+        public string Location { get; set; }
+        public bool AllDay { get; set; }
     }
 }

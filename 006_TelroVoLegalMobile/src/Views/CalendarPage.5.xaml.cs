@@ -15,7 +15,7 @@ namespace TelroVo.Legal.Mobile.Views
         /// same grid cell: stacked labels on Android and one formatted label elsewhere. Only one of
         /// them is ever visible, chosen by platform.
         /// </summary>
-        private object LoadDataTemplate()
+        private object LoadAppointmentDataTemplate()
         {
             // A white backing under the coloured container, so any area the container leaves
             // uncovered shows white.

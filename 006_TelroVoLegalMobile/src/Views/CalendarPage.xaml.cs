@@ -14,6 +14,8 @@ using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.Appointments;
 using TelroVo.Legal.Mobile.Models.FollowUps;
 using TelroVo.Legal.Mobile.ViewModels;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Xaml.Internals;
 using Device = Xamarin.Forms.Device;
 using BindableLayout = Xamarin.Forms.BindableLayout;
 using DataTemplate = Xamarin.Forms.DataTemplate;
@@ -24,6 +26,21 @@ namespace TelroVo.Legal.Mobile.Views
     [WKView("Calendar", typeof(CalendarViewModel))]
     public partial class CalendarPage : WKContentPageBase
     {
+        /// <summary>What a template built in code hands a static resource: the element and its parents, whose resources hold the key.</summary>
+        private sealed class ServiceProvider : IServiceProvider
+        {
+            private readonly XamlServiceProvider provider = new XamlServiceProvider();
+
+            public ServiceProvider(object[] parents) => provider.Add(typeof(IProvideValueTarget), new SimpleValueTargetProvider(parents, null, null));
+
+            public object GetService(Type serviceType) => provider.GetService(serviceType);
+        }
+
+        private sealed partial class ag
+        {
+            internal object[] parentValues;
+        }
+
         private CalendarViewModel vm;
 
         public bool isScrolled = false;
@@ -53,7 +70,12 @@ namespace TelroVo.Legal.Mobile.Views
             ((Xamarin.Forms.ScrollView)this.scrollview).Scrolled += this.Scrollview_Scrolled;
             this.visualContainer = SfListViewHelper.GetVisualContainer(this.AgendaListView);
             BindableLayout.SetItemTemplate(this.ScheduleOptions, new DataTemplate(this.LoadDataTemplate));
+            this.scheduler.AppointmentTemplate = new DataTemplate(this.LoadAppointmentDataTemplate);
+            this.scheduler.AllDayAppointmentTemplate = this.CreateAppointmentTemplate();
+            this.scheduler.HeaderItemTemplate = new DataTemplate(this.CreateDayHeaderTemplate);
+            this.AgendaListView.FooterTemplate = this.CreateFooterTemplate();
             this.SearchAppointmentsList.ItemTemplate = this.CreateAppointmentItemTemplate();
+            this.SearchAppointmentsList.HeaderTemplate = new DataTemplate(new ag { parentValues = new object[] { this } }.LoadDataTemplate);
             this.SearchAppointmentsList.EmptyViewTemplate = this.CreateSearchAnywhereTemplate();
             this.vm = this.BindingContext as CalendarViewModel;
         }

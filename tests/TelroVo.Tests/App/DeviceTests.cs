@@ -595,18 +595,29 @@ namespace TelroVo.Tests.App
             Assert.Contains("Atto di citazione.pdf", After(After(shown, "> tap ActionMenu_Document_Preview"), "== CustomPDFActivity =="));
         }
 
+        /// <summary>A date and time as the app's rows show them in an Italian session.</summary>
+        private static string Shown(DateTime at) => at.ToString("dd MMM yyyy, HH:mm", new System.Globalization.CultureInfo("it-IT"));
+
         [Fact]
         public async Task TheThreeDayViewShowsTomorrowsMeetingWhoseEditIsRefusedWithoutSubjectThenSavedAndShown()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarScheduleOptions\ntap Case.Calendar.ThreeDay\nwait 3\n" +
                 "tap Appointment_1\ntap ActionMenu_Appointment_Edit\nwait 4\ntype AppointmentForm_Subject\ntap AppointmentForm_Button_Save\nwait 1\n" +
-                "type AppointmentForm_Subject Riunione con il cliente e il perito\ntap AppointmentForm_Button_Save\nwait 4\nquit");
+                "type AppointmentForm_Subject Riunione con il cliente e il perito\ntap AppointmentForm_Button_Save\nwait 4\n" +
+                "tap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit perito\nwait 3\nquit");
 
-            Assert.Contains("Riunione con il cliente\"  [Appointment_1]", Before(After(shown, "> tap Case.Calendar.ThreeDay"), "> tap"));
+            // The day view shows each day's header and the meeting's card: subject, location and the case as caption.
+            var days = Before(After(shown, "> tap Case.Calendar.ThreeDay"), "> tap");
+            Assert.Matches(@"Label ""General.Scheduler.\w+day""\n#\d+ Label """ + DateTime.Today.AddDays(1).Day + @"""\n#\d+ Grid   \[Appointment_1\]\n#\d+ Label ""Riunione con il cliente""", days);
+            Assert.Contains("Label \"Studio\"", days);
+            Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", days);
             Assert.Contains("TextEdit \"\"  ! Campo obbligatorio  [AppointmentForm_Subject]", Before(After(shown, "> tap AppointmentForm_Button_Save"), "> type"));
             var saved = After(shown, "> type AppointmentForm_Subject Riunione con il cliente e il perito");
-            // The phone is in the practice's zone: the edit keeps the meeting at 10:00 (the day view shows starts a minute on).
-            Assert.Matches(@" 10:01(\sAM)? Riunione con il cliente e il perito""  \[Appointment_1\]", After(saved, "(CalendarPage) =="));
+            Assert.Contains("Label \"Riunione con il cliente e il perito\"", Before(After(saved, "(CalendarPage) =="), "> tap"));
+            // The phone is in the practice's zone: the edit keeps the meeting at 10:00, and the search results' header counts it.
+            var found = After(shown, "> type SearchNavigationBar_TextEdit perito");
+            Assert.Contains($"Label \"{Shown(DateTime.Today.AddDays(1).AddHours(10))}\"", found);
+            Assert.Contains("[SearchAnywhereItem_SearchButton]\n#", found);
             using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=1&id=1", null);
             Assert.Contains($"\"startDate\":\"{DateTime.Today.AddDays(1):yyyy-MM-dd}T10:00:00\"", await stored.Content.ReadAsStringAsync());
@@ -641,10 +652,12 @@ namespace TelroVo.Tests.App
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
                 "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntype AppointmentForm_StartTime 15:00\ntype AppointmentForm_EndTime 16:00\n" +
                 "tap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
-                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 7\nquit");
+                "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 7\ntap NavigationBar_SearchButton\n" +
+                "type SearchNavigationBar_TextEdit trattazione\nwait 3\nquit");
 
             Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
-            Assert.Matches(@" (3:01\sPM|15:01) Udienza di trattazione""  \[Appointment_34\]", After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="));
+            Assert.Contains("Label \"Udienza di trattazione\"", Before(After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="), "> tap"));
+            Assert.Contains($"Label \"{Shown(DateTime.Today.AddHours(15))}\"", After(shown, "> type SearchNavigationBar_TextEdit trattazione"));
             using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
             var form = await stored.Content.ReadAsStringAsync();
@@ -666,7 +679,10 @@ namespace TelroVo.Tests.App
             found = found.Substring(found.LastIndexOf("(PartecipantsSelectorPage)", StringComparison.Ordinal));
             Assert.Contains("Luca Ferri", found);
             Assert.DoesNotContain("Mario Rossi", found);
-            Assert.Contains("Udienza di discussione\"  [Appointment_34]", After(shown, "> tap HearingForm_Button_Create"));
+            var card = After(After(shown, "> tap HearingForm_Button_Create"), "[Appointment_34]");
+            Assert.StartsWith("\n#", card);
+            Assert.Contains("Label \"Udienza di discussione\"", card);
+            Assert.Contains("Label \"Tribunale di Milano\"", card);
             using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
             var form = await stored.Content.ReadAsStringAsync();
