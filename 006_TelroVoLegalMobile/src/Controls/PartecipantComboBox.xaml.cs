@@ -143,7 +143,7 @@ public partial class PartecipantComboBox : WKContentViewBase
         inputChipGroup.Type = SfChipsType.Input;
         inputChipGroup.VerticalOptions = LayoutOptions.Start;
         inputChipGroup.InputView = inputEdit;
-        inputChipGroup.ItemTemplate = new DataTemplate(CreateSelectedPartecipantView);
+        inputChipGroup.ItemTemplate = CreateSelectedPartecipantTemplate();
         inputChipGroup.ChipLayout = chipLayout;
         editorGrid.Children.Add(inputChipGroup);
 
