@@ -325,9 +325,10 @@ namespace TelroVo.Tests.App
             "wait 8", "tap below Label \"Riunione con il cliente\"", "tap ActionMenu_Appointment_OpenCase", "wait 4",
         }.Concat(commands).ToArray());
 
-        /// <summary>The commands, then quit; "tap below TEXT" taps what is shown two lines below the text (a row's menu button).</summary>
+        /// <summary>The commands, then quit; "tap below TEXT" taps what is shown two lines below the text (a row's menu button), "tap N below TEXT" N lines below it.</summary>
         private static Script Steps(StringWriter screen, params string[] commands) =>
-            new Script(commands.Select(command => (Func<string>)(() => command.StartsWith("tap below ") ? "tap " + Below(screen, command.Substring(10), 2) : command)).Append(() => "quit").ToArray());
+            new Script(commands.Select(command => (Func<string>)(() => System.Text.RegularExpressions.Regex.Match(command, "^tap (-?[0-9]+ )?below (.*)$") is { Success: true } below
+                ? "tap " + Below(screen, below.Groups[2].Value, below.Groups[1].Success ? int.Parse(below.Groups[1].Value) : 2) : command)).Append(() => "quit").ToArray());
 
         [Fact]
         public async Task TheAgendaOpensACaseWhoseOverviewTabsLoadFromTheServerAndTheCaseBecomesRecent()
@@ -471,16 +472,15 @@ namespace TelroVo.Tests.App
         public async Task ATaskSetAsCompletedLeavesTheListUnderTheToDoFilterAndStaysUnderAllOnTheToDosTabAndInACasesOverview()
         {
             var screen = new StringWriter();
-            Func<string> filters = () => "tap " + Below(screen, "Label \"Case.Results\"", 3);
-            Func<string>[] complete(string task, string kind) => new Func<string>[] { () => "tap " + Below(screen, $"Label \"{task}\"", 2),
-                () => $"tap ActionMenu_{kind}_SetAsCompleted", () => "tap AlertConfirm_ConfirmButton", () => "wait 2" };
+            const string filters = "tap 3 below Label \"Case.Results\"";
+            string[] Complete(string task, string kind) => new[] { $"tap below Label \"{task}\"", $"tap ActionMenu_{kind}_SetAsCompleted", "tap AlertConfirm_ConfirmButton", "wait 2" };
 
-            var shown = await RunPhoneAsync(server.Urls.First(), new Script(new Func<string>[] { () => "wait 4", () => "tap BottomShell_ToDos", () => "wait 2" }
-                .Concat(complete("Adempimento 10", "Task")).Concat(new Func<string>[] { filters, () => "tap General.Filter.Status.All", () => "tap General.Confirm", () => "wait 2" })
-                .Concat(complete("Adempimento 11", "Task")).Concat(new Func<string>[] { () => "tap BottomShell_Case", () => "wait 2", () => "tap Rossi c. Bianchi", () => "wait 3",
-                    () => "tap Case.Overview.TasksAndDeadlines", () => "wait 2", filters, () => "tap General.Filter.Status.All", () => "tap General.Confirm", () => "wait 2" })
-                .Concat(complete("Deposito memoria conclusionale", "Deadline")).Concat(new Func<string>[] { filters, () => "tap General.Filter.Status.ToDo", () => "tap General.Confirm", () => "wait 2" })
-                .Concat(complete("Preparare la memoria", "Task")).Append(() => "quit").ToArray()), screen: screen);
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, new[] { "wait 4", "tap BottomShell_ToDos", "wait 2" }
+                .Concat(Complete("Adempimento 10", "Task")).Concat(new[] { filters, "tap General.Filter.Status.All", "tap General.Confirm", "wait 2" })
+                .Concat(Complete("Adempimento 11", "Task")).Concat(new[] { "tap BottomShell_Case", "wait 2", "tap Rossi c. Bianchi", "wait 3",
+                    "tap Case.Overview.TasksAndDeadlines", "wait 2", filters, "tap General.Filter.Status.All", "tap General.Confirm", "wait 2" })
+                .Concat(Complete("Deposito memoria conclusionale", "Deadline")).Concat(new[] { filters, "tap General.Filter.Status.ToDo", "tap General.Confirm", "wait 2" })
+                .Concat(Complete("Preparare la memoria", "Task")).ToArray()), screen: screen);
 
             var completed = shown.Split("> tap AlertConfirm_ConfirmButton").Skip(1).Select(after => Before(after + "> tap", "> tap")).ToArray();
             Assert.DoesNotContain("Label \"Adempimento 10\"", completed[0]);
@@ -837,11 +837,11 @@ namespace TelroVo.Tests.App
         {
             var screen = new StringWriter();
             // The side menu closes when the dimmed area beside it (shown just before its avatar) is touched.
-            var tabs = new[] { "ToDos", "Calendar", "Timesheet" }.SelectMany(tab => new Func<string>[] { () => $"tap BottomShell_{tab}", () => "wait 2",
-                () => "tap NavigationBar_OpenSideMenuButton", () => "wait 1", () => "tap " + Below(screen, "Label \"Maria Conti\"", -3) });
+            var tabs = new[] { "ToDos", "Calendar", "Timesheet" }.SelectMany(tab => new[] { $"tap BottomShell_{tab}", "wait 2",
+                "tap NavigationBar_OpenSideMenuButton", "wait 1", "tap -3 below Label \"Maria Conti\"" });
 
-            var shown = await RunPhoneAsync(server.Urls.First(), new Script(tabs.Prepend(() => "wait 4").Concat(new Func<string>[] { () => "tap NavigationBar_NotificationsButton",
-                () => "wait 3", () => "tap NotificationCenterPage_BackButton", () => "wait 2", () => "tap NavigationBar_SearchButton", () => "wait 2", () => "quit" }).ToArray()), screen: screen);
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, tabs.Prepend("wait 4").Concat(new[] { "tap NavigationBar_NotificationsButton",
+                "wait 3", "tap NotificationCenterPage_BackButton", "wait 2", "tap NavigationBar_SearchButton", "wait 2" }).ToArray()), screen: screen);
 
             var menus = shown.Split("> tap NavigationBar_OpenSideMenuButton").Skip(1).Select(after => Before(after, "> tap")).ToArray();
             Assert.Equal(3, menus.Length);
