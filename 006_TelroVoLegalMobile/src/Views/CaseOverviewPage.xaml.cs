@@ -30,6 +30,7 @@ namespace TelroVo.Legal.Mobile.Views
                 Level0ItemTemplate = new DataTemplate(CreateTreeViewRootItem),
                 Level1ItemTemplate = new DataTemplate(new ax { parentValues = new object[] { this } }.LoadDataTemplate)
             };
+            BindableLayout.SetItemTemplate(ClientContactsSkeleton, new DataTemplate(CreateSkeletonItem));
             DocumentsList.HeaderTemplate = CreateDocumentsHeaderTemplate();
             DocumentsList.ItemTemplate = CreateDocumentItemTemplate();
             AppointmentsList.HeaderTemplate = new DataTemplate(LoadAppointmentsHeaderTemplate);

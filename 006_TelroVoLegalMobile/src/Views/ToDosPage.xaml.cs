@@ -25,6 +25,7 @@ namespace TelroVo.Legal.Mobile.Views
             TasksDeadlinesList.ItemTemplate = CreateTaskItemTemplate();
             TasksDeadlinesList.FooterTemplate = CreateSearchAnywhereTemplate();
             FollowUpsAssignedToMeList.EmptyViewTemplate = FollowUpsCreatedByMeList.EmptyViewTemplate = CreateFollowUpEmptyStateTemplate();
+            FollowUpsAssignedToMeList.FooterTemplate = FollowUpsCreatedByMeList.FooterTemplate = new DataTemplate(CreateSpacerView);
             TaskCategoryFiltersList.ItemTemplate = TaskStatusFiltersList.ItemTemplate = CreateDescriptionTemplate();
             FollowUpStatusFiltersList.ItemTemplate = FollowUpUrgentFiltersList.ItemTemplate = CreateDescriptionTemplate();
         }

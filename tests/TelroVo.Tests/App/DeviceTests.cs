@@ -785,6 +785,20 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
+        public async Task InACountryWithoutItsOwnPagesTheGlobalSearchShowsTheFoundCasesRowsThatOpenTheirOverview()
+        {
+            await using var dutch = await StartServerAsync(data => data["user"]["countryCode"] = "NL");
+
+            var shown = await RunPhoneAsync(dutch.Urls.First(), "wait 4\ntap BottomShell_Identities\nwait 2\ntap NavigationBar_SearchButton\ntype SearchNavigationBar_TextEdit Rossi\nwait 3\n" +
+                "tap SearchAnywhereItem_SearchButton\nwait 12\ntap Risarcimento danni\nwait 3\nquit");
+
+            var found = Before(After(shown, "> tap SearchAnywhereItem_SearchButton"), "> tap");
+            Assert.Contains("Label \"Contenzioso\"", found);
+            Assert.Contains("[GlobalSearchPage_CaseItem_3DotsButton]", found);
+            Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", After(After(shown, "> tap Risarcimento danni"), "(CaseOverviewPage) =="));
+        }
+
+        [Fact]
         public async Task APushOpenedBeforeSignInIsHandledAfterItOpeningTheFollowUpsDocumentAndDismissingTheNotification()
         {
             var shown = await RunPhoneAsync(server.Urls.First(), "push opened area=FollowUps correlationId=f1a2b3c4-0001 contentId=1 title=Follow-up body=Revisionare\nwait 8\nquit");
