@@ -305,8 +305,14 @@ namespace DevExpress.XamarinForms.Editors
         public string Prefix { get; set; }
     }
 
+    /// <summary>A check box that keeps its state and turns over when touched.</summary>
     public class CheckEdit : ContentView
     {
+        public CheckEdit()
+        {
+            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => IsChecked = IsChecked != true) });
+        }
+
         public static readonly BindableProperty IsCheckedProperty = Bind.Create<CheckEdit>(nameof(IsChecked), typeof(bool?), false, BindingMode.TwoWay);
         public static readonly BindableProperty LabelProperty = Bind.Create<CheckEdit>(nameof(Label), typeof(string));
         public static readonly BindableProperty AllowIndeterminateInputProperty = Bind.Create<CheckEdit>(nameof(AllowIndeterminateInput), typeof(bool));

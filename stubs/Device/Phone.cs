@@ -257,9 +257,12 @@ namespace Device
                     var typed = parts.Length > 2 ? parts[2] : "";
                     if (ValueProperty(editor) is { } value)
                     {
-                        // A date, time or number editor takes what is typed as its value (2026-12-24, 09:30, 3).
+                        // A date, time or number editor takes what is typed as its value (2026-12-24, 09:30, 3); a time
+                        // editor, as a picker, keeps the date it holds (today when none) and takes the typed time.
                         value.SetValue(editor, typed == "" ? null : value.PropertyType == typeof(decimal?)
-                            ? decimal.Parse(typed, System.Globalization.CultureInfo.InvariantCulture) : DateTime.Parse(typed, System.Globalization.CultureInfo.InvariantCulture));
+                            ? decimal.Parse(typed, System.Globalization.CultureInfo.InvariantCulture)
+                            : value.Name == "Time" ? ((DateTime?)value.GetValue(editor) ?? DateTime.Today).Date + TimeSpan.Parse(typed, System.Globalization.CultureInfo.InvariantCulture)
+                            : DateTime.Parse(typed, System.Globalization.CultureInfo.InvariantCulture));
                         break;
                     }
                     var property = editor.GetType().GetProperty("Text", typeof(string));
@@ -504,6 +507,8 @@ namespace Device
                     return string.IsNullOrWhiteSpace(labelText) ? null : ("Label", Quote(labelText));
                 case Button button:
                     return ("Button", Quote(button.Text));
+                case ImageButton imageButton:
+                    return ("ImageButton", Quote((imageButton.Source as FontImageSource)?.Glyph));
                 case InputView input:
                     var placeholder = input.GetType().GetProperty("Placeholder")?.GetValue(input) as string;
                     return (input.GetType().Name, Quote(input.Text) + (string.IsNullOrEmpty(placeholder) ? "" : $" ({placeholder})"));
@@ -511,6 +516,8 @@ namespace Device
                     return ("Switch", toggle.IsToggled ? "on" : "off");
                 case Syncfusion.XForms.Buttons.SfSwitch switchButton:
                     return ("Switch", switchButton.IsOn == true ? "on" : "off");
+                case DevExpress.XamarinForms.Editors.CheckEdit checkEdit:
+                    return ("CheckEdit", checkEdit.IsChecked == true ? "checked" : "unchecked");
                 case CheckBox check:
                     return ("CheckBox", check.IsChecked ? "checked" : "unchecked");
                 case DatePicker date:

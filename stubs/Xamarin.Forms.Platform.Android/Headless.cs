@@ -133,9 +133,9 @@ namespace Xamarin.Forms.Platform.Android
             {
                 return false;
             }
-            if (view is Button button)
+            // A button, or an image button, clicks: its command with its parameter, its Clicked.
+            if (view is IButtonController controller)
             {
-                var controller = (IButtonController)button;
                 controller.SendPressed();
                 controller.SendReleased();
                 controller.SendClicked();
@@ -152,7 +152,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 tap.SendTapped(view);
             }
-            if (view is Button)
+            if (view is IButtonController)
             {
                 return true;
             }

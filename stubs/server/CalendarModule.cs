@@ -152,6 +152,8 @@ public static class CalendarModule
                 ownerId = c.QB("isGroup") ? null : c.QL("ownerId"),
                 ownerGroupId = c.QB("isGroup") ? c.QL("ownerId") : null,
                 ownerFullName = owner.S("fullName"),
+                ownerFirstName = owner.S("firstName"),
+                ownerLastName = owner.S("lastName"),
                 taskStatusID = 1,
                 isNewLinkedTask = true
             })).ToList();

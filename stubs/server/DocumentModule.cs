@@ -142,7 +142,7 @@ public static class DocumentModule
             {
                 followUp["status"] = status.DeepClone();
             }
-            followUp["document"] = Store.Pick(document, "id", "title", "extension", "typology");
+            followUp["document"] = Store.DocumentOf(document);
             followUp["case"] = document["case"]?.DeepClone();
             var followUpId = followUp.L("id") ?? s.Add("followUps", followUp);
             document["hasFollowUp"] = true;
@@ -153,19 +153,27 @@ public static class DocumentModule
         {
             var followUp = s.Get("followUps", c.QL("followUpId"));
             s.Remove("followUps", followUp.L("id"));
-            if (s.Find("documents", followUp.L("document.id")) is { } document && document.L("followUpId") == followUp.L("id"))
-            {
-                var next = s.All("followUps").FirstOrDefault(f => f.L("document.id") == document.L("id"));
-                document["hasFollowUp"] = next != null;
-                document["followUpId"] = next?.L("id");
-            }
+            PointAtNextOpen(s, followUp);
             return null;
         });
         api.Map(s, "POST", "DocumentModule/FollowUpPage_SetFollowUpAsCompleted", c =>
         {
-            s.Get("followUps", c.QL("followUpId"))["status"] = "Closed";
+            var followUp = s.Get("followUps", c.QL("followUpId"));
+            followUp["status"] = "Closed";
+            PointAtNextOpen(s, followUp);
             return null;
         });
+    }
+
+    /// <summary>A document whose follow-up was deleted or completed points at its next open follow-up, if any.</summary>
+    static void PointAtNextOpen(Store s, JsonObject followUp)
+    {
+        if (s.Find("documents", followUp.L("document.id")) is { } document && document.L("followUpId") == followUp.L("id"))
+        {
+            var next = s.All("followUps").FirstOrDefault(f => f.L("document.id") == document.L("id") && f["status"].Is("Open", 1));
+            document["hasFollowUp"] = next != null;
+            document["followUpId"] = next?.L("id");
+        }
     }
 
     static long? FolderId(JsonNode p) => p.L("virtualFolderId") is > 0 and var id ? id : null;

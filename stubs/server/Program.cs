@@ -21,10 +21,14 @@ namespace TelroVo.Server
         /// </summary>
         public static WebApplication Build(string[] args)
         {
+            // The practice's server keeps the practice's zone, as its phones do: its stamps and the data file's "today" are Rome's.
+            Environment.SetEnvironmentVariable("TZ", "Europe/Rome");
+            TimeZoneInfo.ClearCachedData();
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             var store = new Store(builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
             var signIn = new SignIn(store);
+            builder.Services.AddSingleton(store);
 
             var app = builder.Build();
             // Every call under /api needs a Bearer token from the sign-in part.

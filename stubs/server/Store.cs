@@ -36,7 +36,7 @@ public sealed class Store
                 {
                     "owner" or "performer" or "creator" or "creationUser" => UserOf(id),
                     "case" => CaseOf(id),
-                    "document" => Find("documents", id) is { } d ? Pick(d, "id", "title", "extension", "typology") : null,
+                    "document" => Find("documents", id) is { } d ? DocumentOf(d) : null,
                     _ => null
                 };
                 if (summary != null)
@@ -113,6 +113,9 @@ public sealed class Store
     public JsonObject CaseOf(long? caseId) => Find("cases", caseId) is { } c
         ? Pick(c, "id", "title", "reference", "name", "description", "type", "isCourtCase", "isArchived", "groupId")
         : null;
+
+    /// <summary>A document as the summary that follow-ups carry: what the app shows, checks and offers of it.</summary>
+    public static JsonObject DocumentOf(JsonObject d) => Pick(d, "id", "title", "extension", "typology", "size", "isPreviewAvailable", "isDownloadAvailable");
 
     /// <summary>Copies the named fields as sent (null when not sent).</summary>
     public static void Copy(JsonNode from, JsonObject to, params string[] names)

@@ -86,12 +86,12 @@ public static class TimesheetModule
             Save(s, c.Body, timesheet);
             return new { id = timesheet.L("id"), timesheetId = timesheet.L("id"), success = true };
         });
-        // Locked or reviewed timesheets may not be deleted: 422, which the app shows as "deletion forbidden".
+        // Locked timesheets may not be deleted: 422, which the app shows as "deletion forbidden".
         api.Map(s, "DELETE", "TimesheetModule/TimesheetForm_Delete", c =>
         {
             NeedAny(s, "TimesheetsPageDelete", "TimesheetsCaseDelete");
             var timesheet = s.Get("timesheets", c.QL("timesheetId"));
-            if (timesheet.B("isLocked") || timesheet.B("isReviewed"))
+            if (timesheet.B("isLocked"))
             {
                 throw ApiError.Invalid("The timesheet is locked");
             }
@@ -159,6 +159,11 @@ public static class TimesheetModule
             item["billingCategoryCode"] = type.S("billingCategoryCode");
             item["billingItemCategoryUnit"] = type.S("billingCategoryMeasureUnit");
             item["billingStatus"] ??= 1;
+            if (item.S("feeTableCode") is { } pricedOn && pricedOn != table.S("code"))
+            {
+                // Priced on another table: the rate sent was that table's, this one's replaces it.
+                item["rateExternal"] = null;
+            }
             item["feeTableCode"] = table.S("code");
             item["currency"] = s.User.S("currencyCode");
             var rate = table.D("rates." + type.L("id")) ?? type.D("rate") ?? 0;

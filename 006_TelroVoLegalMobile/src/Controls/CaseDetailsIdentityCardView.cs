@@ -28,8 +28,9 @@ namespace TelroVo.Legal.Mobile.Controls
             identity.SetBinding(IdentityCardView.IdentityTypeProperty, new Binding(nameof(IdentityType), source: this));
             identity.SetBinding(IdentityCardView.InitialsProperty, new Binding(nameof(Initials), source: this));
             identity.SetBinding(IdentityCardView.ColorHexProperty, new Binding(nameof(ColorHex), source: this));
-            identity.SetBinding(IdentityCardView.FirstNameProperty, new Binding(nameof(FirstName), source: this));
-            identity.SetBinding(IdentityCardView.LastNameProperty, new Binding(nameof(LastName), source: this));
+            // The names are handed on one way: written back (IdentityCardView's are two-way), they replaced this card's own bindings.
+            identity.SetBinding(IdentityCardView.FirstNameProperty, new Binding(nameof(FirstName), BindingMode.OneWay, source: this));
+            identity.SetBinding(IdentityCardView.LastNameProperty, new Binding(nameof(LastName), BindingMode.OneWay, source: this));
 
             Content = new Grid
             {

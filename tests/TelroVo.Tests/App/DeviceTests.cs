@@ -326,9 +326,9 @@ namespace TelroVo.Tests.App
         }.Concat(commands).ToArray());
 
         /// <summary>The commands, then quit; "tap below TEXT" taps what is shown two lines below the text (a row's menu button), "tap N below TEXT" N lines below it.</summary>
-        private static Script Steps(StringWriter screen, params string[] commands) =>
-            new Script(commands.Select(command => (Func<string>)(() => System.Text.RegularExpressions.Regex.Match(command, "^tap (-?[0-9]+ )?below (.*)$") is { Success: true } below
-                ? "tap " + Below(screen, below.Groups[2].Value, below.Groups[1].Success ? int.Parse(below.Groups[1].Value) : 2) : command)).Append(() => "quit").ToArray());
+        private static Script Steps(StringWriter screen, params object[] commands) =>
+            new Script(commands.Select(command => command as Func<string> ?? (() => System.Text.RegularExpressions.Regex.Match((string)command, "^tap (-?[0-9]+ )?below (.*)$") is { Success: true } below
+                ? "tap " + Below(screen, below.Groups[2].Value, below.Groups[1].Success ? int.Parse(below.Groups[1].Value) : 2) : (string)command)).Append(() => "quit").ToArray());
 
         [Fact]
         public async Task TheAgendaOpensACaseWhoseOverviewTabsLoadFromTheServerAndTheCaseBecomesRecent()
@@ -371,6 +371,7 @@ namespace TelroVo.Tests.App
 
             Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", After(Before(After(shown, "> tap Rossi c. Bianchi"), "> back"), "(CaseOverviewPage) =="));
             Assert.Contains("Label \"RG 1234/2024\"", After(Before(After(shown, "> tap ActionMenu_CaseDetails"), "> back"), "(CaseDetailsPage) =="));
+            Assert.Matches("Label \"CaseDetail.CreationBy\"\n#\\d+ Label \"MC\"\n#\\d+ Label \"Maria Conti\"", Before(After(shown, "> tap ActionMenu_CaseDetails"), "> back"));
             Assert.Contains("CaseDetailsPage_SubCaseItem_3DotsButton", Before(After(shown, "> tap ActionMenu_ShowLinkedCases"), "> tap"));
             Assert.Contains("Label \"Rossi Holding - revisione contratti Rossi Holding\"", After(After(shown, "> tap Rossi Holding"), "(CaseOverviewPage) =="));
         }
@@ -444,7 +445,7 @@ namespace TelroVo.Tests.App
             Assert.Contains("TextEdit \"\"  ! ", After(shown, "> tap DeadlineForm_Button_Create"));
             Assert.Contains("DateEdit \"\"  ! ", Before(After(shown, "> type TaskForm_FulfilmentDate\n"), "> type"));
             // The type's linked task falls its reminder's five days before the deadline.
-            Assert.Contains("Label \"27 gen 2027\"", Before(After(shown, "> type TaskForm_DueDate"), "> tap"));
+            Assert.Matches("AvatarView \"MC\"\n#\\d+ Label \"MC\"\n#\\d+ Label \"27 gen 2027\"", Before(After(shown, "> type TaskForm_DueDate"), "> tap"));
             var saved = After(shown, "> type TaskForm_FulfilmentDate 2027-01-15");
             Assert.Contains("Label \"Memoria di replica\"", After(saved, "(ToDosPage) =="));
             var reopened = After(shown, "> tap ActionMenu_Deadline_Edit");
@@ -463,6 +464,7 @@ namespace TelroVo.Tests.App
                 () => "tap ActionMenu_Task_OpenCase", () => "wait 3", () => "quit"), screen: screen);
 
             Assert.DoesNotContain("Preparare la memoria", Before(After(shown, "> tap BottomShell_ToDos"), "> scroll"));
+            Assert.Matches($"Label \"Adempimento 10\"\n#\\d+ Label \"{DateTime.Today.AddDays(30).ToString("dd MMM yyyy", new System.Globalization.CultureInfo("it-IT"))}\"", After(shown, "> tap BottomShell_ToDos"));
             Assert.Contains("Label \"Preparare la memoria\"", After(shown, "> scroll"));
             Assert.DoesNotContain("Deposito memoria conclusionale", Before(After(shown, "> tap AlertConfirm_ConfirmButton"), "> tap"));
             Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Task_OpenCase"));
@@ -516,6 +518,20 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
+        public async Task AFollowUpsDocumentPreviewsFromATapAndFromTheMenuAndIsSharedFromTheToDosTab()
+        {
+            const string followUps = "wait 4\ntap BottomShell_ToDos\nwait 2\ntap ToDos.FollowUps\nwait 2\n";
+
+            var tapped = await RunPhoneAsync(server.Urls.First(), followUps + "tap Parere legale\nwait 3\nquit");
+            var (shown, otherApps) = await WithOtherAppsAsync(() => RunPhoneAsync(server.Urls.First(), followUps +
+                "tap ToDosPage_FollowUpsItem_3DotsButton\ntap ActionMenu_Document_Share\nwait 2\ntap ToDosPage_FollowUpsItem_3DotsButton\ntap ActionMenu_Document_Preview\nwait 3\nquit"));
+
+            Assert.Contains("Parere legale.pdf", After(After(tapped, "> tap Parere legale"), "== CustomPDFActivity =="));
+            Assert.Contains("Parere legale.pdf", After(otherApps, "[share] "));
+            Assert.Contains("Parere legale.pdf", After(After(shown, "> tap ActionMenu_Document_Preview"), "== CustomPDFActivity =="));
+        }
+
+        [Fact]
         public async Task AFileUploadedFromTheCaseTabOpensTheFollowUpWhosePerformerIsMandatoryAndIsListedAsCreatedByMe()
         {
             var file = FileOnThePhone("memoria.pdf", "%PDF-1.4");
@@ -565,6 +581,7 @@ namespace TelroVo.Tests.App
             Assert.Contains("Parere legale.pdf", After(otherApps, "[share] "));
             Assert.Contains("TextEdit \"\"  ! Campo obbligatorio", Before(After(shown, "> tap ActionMenu_Document_SaveProperties"), "> tap"));
             Assert.Contains("Label \"Parere legale definitivo\"", After(shown, "> type DocumentPropertiesForm_Title_IsNotCheckedOut"));
+            Assert.Matches("Label \"Oggi, \\d\\d:\\d\\d\"  \\[DocumentItem_LastModifiedDate\\]", After(shown, "> type DocumentPropertiesForm_Title_IsNotCheckedOut"));
             var preview = After(shown, "> tap ActionMenu_Document_Preview");
             Assert.Contains("== CustomPDFActivity ==", preview);
             Assert.Contains("Parere legale definitivo.pdf", preview);
@@ -667,12 +684,14 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task AHearingTakesItsLocationFromTheCasesAndAParticipantFoundByNameAndIsStoredPrivateWithItsTypesColour()
+        public async Task AHearingTakesItsLocationFromTheCasesAndParticipantsFoundByNameOneRemovedByItsChipAndIsStoredPrivateWithItsTypesColour()
         {
-            var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
-                "tap Udienza\ntype AppointmentForm_Subject Udienza di discussione\ntap AppointmentForm_Case\nwait 3\ntap Rossi c. Bianchi Rossi c. Bianchi\nwait 3\n" +
-                "type AppointmentForm_Location Trib\ntap Tribunale di Milano\ntap AppointmentForm_Partecipants\nwait 3\ntype #2 Ferri\nwait 3\ntap Luca Ferri\nwait 1\n" +
-                "tap NavigationBar_RightButton\nwait 2\ntap AppointmentForm_Private\ntap HearingForm_Button_Create\nwait 7\nquit");
+            var screen = new StringWriter();
+            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_Calendar", "wait 2", "tap CalendarAdd", "tap ActionMenu_Hearing_Edit", "wait 4",
+                "tap Udienza", "type AppointmentForm_Subject Udienza di discussione", "tap AppointmentForm_Case", "wait 3", "tap Rossi c. Bianchi Rossi c. Bianchi", "wait 3",
+                "type AppointmentForm_Location Trib", "tap Tribunale di Milano", "tap AppointmentForm_Partecipants", "wait 3", "type #2 Ferri", "wait 3", "tap Luca Ferri", "wait 1",
+                "type Ferri Rossi", "wait 3", "tap Mario Rossi", "tap NavigationBar_RightButton", "wait 2", "tap 1 below Label \"Mario Rossi\"",
+                "tap AppointmentForm_Private", "tap HearingForm_Button_Create", "wait 7"), screen: screen);
 
             Assert.Contains("Suggestion \"Tribunale di Milano\"", After(shown, "> type AppointmentForm_Location Trib"));
             var found = Before(shown, "> tap Luca Ferri");
@@ -686,19 +705,31 @@ namespace TelroVo.Tests.App
             using var client = ClientWith();
             var stored = await client.PostAsync(server.Urls.First() + "/api/CalendarModule/AppointmentForm_InitializeAppointmentForm?category=2&id=34", null);
             var form = await stored.Content.ReadAsStringAsync();
-            foreach (var field in new[] { "\"location\":\"Tribunale di Milano\"", "\"idColor\":2", "\"fullName\":\"Luca Ferri\"", "\"isPrivateEvent\":true", "\"caseId\":1" })
+            foreach (var field in new[] { "\"location\":\"Tribunale di Milano\"", "\"idColor\":2", "\"isPrivateEvent\":true", "\"caseId\":1" })
             {
                 Assert.Contains(field, form);
             }
+            Assert.Equal(new[] { "Luca Ferri" }, System.Text.Json.Nodes.JsonNode.Parse(form)["result"]["appointment"]["participants"].AsArray().Select(p => (string)p["fullName"]));
         }
 
         [Fact]
-        public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingAReviewedOneAndSavesAnEditRecalculatedByTheServerAndOpensItsCase()
+        public async Task TheTimesheetTabShowsTodaysTimeAgainstTheWorkdayRefusesDeletingOneLockedSinceAndSavesAnEditRecalculatedByTheServerAndOpensItsCase()
         {
             var screen = new StringWriter();
+            var store = (Store)server.Services.GetService(typeof(Store));
+            Func<string> lockedSince = () =>
+            {
+                // Locked on the server after the list was shown.
+                lock (store.Gate)
+                {
+                    store.Get("timesheets", 2)["isLocked"] = true;
+                }
+                return "tap ActionMenu_Timesheet_Delete";
+            };
             var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_Timesheet", "wait 3", "tap below Label \"200.000\"", "wait 1",
-                "tap ActionMenu_Timesheet_Delete", "tap AlertConfirm_ConfirmButton", "wait 2", "tap TimesheetPage_TimesheetItem_3DotsButton", "wait 1", "tap ActionMenu_Timesheet_Edit", "wait 4",
-                "type Timesheet_BillingItem_Hours 2", "wait 2", "tap Timesheet_AddBillingItem", "tap Trasferta", "wait 2", "tap Timesheet_Button_Save", "wait 4", "tap TimesheetPage_SwipeCalendarButton",
+                lockedSince, "tap AlertConfirm_ConfirmButton", "wait 2", "tap TimesheetPage_TimesheetItem_3DotsButton", "wait 1", "tap ActionMenu_Timesheet_Edit", "wait 4",
+                "type Timesheet_BillingItem_Hours 2", "wait 2", "tap CORP - Tariffa aziende", "wait 2", "tap 1 below [Timesheet_BillingItem_IsBilling]", "wait 1",
+                "tap 1 below [Timesheet_BillingItem_IsBilling]", "wait 1", "tap Timesheet_AddBillingItem", "tap Trasferta", "wait 2", "tap Timesheet_Button_Save", "wait 4", "tap TimesheetPage_SwipeCalendarButton",
                 "tap TimesheetPage_TimesheetItem_3DotsButton", "wait 1", "tap ActionMenu_Timesheet_OpenCase", "wait 3"), screen: screen);
 
             var day = Before(After(shown, "> tap BottomShell_Timesheet"), "> tap");
@@ -708,10 +739,15 @@ namespace TelroVo.Tests.App
             Assert.Contains("Label \"Eliminazione non consentita\"", refused);
             Assert.Contains("Label \"Revisione contratti\"", refused);
             Assert.Contains("Label \"€ 300.00\"", Before(After(shown, "> type Timesheet_BillingItem_Hours 2"), "> tap"));
+            var corp = After(shown, "> tap CORP - Tariffa aziende");
+            Assert.Contains("Label \"€ 400.00\"", Before(corp, "> tap"));
+            var off = After(corp, "> tap #");
+            Assert.Contains("CheckEdit unchecked", Before(off, "> tap"));
+            Assert.Contains("CheckEdit checked", Before(After(off, "> tap #"), "> tap"));
             Assert.Contains("NumericEdit \"0\"  [Timesheet_BillingItem_Quantity]", Before(After(shown, "> tap Trasferta"), "> tap"));
             var saved = Before(After(shown, "> tap Timesheet_Button_Save"), "> tap");
             Assert.Contains("Label \"3:00 on 8:00\"", saved);
-            Assert.Contains("Label \"300.000\"", saved);
+            Assert.Contains("Label \"400.000\"", saved);
             Assert.Contains($"Label \"{DateTime.Today.Day}*\"  [{DateTime.Today:yyyy-MM-dd}]", After(shown, "> tap TimesheetPage_SwipeCalendarButton"));
             Assert.Contains("(CaseOverviewPage) ==", After(shown, "> tap ActionMenu_Timesheet_OpenCase"));
         }
@@ -734,23 +770,27 @@ namespace TelroVo.Tests.App
         }
 
         [Fact]
-        public async Task ACasesTimesheetTakesItsTypesItemsPricedByTheServerAndAnArchivedCaseOffersNoNewOne()
+        public async Task ACasesTimesheetTakesItsTypesItemsPricedByTheServerWithATypedDurationAndAnArchivedCaseOffersNoNewOne()
         {
+            await using var timed = await StartServerAsync(data => data["options"]["timesheetOptions"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse("{\"key\": \"KeyTimeFormat\", \"value\": \"1\"}")));
             var screen = new StringWriter();
-            var shown = await RunPhoneAsync(server.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_ToDos", "wait 3", "tap NavigationBar_SearchButton",
+            var shown = await RunPhoneAsync(timed.Urls.First(), Steps(screen, "wait 4", "tap BottomShell_ToDos", "wait 3", "tap NavigationBar_SearchButton",
                 "type SearchNavigationBar_TextEdit Adempimento 33", "wait 2", "tap below Label \"Adempimento 33\"", "tap ActionMenu_Task_OpenCase", "wait 3",
                 "tap Case.Overview.Timesheets", "wait 1", "back", "wait 1", "type SearchNavigationBar_TextEdit memoria", "wait 2", "tap below Label \"Deposito memoria conclusionale\"",
                 "tap ActionMenu_Deadline_OpenCase", "wait 3", "tap Case.Overview.Timesheets", "wait 1", "tap CaseOverviewPage_AddButton_NewTimesheet", "wait 3",
-                "tap Partecipazione udienza", "wait 2", "tap Timesheet_Button_Create", "wait 3"), screen: screen);
+                "tap Partecipazione udienza", "wait 2", "type Timesheet_BillingItem_Time 01:45", "wait 2", "tap Timesheet_Button_Create", "wait 3"), screen: screen);
 
             Assert.DoesNotContain("CaseOverviewPage_AddButton_NewTimesheet", Before(After(shown, "> tap Case.Overview.Timesheets"), "> back"));
-            var form = Before(After(shown, "> tap Partecipazione udienza"), "> tap");
+            var form = Before(After(shown, "> tap Partecipazione udienza"), "> type");
             Assert.Contains("Label \"Rossi c. Bianchi Rossi c. Bianchi\"", form);
             Assert.Contains("NumericEdit \"30\"  [Timesheet_BillingItem_Quantity]", form);
             Assert.Contains("Label \"€ 315.00\"", form);
+            var typed = Before(After(shown, "> type Timesheet_BillingItem_Time 01:45"), "> tap");
+            Assert.Contains("Label \"1:45 h\"", typed);
+            Assert.Contains("Label \"€ 277.50\"", typed);
             var listed = After(shown, "> tap Timesheet_Button_Create");
             Assert.Contains("Label \"Partecipazione udienza\"", listed);
-            Assert.Contains("Label \"315.000\"", listed);
+            Assert.Contains("Label \"277.500\"", listed);
         }
 
         [Fact]
@@ -825,6 +865,7 @@ namespace TelroVo.Tests.App
 
             var pending = Before(After(shown, "> tap NavigationBar_NotificationsButton"), "> tap");
             Assert.Contains("Label \"Parere legale\"", pending);
+            Assert.Contains("Label \"Revisionare\"", pending);
             Assert.Contains("Label \"2024/001 Rossi c. Bianchi\"", pending);
             Assert.Contains("Label \"NotificationCenter.NoDataMessage\"", Before(After(shown, "> tap NotificationCenterPage_DismissAllButton"), "> back"));
             Assert.Contains("NavigationBar_NotificationsButton", Before(After(shown, "> back"), "> push"));
