@@ -307,7 +307,12 @@ namespace Device
                     swipe.SendSwiped((View)swiped, direction);
                     break;
                 case "back":
-                    if (Xamarin.Forms.Application.Current?.MainPage?.SendBackButtonPressed() != true)
+                    if (Top != null && !(Top is FormsAppCompatActivity))
+                    {
+                        // Another activity on top (a viewer): back finishes it and the app's comes back.
+                        Top.Finish();
+                    }
+                    else if (Xamarin.Forms.Application.Current?.MainPage?.SendBackButtonPressed() != true)
                     {
                         screen.WriteLine("[phone] back leaves the app");
                         Pause(Top);

@@ -93,6 +93,8 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
 
         protected virtual async Task OnSaveAsync()
         {
+            // The saved form is left, so it stops receiving messages, as on back.
+            UnregisterAllMessages();
             await NavigationService.GoBackAsync();
         }
 

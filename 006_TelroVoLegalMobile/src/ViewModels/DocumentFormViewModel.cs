@@ -348,6 +348,8 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
                 if (result != null)
                 {
+                    // The form is left, so it stops receiving selections, as on back.
+                    UnregisterAllMessages();
                     // Navigation happens before the follow-up page opens, so the follow-up is
                     // pushed onto the main screen or the previous page.
                     if (fromLogin)

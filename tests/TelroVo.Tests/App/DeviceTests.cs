@@ -285,13 +285,33 @@ namespace TelroVo.Tests.App
         public async Task AFileAnotherAppSharesOpensTheUploadFormAfterSignInOrOnResumeWhenSignedIn()
         {
             var file = FileOnThePhone("verbale.pdf", "%PDF-1.4");
+            var picked = FileOnThePhone("istanza.pdf", "%PDF-1.4");
+            var upload = new[] { "tap DocumentForm_Case", "wait 2", "tap Rossi c. Bianchi Rossi c. Bianchi", "wait 2", "tap DocumentForm_Add", "wait 3" };
             Preferences.Set("AccessToken", default(string));
 
             var beforeSignIn = await RunPhoneAsync(server.Urls.First(), $"share {file}\nwait 6\nquit");
-            var signedIn = await RunPhoneAsync(server.Urls.First(), $"wait 4\nshare {file}\nwait 3\nquit");
+            // The second form opens once the first one's page is collected, as it is on the phone by then.
+            var signedIn = await RunPhoneAsync(server.Urls.First(), new Script(new[] { "wait 4", $"share {file}", "wait 3" }.Concat(upload)
+                .Concat(new[] { "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument", "tap General.AddImport", null, $"answer {picked}", "wait 1" }).Concat(upload).Append("quit")
+                .Select(command => (Func<string>)(() => command ?? Collected())).ToArray()));
 
             Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(beforeSignIn, $"[web] {server.Urls.First()}/connect/authorize"), "(DocumentFormPage) =="));
             Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(signedIn, "> share"), "(DocumentFormPage) =="));
+            // Both uploads of the session end on the Case tab, the second past the first form's selections.
+            Assert.Contains("(CasePage) ==", Before(After(signedIn, "> tap DocumentForm_Add"), "> tap"));
+            Assert.Contains("(CasePage) ==", After(After(signedIn, "> answer"), "> tap DocumentForm_Add"));
+            using var client = ClientWith();
+            var documents = await (await client.PostAsync(server.Urls.First() + "/api/CaseModule/CaseOverviewPage_SearchCaseDocuments?caseId=1", new System.Net.Http.StringContent("{}", System.Text.Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync();
+            Assert.Contains("\"title\":\"verbale\"", documents);
+            Assert.Contains("\"title\":\"istanza\"", documents);
+        }
+
+        /// <summary>Collects what nothing holds any more and runs its finalizers, as the phone's runtime does in its own time.</summary>
+        private static string Collected()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            return "wait 1";
         }
 
         /// <summary>The number of the element shown the given count of lines below the last one showing the text.</summary>
@@ -576,7 +596,7 @@ namespace TelroVo.Tests.App
                 "tap ActionMenu_Document_Share", "wait 2", "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_EditProperties", "wait 3", "tap below Label \"MC\"",
                 "tap ActionMenu_Document_SaveProperties", "wait 1", "tap DocumentPropertiesForm_Owner", "wait 2", "tap Luca Ferri", "wait 1",
                 "type DocumentPropertiesForm_Title_IsNotCheckedOut Parere legale definitivo", "tap ActionMenu_Document_SaveProperties", "wait 3",
-                "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_Preview", "wait 3"), screen: screen));
+                "tap DocumentItem_3DotsButton", "tap ActionMenu_Document_Preview", "wait 3", "back", "wait 2"), screen: screen));
 
             Assert.Contains("Parere legale.pdf", After(otherApps, "[share] "));
             Assert.Contains("TextEdit \"\"  ! Campo obbligatorio", Before(After(shown, "> tap ActionMenu_Document_SaveProperties"), "> tap"));
@@ -585,6 +605,7 @@ namespace TelroVo.Tests.App
             var preview = After(shown, "> tap ActionMenu_Document_Preview");
             Assert.Contains("== CustomPDFActivity ==", preview);
             Assert.Contains("Parere legale definitivo.pdf", preview);
+            Assert.Contains("Label \"Parere legale definitivo\"", After(After(preview, "> back"), "(CaseOverviewPage) =="));
         }
 
         [Fact]
