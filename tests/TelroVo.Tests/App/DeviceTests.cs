@@ -291,9 +291,9 @@ namespace TelroVo.Tests.App
 
             var beforeSignIn = await RunPhoneAsync(server.Urls.First(), $"share {file}\nwait 6\nquit");
             // The second form opens once the first one's page is collected, as it is on the phone by then.
-            var signedIn = await RunPhoneAsync(server.Urls.First(), new Script(new[] { "wait 4", $"share {file}", "wait 3" }.Concat(upload)
-                .Concat(new[] { "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument", "tap General.AddImport", null, $"answer {picked}", "wait 1" }).Concat(upload).Append("quit")
-                .Select(command => (Func<string>)(() => command ?? Collected())).ToArray()));
+            var signedIn = await RunPhoneAsync(server.Urls.First(), Steps(new StringWriter(), new object[] { "wait 4", $"share {file}", "wait 3" }.Concat(upload)
+                .Concat(new object[] { "tap CasePage_AddButton_OpenAddMenu", "tap General.AddDocument", "tap General.AddImport", (Func<string>)Collected, $"answer {picked}", "wait 1" })
+                .Concat(upload).ToArray()));
 
             Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(beforeSignIn, $"[web] {server.Urls.First()}/connect/authorize"), "(DocumentFormPage) =="));
             Assert.Contains("TextEdit \"verbale\"  [DocumentForm_Title]", After(After(signedIn, "> share"), "(DocumentFormPage) =="));
