@@ -188,9 +188,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         // The message carries the text and case so listeners can refresh; it is
                         // sent before navigating back.
                         Messenger.Send(new CaseNoteCreatedMessage(new CaseNoteNavigationParameters(content, Case)));
-                        // The form is left, so it stops receiving selections, as on back.
-                        UnregisterAllMessages();
-                        await NavigationService.GoBackAsync();
+                        await base.OnSaveAsync();
                     }
                     else
                     {
@@ -204,9 +202,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     if (createResult.Success)
                     {
                         Messenger.Send(new CaseNoteCreatedMessage(new CaseNoteNavigationParameters(content, Case)));
-                        // The form is left, so it stops receiving selections, as on back.
-                        UnregisterAllMessages();
-                        await NavigationService.GoBackAsync();
+                        await base.OnSaveAsync();
                     }
                     else
                     {
