@@ -169,7 +169,17 @@ namespace Kleos.Mobile
                     {
                         msg += $" {data.Key} : {data.Value} |";
                     }
-                    MainPage.DisplayAlert("OnNotificationAction", msg, "cancel");
+                    MainThread.BeginInvokeOnMainThread(async () =>
+                    {
+                        try
+                        {
+                            await MainPage.DisplayAlert("OnNotificationAction", msg, "cancel");
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.LogError(ex, ex.Message);
+                        }
+                    });
                 }
             };
             
