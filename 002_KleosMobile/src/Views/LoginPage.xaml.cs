@@ -101,9 +101,11 @@ namespace Kleos.Mobile.Views
                             }
                             catch (Exception ex)
                             {
-                                // An exception here only shows an alert. The page then stays busy
-                                // with the web view hidden.
+                                // An exception here shows an alert and then falls back to the
+                                // sign-in web page.
                                 await DisplayAlert(title, ex.Message, "OK");
+                                await identityService.LogoutAsync();
+                                await UpdateSourceWebViewAsync();
                             }
                         });
                     });
@@ -260,7 +262,7 @@ namespace Kleos.Mobile.Views
                 previousUrl = e.Url ?? String.Empty;
 
                 // During a provider switch the spinner stays on and the web view stays hidden.
-                // _isRedirect is cleared only by the next plain UpdateSourceWebViewAsync call.
+                // _isRedirect is cleared once a page of the new flow has finished loading.
                 if (!_isRedirect)
                 {
                     viewModel.IsBusy = false;
@@ -281,6 +283,13 @@ namespace Kleos.Mobile.Views
         private void IdentityWebView_Navigated(object sender, WebNavigatedEventArgs e)
         {
             viewModel.IsFirstRun = false;
+
+            if (_isRedirect)
+            {
+                _isRedirect = false;
+                viewModel.IsBusy = false;
+                IdentityWebView.IsVisible = true;
+            }
         }
 
         /// <summary>
