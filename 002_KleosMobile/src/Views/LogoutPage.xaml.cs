@@ -63,8 +63,9 @@ namespace Kleos.Mobile.Views
                 var result = await oidcClient.PrepareLogoutAsync(request);
                 IdentityWebView.Source = result;
             }
-            catch
+            catch (System.Exception ex)
             {
+                await DisplayAlert("Sign-out", ex.Message, "OK");
             }
             finally
             {
