@@ -1,6 +1,6 @@
 // Stand-in for Android.Views, Android.Widget, Android.Webkit, Android.Graphics and Android.Util of
 // Mono.Android, and the Material components the head imports. Views hold their settings (nothing is
-// drawn); bitmaps are decoded and encoded with Skia, as on Android; log lines go to the console.
+// drawn); bitmaps are decoded, rotated and encoded with Skia, as on Android; log lines go to the console.
 using System.IO;
 using Android.Content;
 using SkiaSharp;
@@ -82,6 +82,25 @@ namespace Android.Graphics
 
         internal Bitmap(SKBitmap bitmap) => this.bitmap = bitmap;
 
+        public int Width => bitmap.Width;
+
+        public int Height => bitmap.Height;
+
+        /// <summary>The given part of the source drawn through the matrix, on a bitmap just large enough to hold it.</summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            var bounds = m.Value.MapRect(SKRect.Create(width, height));
+            var result = new SKBitmap((int)System.Math.Round(bounds.Width), (int)System.Math.Round(bounds.Height));
+            using (var canvas = new SKCanvas(result))
+            {
+                canvas.Translate(-bounds.Left, -bounds.Top);
+                canvas.Concat(m.Value);
+                canvas.DrawBitmap(source.bitmap, SKRect.Create(x, y, width, height), SKRect.Create(width, height));
+            }
+
+            return new Bitmap(result);
+        }
+
         public bool Compress(CompressFormat format, int quality, Stream stream) => bitmap.Encode(stream, format.Format, quality);
 
         public sealed class CompressFormat : Java.Lang.Enum
@@ -91,6 +110,17 @@ namespace Android.Graphics
             public static CompressFormat Jpeg { get; } = new CompressFormat("JPEG", SKEncodedImageFormat.Jpeg);
 
             internal SKEncodedImageFormat Format { get; }
+        }
+    }
+
+    public sealed class Matrix : Java.Lang.Object
+    {
+        internal SKMatrix Value { get; private set; } = SKMatrix.Identity;
+
+        public bool PostRotate(float degrees)
+        {
+            Value = Value.PostConcat(SKMatrix.CreateRotationDegrees(degrees));
+            return true;
         }
     }
 

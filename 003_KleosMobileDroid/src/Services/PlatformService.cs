@@ -214,6 +214,9 @@ namespace Kleos.Mobile.Droid.Services
         public byte[] RotateImage(byte[] fileData, float degree)
         {
             Bitmap bitmap = BitmapFactory.DecodeByteArray(fileData, 0, fileData.Length);
+            Android.Graphics.Matrix matrix = new Android.Graphics.Matrix();
+            matrix.PostRotate(degree);
+            bitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
             {
                 using (MemoryStream memStream = new MemoryStream())
                 {
