@@ -185,15 +185,23 @@ namespace TelroVo.Core.Mobile.Abstractions.Controls.Forms
             // binding.
             if (newValue is IValidatable)
             {
-                // The bindings are replaced, not removed, when DataField changes; moving from a
-                // validatable field to a plain value leaves the old Value binding until the
-                // assignment below overwrites it.
+                // The bindings are replaced when DataField changes to another validatable field;
+                // moving from a validatable field to a plain value removes them below.
                 SetBinding(ValueProperty, new Binding(nameof(Value), source: newValue));
                 SetBinding(ErrorTextProperty, new Binding(nameof(ErrorText), source: newValue));
                 // HasError is the inverse of IsValid, so IsValid false shows the error label;
                 // OneWay because the item never writes validity back.
                 SetBinding(HasErrorProperty, new Binding(nameof(IValidatable.IsValid), BindingMode.OneWay, new InvertedBoolConverter(), null, null, newValue));
                 return;
+            }
+
+            if (oldValue is IValidatable)
+            {
+                RemoveBinding(ValueProperty);
+                RemoveBinding(ErrorTextProperty);
+                RemoveBinding(HasErrorProperty);
+                ClearValue(ErrorTextProperty);
+                ClearValue(HasErrorProperty);
             }
 
             // Any other object, including null, is used directly as the value.
