@@ -187,13 +187,13 @@ namespace TelroVo.Core.Mobile.Abstractions.Controls.Forms
 
             foreach (var sfSegmentItem in sfSegmentItems)
             {
-                object itemValue = GetItemValue(sfSegmentItem);
+                object itemValue = GetItemValue(sfSegmentItem.Source);
 
                 // Items with a null value never match, so a null Value always clears the
                 // selection.
                 if (itemValue != null && Equals(itemValue, newValue) == true)
                 {
-                    SetSelectedItem(sfSegmentItem);
+                    SetSelectedItem(sfSegmentItem.Source);
                     return;
                 }
             }
