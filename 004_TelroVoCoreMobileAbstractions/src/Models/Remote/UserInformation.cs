@@ -104,8 +104,8 @@ namespace TelroVo.Core.Mobile.Abstractions.Models.Remote
                 // Names are matched case-sensitively and the first match wins; a property with a
                 // null Name throws and gives the default.
                 var parameter = ProfileProperties?.FirstOrDefault(it => it.Name.Equals(fieldName));
-                if (!string.IsNullOrWhiteSpace(parameter?.Value))
-                    int.TryParse(parameter.Value, out defaultValue);
+                if (!string.IsNullOrWhiteSpace(parameter?.Value) && int.TryParse(parameter.Value, out var parsed))
+                    defaultValue = parsed;
             }
             catch { }
 
@@ -117,8 +117,8 @@ namespace TelroVo.Core.Mobile.Abstractions.Models.Remote
             try
             {
                 var parameter = ProfileProperties?.FirstOrDefault(it => it.Name.Equals(fieldName));
-                if (!string.IsNullOrWhiteSpace(parameter?.Value))
-                    double.TryParse(parameter.Value.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out defaultValue);
+                if (!string.IsNullOrWhiteSpace(parameter?.Value) && double.TryParse(parameter.Value.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out var parsed))
+                    defaultValue = parsed;
             }
             catch { }
 
