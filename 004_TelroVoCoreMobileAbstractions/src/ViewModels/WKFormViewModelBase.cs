@@ -32,14 +32,20 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
         public async Task SaveAsync()
         {
             IsLoadingButton = true;
-            // Scrolls to the first invalid field; navigation back happens only when every field
-            // passes.
-            if (OnValidateSave(true))
+            try
             {
-                await OnSaveAsync();
+                // Scrolls to the first invalid field; navigation back happens only when every field
+                // passes.
+                if (OnValidateSave(true))
+                {
+                    await OnSaveAsync();
+                }
             }
-            // Not in a finally, so if OnSaveAsync throws the loading state stays on.
-            IsLoadingButton = false;
+            finally
+            {
+                // In a finally, so the loading state clears even if OnSaveAsync throws.
+                IsLoadingButton = false;
+            }
         }
 
         public async Task CancelAsync()
