@@ -331,7 +331,7 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
                     showAlert = false;
                     logout = true;
                 }
-                else if (apiException.StatusCode != HttpStatusCode.InternalServerError && !apiException.Error?.Message?.ContainsIgnoreCase("WKUserFriendlyException") == true)
+                else if (apiException.StatusCode == HttpStatusCode.InternalServerError || apiException.Error?.Message?.ContainsIgnoreCase("WKUserFriendlyException") != true)
                 {   
                     /*
                     * server errors are not concatenated; instead aren replaced by "Unexpected server error" 
@@ -340,14 +340,14 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
 
                     title = TranslationService.GetString("General.UnexpectedErrorTitle", "Error");
                     // The server message is shown only when it is present and does not contain the
-                    // marker text; otherwise the generic server error text is used. Details, when
-                    // present, are appended in parentheses, for example "Invalid date (field:
-                    // start)".
-                    var newMessage = !string.IsNullOrWhiteSpace(apiException.Error?.Message) && !apiException.Error.Message.ContainsIgnoreCase("WKUserFriendlyException") ? apiException.Error.Message : TranslationService.GetString("General.UnexpectedServerErrorMessage", "Unexpected Server Error");
+                    // marker text and the status is not 500; otherwise the generic server error text
+                    // is used. Details, when present and the status is not 500, are appended in
+                    // parentheses, for example "Invalid date (field: start)".
+                    var newMessage = apiException.StatusCode != HttpStatusCode.InternalServerError && !string.IsNullOrWhiteSpace(apiException.Error?.Message) && !apiException.Error.Message.ContainsIgnoreCase("WKUserFriendlyException") ? apiException.Error.Message : TranslationService.GetString("General.UnexpectedServerErrorMessage", "Unexpected Server Error");
 
                     message = newMessage;
 
-                    if (!string.IsNullOrWhiteSpace(apiException.Error?.Details))
+                    if (apiException.StatusCode != HttpStatusCode.InternalServerError && !string.IsNullOrWhiteSpace(apiException.Error?.Details))
                     {
                         message += " (" + apiException.Error.Details + ")";
                     }
@@ -379,9 +379,8 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
         /// <summary>
         /// Runs one load at a time: if IsBusy is already set, the call returns at once and the
         /// function is never run, so a second tap or refresh during a load is dropped. With clear
-        /// set, the skeleton is shown again and isLoaded reset, as on a first load. There is no
-        /// try/finally here, so if the function throws, IsBusy stays true and every later
-        /// ExecuteAsync on this screen returns without doing anything.
+        /// set, the skeleton is shown again and isLoaded reset, as on a first load. The flags are
+        /// reset in a finally block, so a throwing function does not leave the screen busy.
         /// </summary>
         protected async Task ExecuteAsync(Func<Task> function, bool clear = false, bool hasSpinner = true)
         {
@@ -406,22 +405,27 @@ namespace TelroVo.Core.Mobile.Abstractions.ViewModels
 
             // The 100 ms pause after the work gives the bound views a moment before the skeleton
             // and spinner are hidden; removing it changes only timing, not state.
-            await function.Invoke();
-            await Task.Delay(100);
-
-            isLoaded = true;
-            IsFirstStart = false;
-            IsSkeletonVisible = false;
-            IsSearching = false;
-
-            if (hasSpinner)
+            try
             {
-                IsSpinnerVisible = false;
+                await function.Invoke();
+                await Task.Delay(100);
             }
+            finally
+            {
+                isLoaded = true;
+                IsFirstStart = false;
+                IsSkeletonVisible = false;
+                IsSearching = false;
 
-            // IsBusy is cleared last so that no new ExecuteAsync can start while the flags above
-            // are still being reset.
-            IsBusy = false;
+                if (hasSpinner)
+                {
+                    IsSpinnerVisible = false;
+                }
+
+                // IsBusy is cleared last so that no new ExecuteAsync can start while the flags above
+                // are still being reset.
+                IsBusy = false;
+            }
         }
 
         /// <summary>
