@@ -87,7 +87,7 @@ namespace TelroVo.Legal.Mobile.Controls
 
         private static void OnIsOnlyActiveCase(BindableObject bindable, object oldValue, object newValue)
         {
-            ((CaseComboBox)bindable).IsOnlyActiveCase = newValue is bool;
+            ((CaseComboBox)bindable).IsOnlyActiveCase = newValue as bool?;
         }
 
         /// <summary>
@@ -208,9 +208,9 @@ namespace TelroVo.Legal.Mobile.Controls
             // Waits 100 ms after setting the flag before navigating, so bindings on the flag can
             // react before the page opens.
             await Task.Delay(100);
-            // Value.Selected is read here, so Value must be set before the field is tapped; the
+            // Value.Selected is read here, and no selection is passed when Value is not set; the
             // current selection is passed so the search page can start from it.
-            await NavigationService.NavigateToAsync("CaseSelector", new CaseSelectorNavigationParameters(IsOnlyActiveCase ?? false, IdSelector, Value.Selected));
+            await NavigationService.NavigateToAsync("CaseSelector", new CaseSelectorNavigationParameters(IsOnlyActiveCase ?? false, IdSelector, Value?.Selected));
             IsSearchPageOpen = false;
         }
 
