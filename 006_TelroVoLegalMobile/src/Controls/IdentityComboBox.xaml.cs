@@ -18,11 +18,11 @@ namespace TelroVo.Legal.Mobile.Controls
         public bool IsRequired { get => (bool)GetValue(IsRequiredProperty); set => SetValue(IsRequiredProperty, value); }
 
         /// <summary>
-        /// The bindable name "IsEditedMode" must match the CLR property name for XAML bindings to
-        /// resolve, even though the field is called EditedProperty.
+        /// The bindable name "IsEditedMode" must match the CLR property name, and the field is
+        /// named after it, for XAML bindings to resolve.
         /// </summary>
-        public static BindableProperty EditedProperty = BindableProperty.Create("IsEditedMode", typeof(bool), typeof(IdentityComboBox), true, BindingMode.OneWay);
-        public bool IsEditedMode { get => (bool)GetValue(EditedProperty); set => SetValue(EditedProperty, value); }
+        public static BindableProperty IsEditedModeProperty = BindableProperty.Create("IsEditedMode", typeof(bool), typeof(IdentityComboBox), true, BindingMode.OneWay);
+        public bool IsEditedMode { get => (bool)GetValue(IsEditedModeProperty); set => SetValue(IsEditedModeProperty, value); }
 
         public static BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(IdentityComboBox), string.Empty, BindingMode.OneWay);
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
@@ -81,9 +81,9 @@ namespace TelroVo.Legal.Mobile.Controls
             // on this flag update before the page change starts.
             IsSearchPageOpen = true;
             await Task.Delay(100);
-            // Value.Selected is read without a null check on Value, so Value must be set before
-            // the field is tapped. The selector receives the current choice so it can show it.
-            await NavigationService.NavigateToAsync("IdentitySelector", new IdentitySelectorParameter(Value.Selected, true));
+            // When Value is not set the selector receives no current choice. Otherwise the
+            // selector receives the current choice so it can show it.
+            await NavigationService.NavigateToAsync("IdentitySelector", new IdentitySelectorParameter(Value?.Selected, true));
             IsSearchPageOpen = false;
         }
     }
