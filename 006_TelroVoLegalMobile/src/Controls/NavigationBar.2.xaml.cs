@@ -30,7 +30,7 @@ namespace TelroVo.Legal.Mobile.Controls
       searchnavigationbar.SetBinding(SearchNavigationBar.IsSearchingProperty, new Binding("IsSearching", source: navigationBar));
       searchnavigationbar.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowSearchBar", source: navigationBar));
       searchnavigationbar.SetBinding(SearchNavigationBar.PlaceholderSearchTextProperty, new Binding("PlaceholderSearchText", source: navigationBar));
-      searchnavigationbar.SetBinding(SearchNavigationBar.SearchTextProperty, new Binding("SearchText", BindingMode.TwoWay));
+      searchnavigationbar.SetBinding(SearchNavigationBar.SearchTextProperty, new Binding("SearchText", BindingMode.TwoWay, source: navigationBar));
       searchnavigationbar.SetBinding(SearchNavigationBar.SearchTextChangedCommadProperty, new Binding("SearchTextChangedCommad", source: navigationBar));
       searchnavigationbar.SetBinding(SearchNavigationBar.SearchTextFocusedCommandProperty, new Binding("SearchTextFocusedCommand", source: navigationBar));
       searchnavigationbar.SetBinding(SearchNavigationBar.SearchTextUnfocusedCommandProperty, new Binding("SearchTextUnfocusedCommand", source: navigationBar));
