@@ -188,6 +188,9 @@ namespace TelroVo.Legal.Mobile.Controls
             get => (IAsyncRelayCommand)GetValue(BackButtonCommandProperty);
             set => SetValue(BackButtonCommandProperty, value);
         }
+        private readonly IAsyncRelayCommand defaultOpenSearchCommand;
+        private readonly IAsyncRelayCommand defaultBackButtonCommand;
+
         /// <summary>
         /// Every public property reads and writes a bindable property, so a screen can set or bind
         /// each one from XAML, and a change raises the usual property-changed notifications.
@@ -199,8 +202,8 @@ namespace TelroVo.Legal.Mobile.Controls
             // These defaults are plain values of bindable properties, so a screen that sets or
             // binds OpenSearchCommand or BackButtonCommand replaces them, and then OpenSearchAsync
             // or BackButtonAsync no longer runs from these properties.
-            OpenSearchCommand = new AsyncRelayCommand(OpenSearchAsync);
-            BackButtonCommand = new AsyncRelayCommand(BackButtonAsync);
+            OpenSearchCommand = defaultOpenSearchCommand = new AsyncRelayCommand(OpenSearchAsync);
+            BackButtonCommand = defaultBackButtonCommand = new AsyncRelayCommand(BackButtonAsync);
         }
 
         /// <summary>
@@ -215,7 +218,7 @@ namespace TelroVo.Legal.Mobile.Controls
 
             // The property can be set to null from a binding, so the call is guarded; with null
             // only the flag changes.
-            if (OpenSearchCommand != null)
+            if (OpenSearchCommand != null && OpenSearchCommand != defaultOpenSearchCommand)
                 await OpenSearchCommand.ExecuteAsync(null);
         }
 
@@ -230,7 +233,7 @@ namespace TelroVo.Legal.Mobile.Controls
             ShowSearchBar = false;
 
             // The guard keeps a null binding from throwing; with null only ShowSearchBar changes.
-            if (BackButtonCommand != null)
+            if (BackButtonCommand != null && BackButtonCommand != defaultBackButtonCommand)
                 await BackButtonCommand.ExecuteAsync(null);
         }
     }
