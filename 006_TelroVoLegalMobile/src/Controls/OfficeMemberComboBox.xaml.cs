@@ -172,9 +172,8 @@ namespace TelroVo.Legal.Mobile.Controls
             IsSearchPageOpen = true;
             // The delay is to allow the button visual state (loading circle) to update first, otherwise the user will experience a journal and lag
             await Task.Delay(100);
-            // Value is dereferenced without a null check, so opening the search page requires a
-            // selection object to be bound first.
-            await this.NavigationService.NavigateToAsync("OfficeMemberSelector", new OfficeMemberSelectorParameter(this.HasGroup, this.IdSelector, this.Value.OfficeMember, this.Value.OfficeMemberGroup));
+            // When no selection object is bound, the search page opens with no current member or group.
+            await this.NavigationService.NavigateToAsync("OfficeMemberSelector", new OfficeMemberSelectorParameter(this.HasGroup, this.IdSelector, this.Value?.OfficeMember, this.Value?.OfficeMemberGroup));
             IsSearchPageOpen = false;
         }
         #endregion
