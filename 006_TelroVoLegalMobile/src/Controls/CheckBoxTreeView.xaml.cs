@@ -40,8 +40,8 @@ namespace TelroVo.Legal.Mobile.Controls
 
         public bool IsEditedMode
         {
-            get => (bool)GetValue(EditedProperty);
-            set => SetValue(EditedProperty, value);
+            get => (bool)GetValue(IsEditedModeProperty);
+            set => SetValue(IsEditedModeProperty, value);
         }
 
         public string Title

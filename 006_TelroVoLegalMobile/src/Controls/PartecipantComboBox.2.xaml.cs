@@ -45,11 +45,10 @@ namespace TelroVo.Legal.Mobile.Controls
                 default(long?), defaultBindingMode: BindingMode.TwoWay);
 
         /// <summary>
-        /// The field is EditedProperty, but the registered name is IsEditedMode, and bindings and
-        /// the wrapper property resolve by that name. The default true means the control starts
-        /// editable unless a binding sets it otherwise.
+        /// The field is named after the registered name IsEditedMode, so XAML bindings resolve it.
+        /// The default true means the control starts editable unless a binding sets it otherwise.
         /// </summary>
-        public static BindableProperty EditedProperty =
+        public static BindableProperty IsEditedModeProperty =
             BindableProperty.Create(
                 nameof(IsEditedMode),
                 typeof(bool),
