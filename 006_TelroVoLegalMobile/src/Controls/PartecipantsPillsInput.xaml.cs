@@ -51,11 +51,11 @@ namespace TelroVo.Legal.Mobile.Controls
 
         /// <summary>
         /// Each chip passes its own participant as the parameter when its remove button or glyph is
-        /// tapped. The property is registered as IAsyncRelayCommand&lt;object&gt;, while the
-        /// accessor reads and writes the non-generic IAsyncRelayCommand.
+        /// tapped. The property is registered as the non-generic IAsyncRelayCommand, matching the
+        /// accessor that reads and writes it.
         /// </summary>
         public static BindableProperty RemoveFilterCommandProperty = BindableProperty.Create(nameof(RemoveFilterCommand),
-            typeof(Microsoft.Toolkit.Mvvm.Input.IAsyncRelayCommand<object>),
+            typeof(Microsoft.Toolkit.Mvvm.Input.IAsyncRelayCommand),
             typeof(PartecipantsPillsInput),
             null,
             BindingMode.TwoWay);
