@@ -60,7 +60,7 @@ namespace TelroVo.Legal.Mobile.Controls
         private static void OnIsOnlyActiveCase(BindableObject bindable, object oldValue, object newValue)
         {
             var pathComboBox = (PathComboBox)bindable;
-            pathComboBox.IsOnlyActiveCase = newValue is bool;
+            pathComboBox.IsOnlyActiveCase = newValue as bool?;
         }
 
         public Case PathCase
