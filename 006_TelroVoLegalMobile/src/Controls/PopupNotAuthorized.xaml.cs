@@ -43,10 +43,10 @@ namespace TelroVo.Legal.Mobile.Controls
         }
 
         /// <summary>
-        /// Registered as IAsyncRelayCommand&lt;object&gt; while the property casts to
-        /// IAsyncRelayCommand; a bound value must satisfy both.
+        /// Registered as IAsyncRelayCommand, the same type the property casts to;
+        /// IAsyncRelayCommand&lt;object&gt; values are accepted as well.
         /// </summary>
-        public static BindableProperty CloseCommandProperty = BindableProperty.Create("CloseCommand", typeof(IAsyncRelayCommand<object>), typeof(PopupNotAuthorized));
+        public static BindableProperty CloseCommandProperty = BindableProperty.Create("CloseCommand", typeof(IAsyncRelayCommand), typeof(PopupNotAuthorized));
 
         public string HeaderText
         {
