@@ -130,13 +130,16 @@ namespace TelroVo.Legal.Mobile.Controls
 
         #region Constructors
 
+        private readonly IAsyncRelayCommand _defaultClearSearchTextCommand;
+
         public SearchNavigationBar()
         {
             InitializeComponent();
 
             // The constructor installs a default clear command. Any later value, whether from a
             // binding or the setter, replaces it, because the property holds only one command.
-            ClearSearchTextCommand = new AsyncRelayCommand(ClearSearchTextAsync);
+            _defaultClearSearchTextCommand = new AsyncRelayCommand(ClearSearchTextAsync);
+            ClearSearchTextCommand = _defaultClearSearchTextCommand;
         }
 
         #endregion Constructors
@@ -147,7 +150,7 @@ namespace TelroVo.Legal.Mobile.Controls
             // SearchText reaches the text field through its TwoWay Text binding. An empty value
             // also hides the clear icon through IsNotNullOrEmptyConverter.
             SearchText = string.Empty;
-            if (ClearSearchTextCommand != null)
+            if (ClearSearchTextCommand != null && ClearSearchTextCommand != _defaultClearSearchTextCommand)
             {
                 await ClearSearchTextCommand.ExecuteAsync(null);
             }
