@@ -239,12 +239,15 @@ namespace TelroVo.Legal.Mobile.Controls
 
     /// <summary>
     /// This runs on a System.Timers thread pool thread, not the UI thread, and hides the bubble
-    /// there once a second has passed.
+    /// on the UI thread once a second has passed.
     /// </summary>
     private void ElapsedTimeAccelerator(object? sender, ElapsedEventArgs e)
     {
-      IsVisibleAcceleratorInfo = false;
-      timer.Stop();
+      Device.BeginInvokeOnMainThread(() =>
+      {
+        IsVisibleAcceleratorInfo = false;
+        timer.Stop();
+      });
     }
 
     private Task AcceleratorAsync(object obj)
