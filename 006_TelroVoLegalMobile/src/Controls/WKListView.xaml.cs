@@ -198,13 +198,16 @@ namespace TelroVo.Legal.Mobile.Controls
         }
 
         /// <summary>
-        /// Timers.Timer raises Elapsed on a pool thread, so this bindable property is set off the
+        /// Timers.Timer raises Elapsed on a pool thread, so this bindable property is set on the
         /// UI thread.
         /// </summary>
         private void ElapsedTimeAccelerator(object sender, System.Timers.ElapsedEventArgs e)
         {
-            IsVisibleAcceleratorInfo = false;
-            timer.Stop();
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                IsVisibleAcceleratorInfo = false;
+                timer.Stop();
+            });
         }
 
         private Task AcceleratorAsync(object obj)
