@@ -288,12 +288,12 @@ namespace TelroVo.Legal.Mobile.Controls
 
         /// <summary>
         /// System.Timers.Timer raises Elapsed on a thread-pool thread, so this bindable property is
-        /// set off the UI thread.
+        /// set on the UI thread through MainThread.
         /// </summary>
         private void ElapsedTimeAccelerator(object sender, ElapsedEventArgs e)
         {
-            this.IsVisibleAcceleratorInfo = false;
             this.timer.Stop();
+            MainThread.BeginInvokeOnMainThread(() => this.IsVisibleAcceleratorInfo = false);
         }
 
         private Task AcceleratorAsync(object obj)
