@@ -304,12 +304,16 @@ public partial class WKSfListView : ContentView
 
     /// <summary>
     /// Hides the bubble one second after the last tap. System.Timers.Timer raises Elapsed on a
-    /// thread-pool thread, so this bindable property is set off the UI thread.
+    /// thread-pool thread, so this bindable property is set on the main thread.
     /// </summary>
     private void ElapsedTimeAccelerator(object sender, System.Timers.ElapsedEventArgs e)
     {
-        IsVisibleAcceleratorInfo = false;
         timer.Stop();
+        Device.BeginInvokeOnMainThread(() =>
+        {
+            if (!timer.Enabled)
+                IsVisibleAcceleratorInfo = false;
+        });
     }
 
     Task AcceleratorAsync(object obj)
