@@ -105,6 +105,7 @@ namespace TelroVo.Legal.Mobile.Models.Task
         /// <summary>
         /// Sets Id from the serialized "Id" field
         /// </summary>
+        [JsonInclude]
         [JsonPropertyName("Id")]
         private int IdAlternate
         {
