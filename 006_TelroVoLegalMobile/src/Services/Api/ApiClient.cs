@@ -256,11 +256,11 @@ namespace TelroVo.Legal.Mobile.Services.Api
             => GetAsync<CalendarOptionsDto>("CalendarOptions", "CommonModule/Options_GetCalendarGlobalOptions", cancellationToken);
 
         /// <summary>
-        /// filterText is joined by concatenation, so a null value yields an empty "filterText=". No
-        /// encoding is applied on this line.
+        /// filterText is joined by concatenation, so a null value yields an empty "filterText=". The
+        /// text is escaped as a query value before it is joined.
         /// </summary>
         public Task<ApiResponse<ParticipantsSelectorDto>> GetCasePartecipantsAsync(string filterText, CancellationToken cancellationToken = default)
-            => GetAsync<ParticipantsSelectorDto>("ParticipantsSelector", "IdentityModule/IdenititySelector_GetParticipants?filterText="+ filterText, cancellationToken);
+            => GetAsync<ParticipantsSelectorDto>("ParticipantsSelector", "IdentityModule/IdenititySelector_GetParticipants?filterText="+ Uri.EscapeDataString(filterText ?? string.Empty), cancellationToken);
 
         /// <summary>
         /// This overload is chosen by the long argument and returns the case-scoped participant
