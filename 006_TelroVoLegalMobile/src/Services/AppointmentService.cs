@@ -207,6 +207,7 @@ namespace TelroVo.Legal.Mobile.Services
             if (clear)
             {
                 this.AppointmentsDateView.Clear();
+                this.AppointmentsDate.Clear();
             }
 
             // The day search always restarts at the first page, whatever the clear flag says.
@@ -249,6 +250,7 @@ namespace TelroVo.Legal.Mobile.Services
                     // Each day with events becomes a zero-length inline event that only marks the
                     // day in the calendar.
                     this.AppointmentsDateView.Add(new CalendarInlineEvent() { StartTime = it.GetValueOrDefault(), EndTime = it.GetValueOrDefault(), Color = Xamarin.Forms.Color.FromHex("#232323"), });
+                    this.AppointmentsDate.Add(it);
                 }
             }
             while (resultOfDays.Items.Count() >= this.appointmentsDatePerPage);
@@ -383,7 +385,7 @@ namespace TelroVo.Legal.Mobile.Services
             var partecipants = new ObservableCollection<RootTreeViewItemBase<RootTreeViewItemBase<GeneralParticipant>>>();
             // Each party type becomes one group node; the first group is flagged so the tree can
             // style it differently.
-            var selCaseParties = response.Result.Parties?.Select(sel => new RootTreeViewItemBase<GeneralParticipant>(sel.TypeName, GeneralParticipant.GeneralParticipants(sel.Identities))).ToList();
+            var selCaseParties = response?.Result?.Parties?.Select(sel => new RootTreeViewItemBase<GeneralParticipant>(sel.TypeName, GeneralParticipant.GeneralParticipants(sel.Identities))).ToList();
             if (selCaseParties != null && selCaseParties.Any())
             {
                 selCaseParties.First().IsFirstItem = true;
@@ -392,7 +394,7 @@ namespace TelroVo.Legal.Mobile.Services
                 partecipants.Add(new RootTreeViewItemBase<RootTreeViewItemBase<GeneralParticipant>>() { RootName = this.translationService.GetString("PartecipantSelector.CaseParties"), Nodes = observableCaseParties });
             }
 
-            var selOffice = response.Result.OfficeMembers?.Select(sel => new RootTreeViewItemBase<GeneralParticipant>(sel.TypeName, GeneralParticipant.GeneralParticipants(sel.Identities))).ToList();
+            var selOffice = response?.Result?.OfficeMembers?.Select(sel => new RootTreeViewItemBase<GeneralParticipant>(sel.TypeName, GeneralParticipant.GeneralParticipants(sel.Identities))).ToList();
             if (selOffice != null && selOffice.Any())
             {
                 selOffice.First().IsFirstItem = true;
@@ -413,7 +415,7 @@ namespace TelroVo.Legal.Mobile.Services
                 this.PartecipantsSelector = new List<RootTreeViewItemBase<RootTreeViewItemBase<GeneralParticipant>>>();
             }
 
-            // Result is dereferenced above, so a null result fails before this check is reached.
+            // A null result gives an empty selector and false.
             return response?.Result != null;
         }
 
@@ -587,8 +589,8 @@ namespace TelroVo.Legal.Mobile.Services
                 }
                 // Next pages start the day after the last row shown and load 30 days forward up to
                 // the end of that day.
-                searchStartDateTime = item.App.StartingDateTime.Value.AddDays(1);
-                searchEndDateTime = item.App.StartingDateTime.Value.AddDays(30).Add(this.endDatedayHours);
+                searchStartDateTime = item.App.StartingDateTime.Value.Date.AddDays(1);
+                searchEndDateTime = item.App.StartingDateTime.Value.Date.AddDays(30).Add(this.endDatedayHours);
                 // Rows more than 30 days before the last row are trimmed from the front to keep
                 // the window bounded.
                 var startDateToRemove = item.App.StartingDateTime.Value.AddDays(-30);
