@@ -196,11 +196,12 @@ namespace TelroVo.Legal.Mobile.Services
 
             var parameters = new Dictionary<string, string> { { "GlobalSearchGuid", casesGuid } };
 
-            // The post-increment sends the current page and then advances. After a clear, calls
-            // send pages 0, 1, 2 and so on.
-            var searchParameters = new SearchParameters(casesCurrentPage++, casesItemsPerPage, additionalParams: parameters);
+            // The current page is sent, and the counter advances only once that page has loaded.
+            // After a clear, calls send pages 0, 1, 2 and so on.
+            var searchParameters = new SearchParameters(casesCurrentPage, casesItemsPerPage, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchCasesAsync(searchParameters, cancellationToken)).GetPaginatedResult();
+            casesCurrentPage++;
 
             Cases.UpdateWith(resultpaginated, clear);
             // The total from the paged response replaces the figure stored by the count phase.
@@ -249,9 +250,10 @@ namespace TelroVo.Legal.Mobile.Services
 
             var parameters = new Dictionary<string, string> { { "GlobalSearchGuid", identitiesGuid } };
 
-            var searchParameters = new SearchParameters(identitiesCurrentPage++, identitiesItemsPerPage, additionalParams: parameters);
+            var searchParameters = new SearchParameters(identitiesCurrentPage, identitiesItemsPerPage, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchIdentitiesAsync(searchParameters, cancellationToken)).GetPaginatedResult();
+            identitiesCurrentPage++;
 
             Identities.UpdateWith(resultpaginated, clear);
             TotalIdentities = resultpaginated.TotalCount;
@@ -302,9 +304,10 @@ namespace TelroVo.Legal.Mobile.Services
             var sorts = new List<SortCondition>();
             sorts.Add(new SortCondition("DueDate", SortOrder.Descending, false));
 
-            var searchParameters = new SearchParameters(tasksDeadlinesCurrentPage++, tasksDeadlinesItemsPerPage, sort: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(tasksDeadlinesCurrentPage, tasksDeadlinesItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchTasksDeadlinesWithCaseAsync(searchParameters, cancellationToken)).GetPaginatedResult();
+            tasksDeadlinesCurrentPage++;
 
             TasksDeadlines.UpdateWith(resultpaginated, clear);
             TotalTasksDeadlines = resultpaginated.TotalCount;
@@ -353,9 +356,10 @@ namespace TelroVo.Legal.Mobile.Services
             var sorts = new List<SortCondition>();
             sorts.Add(new SortCondition("StartingDateTime", SortOrder.Descending, false));
 
-            var searchParameters = new SearchParameters(calendarCurrentPage++, calendarItemsPerPage, sort: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(calendarCurrentPage, calendarItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchAllAppointmentsAsync(searchParameters, cancellationToken)).GetPaginatedResult();
+            calendarCurrentPage++;
 
             Appointments.UpdateWith(resultpaginated.Items, clear);
             TotalAppointments = resultpaginated.TotalCount;
@@ -407,9 +411,10 @@ namespace TelroVo.Legal.Mobile.Services
 
             var parameters = new Dictionary<string, string> { { "GlobalSearchGuid", documentGuid } };
 
-            var searchParameters = new SearchParameters(documentCurrentPage++, documentItemsPerPage, sort: sorts, additionalParams: parameters);
+            var searchParameters = new SearchParameters(documentCurrentPage, documentItemsPerPage, sort: sorts, additionalParams: parameters);
 
             var resultpaginated = (await ApiClient.GetInstance().SearchAllDocumentsAsync(searchParameters, cancellationToken)).GetPaginatedResult();
+            documentCurrentPage++;
 
             Documents.UpdateWith(resultpaginated.Items, clear);
             TotalDocuments = resultpaginated.TotalCount;
