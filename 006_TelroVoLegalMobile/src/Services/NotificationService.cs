@@ -66,13 +66,14 @@ public class NotificationService : WKServiceBase
 
                 var parameters = new Dictionary<String, String> { { "Area", filter.ToString() } };
 
-                // The page number is post-incremented, so the request uses the current page and
-                // the next call asks for the following one; after a clear the first request is
-                // page 0, then 1.
-                var searchParameters = new SearchParameters(notificationsCurrentPage++, notificationsItemsForPage, null, null, parameters);
+                // The request uses the current page and the counter advances only once the page
+                // has been fetched, so the next call asks for the following one; after a clear
+                // the first request is page 0, then 1.
+                var searchParameters = new SearchParameters(notificationsCurrentPage, notificationsItemsForPage, null, null, parameters);
                 var notifications = (await ApiClient.GetInstance()
                     .SearchNotificationsAsync(searchParameters))
                     .GetPaginatedResult<Notification>();
+                notificationsCurrentPage++;
 
                 // The collection is cleared only after the request succeeds, so a failed refresh
                 // leaves the old items visible.
