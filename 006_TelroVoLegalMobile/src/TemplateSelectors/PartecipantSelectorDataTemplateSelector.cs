@@ -37,8 +37,8 @@ namespace TelroVo.Legal.Mobile.TemplateSelectors
                     return Level2bItemTemplate;
             }
 
-            // Deeper nodes without a GeneralParticipant get a fresh empty template, not null.
-            return new DataTemplate();
+            // Deeper nodes without a GeneralParticipant get a fresh template with an empty view, not null.
+            return new DataTemplate(() => new ContentView());
         }
         
     }
