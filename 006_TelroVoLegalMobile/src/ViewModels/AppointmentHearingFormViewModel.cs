@@ -568,7 +568,9 @@ namespace TelroVo.Legal.Mobile.ViewModels
                                         // duration of 90, the end becomes 15:30. The flag is off,
                                         // so this programmatic end is not read back as a new
                                         // duration.
-                                        EndTimeOnly.Value = new DateTime(StartDateOnly.Value.GetValueOrDefault().Year, StartDateOnly.Value.GetValueOrDefault().Month, StartDateOnly.Value.GetValueOrDefault().Day, StartTimeOnly.Value.GetValueOrDefault().Hour, StartTimeOnly.Value.GetValueOrDefault().Minute, StartTimeOnly.Value.GetValueOrDefault().Second).AddMinutes(appointmentDefaultDurationMinutes);
+                                        var newEnd = new DateTime(StartDateOnly.Value.GetValueOrDefault().Year, StartDateOnly.Value.GetValueOrDefault().Month, StartDateOnly.Value.GetValueOrDefault().Day, StartTimeOnly.Value.GetValueOrDefault().Hour, StartTimeOnly.Value.GetValueOrDefault().Minute, StartTimeOnly.Value.GetValueOrDefault().Second).AddMinutes(appointmentDefaultDurationMinutes);
+                                        EndDateOnly.Value = newEnd;
+                                        EndTimeOnly.Value = newEnd;
                                         // This gives the EndTimeOnly callback time to run while
                                         // the flag is still off, before it is turned back on.
                                         await Task.Delay(50);
@@ -856,7 +858,12 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         {
                             IsOpenedNotAuthorized = true;
                         }
+                        else
+                        {
+                            await ShowErrorAsync(ex);
+                        }
 
+                        success = await ConvertAppointmentToLocalTimeZoneAsync();
                         return false;
                     }
                 }

@@ -288,13 +288,15 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
                                 // For a timed appointment, a new start date moves the end to start
                                 // plus the current duration. For example, start 09:30 with 45
                                 // minutes gives an end of 10:15 on the same day.
-                                this.EndTimeOnly.Value = new DateTime(
+                                var newEnd = new DateTime(
                                 year: this.StartDateOnly.Value.GetValueOrDefault().Year,
                                 month: this.StartDateOnly.Value.GetValueOrDefault().Month,
                                 day: this.StartDateOnly.Value.GetValueOrDefault().Day,
                                 hour: this.StartTimeOnly.Value.GetValueOrDefault().Hour,
                                 minute: this.StartTimeOnly.Value.GetValueOrDefault().Minute,
                                 second: this.StartTimeOnly.Value.GetValueOrDefault().Second).AddMinutes(appointmentDefaultDurationMinutes);
+                                this.EndDateOnly.Value = newEnd;
+                                this.EndTimeOnly.Value = newEnd;
 
                                 // The short pause lets the end-time handler run while delta
                                 // tracking is off, so this computed end is not read back as a
@@ -581,12 +583,18 @@ namespace TelroVo.Legal.Mobile.IT.ViewModels
                     catch (ApiException ex)
                     {
                         // Only an error whose message is exactly "Forbidden" opens the
-                        // not-authorized view. Any other API error ends the save with false and
-                        // shows nothing here.
+                        // not-authorized view; any other API error is shown. Either way the fields
+                        // go back to local time, so a retry does not convert them a second time.
                         if (ex.Error?.Message == "Forbidden")
                         {
                             this.IsOpenedNotAuthorized = true;
                         }
+                        else
+                        {
+                            await this.ShowErrorAsync(ex);
+                        }
+
+                        await ConvertITAppointmentToLocalTimeZoneAsync();
                         return false;
                     }
 

@@ -687,13 +687,17 @@ namespace TelroVo.Tests.App
         [Fact]
         public async Task AnItalianHearingIsCreatedFromTheCalendarWithItsStatusAndCourtOrderAndShownOnItsDay()
         {
+            var tomorrow = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd");
             var shown = await RunPhoneAsync(server.Urls.First(), "wait 4\ntap BottomShell_Calendar\nwait 2\ntap CalendarAdd\ntap ActionMenu_Hearing_Edit\nwait 4\n" +
-                "tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntype AppointmentForm_StartTime 15:00\ntype AppointmentForm_EndTime 16:00\n" +
+                $"tap Udienza\ntype AppointmentForm_Subject Udienza di trattazione\ntype AppointmentForm_StartDate {tomorrow}\ntype AppointmentForm_StartDate {DateTime.Today:yyyy-MM-dd}\n" +
+                "type AppointmentForm_StartTime 15:00\ntype AppointmentForm_EndTime 16:00\n" +
                 "tap Rinviata\ntype AppointmentForm_CourtOrder Rinvio\ntap AppointmentForm_Case\nwait 3\n" +
                 "tap Rossi c. Bianchi Rossi c. Bianchi\nwait 2\ntap HearingForm_Button_Create\nwait 7\ntap NavigationBar_SearchButton\n" +
                 "type SearchNavigationBar_TextEdit trattazione\nwait 3\nquit");
 
             Assert.Contains("Segment \"Fissata\" (selected)", After(shown, "> tap ActionMenu_Hearing_Edit"));
+            // A start moved to another day takes the end with it.
+            Assert.Contains($"DateEdit \"{tomorrow}\"  [AppointmentForm_EndDate]", Before(After(shown, $"> type AppointmentForm_StartDate {tomorrow}"), "> type"));
             Assert.Contains("Label \"Udienza di trattazione\"", Before(After(After(shown, "> tap HearingForm_Button_Create"), "(CalendarPage) =="), "> tap"));
             Assert.Contains($"Label \"{Shown(DateTime.Today.AddHours(15))}\"", After(shown, "> type SearchNavigationBar_TextEdit trattazione"));
             using var client = ClientWith();

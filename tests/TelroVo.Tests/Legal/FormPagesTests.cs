@@ -109,6 +109,33 @@ namespace TelroVo.Tests
         }
 
         [Fact]
+        public async Task AFailedUpdateShowsNoServerDetailAndItsRetrySendsTheSameDates()
+        {
+            var form = await OpenAppointmentAsync();
+            AppFixture.Server.Answer("PUT CalendarModule/AppointmentForm_Update", "{\"success\":false,\"error\":{\"message\":\"SqlException: deadlock\"}}", System.Net.HttpStatusCode.InternalServerError);
+
+            var message = await AlertOfAsync(() => form.SaveCommand.ExecuteAsync(null));
+            AppFixture.Server.Answer("PUT CalendarModule/AppointmentForm_Update", "{\"success\":true}");
+            await form.SaveCommand.ExecuteAsync(null);
+
+            Assert.Equal("General.UnexpectedServerErrorMessage {0}", message);
+            var sent = AppFixture.Server.Requests.Where(r => r.Request.RequestUri.AbsolutePath.EndsWith("AppointmentForm_Update")).Select(r => r.Body).ToArray();
+            Assert.Equal(sent[0], sent[1]);
+        }
+
+        [Fact]
+        public async Task MovingTheStartToAnotherDayMovesTheEndWithIt()
+        {
+            var form = await OpenAppointmentAsync();
+
+            form.StartDateOnly.Value = Start.Date.AddDays(1);
+            await Task.Delay(100);
+
+            Assert.Equal(Start.Date.AddDays(1), form.EndDateOnly.Value?.Date);
+            Assert.Equal(Start.AddDays(1).AddHours(1), form.EndTimeOnly.Value);
+        }
+
+        [Fact]
         public async Task AppointmentFormRefusesAnEndMoreThanThirtyDaysAfterTheStart()
         {
             var form = await OpenAppointmentAsync();
