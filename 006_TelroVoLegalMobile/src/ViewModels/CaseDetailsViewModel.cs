@@ -420,9 +420,8 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             await ExecuteAsync(async () =>
             {
-                // The check uses SelectedCase, while navigation uses the selectedCase parameter.
-                // The two match only when the drawer's stored case is the one passed in.
-                IsOpenedNotAuthorized = await authorizationService.CheckAuthorizationAsync(SelectedCase.Id, "Case", "View");
+                // The check and the navigation both use the selectedCase parameter.
+                IsOpenedNotAuthorized = await authorizationService.CheckAuthorizationAsync(selectedCase.Id, "Case", "View");
                 if (IsOpenedNotAuthorized)
                 {
                     return;
