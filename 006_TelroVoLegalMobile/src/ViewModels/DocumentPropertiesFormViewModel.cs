@@ -322,8 +322,8 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 // Fields this form does not show are sent back as they were received.
                 DocumentPropertiesBase.Title = TitleObject.Value;
 
-                DocumentPropertiesBase.OwnerId = (int)OwnerComboBoxSelection?.OfficeMember?.Id;
-                DocumentPropertiesBase.CaseId = (int)CaseComboBoxSelection?.Selected?.Id;
+                DocumentPropertiesBase.OwnerId = (int?)OwnerComboBoxSelection?.OfficeMember?.Id ?? DocumentPropertiesBase.OwnerId;
+                DocumentPropertiesBase.CaseId = (int?)CaseComboBoxSelection?.Selected?.Id ?? DocumentPropertiesBase.CaseId;
                 DocumentPropertiesBase.Description = Description;
                 DocumentPropertiesBase.FolderId = (int)PathComboBoxSelection.Selected.Id;
 
