@@ -742,7 +742,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         private Task SetFollowUpAsCompletedAsync()
         {
             HideMenuDocumentAsync();
-            OpenShowDeleteFollowUp(true);
+            ShowCompletedFollowUpModal(true);
 
             return Task.CompletedTask;
         }
@@ -1143,7 +1143,6 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             try
             {
-                await Task.Delay(10000);
                 await LoadAllGlobalSearchCountAsync(cancellationToken);
                 await LoadAllGlobalSearchAsync(clear, cancellationToken);
             }
