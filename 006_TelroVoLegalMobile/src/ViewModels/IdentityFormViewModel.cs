@@ -179,7 +179,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             IsBusy = true;
             // A null or non-positive parameter, including 0, opens an empty form for a new entry.
             int identityId = 0;
-            if (parameter != null)
+            if (parameter != null && !string.Empty.Equals(parameter))
                 identityId = Convert.ToInt32(parameter);
 
             if (identityId > 0)
