@@ -145,6 +145,7 @@ namespace Xamarin.Essentials
 
     public class Placemark
     {
+        public string Thoroughfare { get; set; }
     }
 
     public class MapLaunchOptions
@@ -154,6 +155,6 @@ namespace Xamarin.Essentials
 
     public static class Map
     {
-        public static Task OpenAsync(Placemark placemark, MapLaunchOptions options) => Launcher.Show($"map {options?.Name}");
+        public static Task OpenAsync(Placemark placemark, MapLaunchOptions options) => Launcher.Show($"map {placemark?.Thoroughfare} ({options?.Name})");
     }
 }

@@ -97,11 +97,11 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     await Utilities.OpenLinkToExternalBroswerAsync(new UriBuilder(actionItem.Value).Uri.AbsoluteUri);
                     break;
                 case ContactCommandType.NavigateToGpsLocation:
-                    // Android uses the system map with the value as the place name; iOS opens an
+                    // Android uses the system map with the value as the searched address and place name; iOS opens an
                     // Apple Maps query; on other platforms nothing happens.
                     if (Device.RuntimePlatform == Device.Android)
                     {
-                        await Map.OpenAsync(new Placemark { }, new MapLaunchOptions
+                        await Map.OpenAsync(new Placemark { Thoroughfare = actionItem.Value }, new MapLaunchOptions
                         {
                             Name = actionItem.Value
                         });
