@@ -548,13 +548,14 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             try
             {
-                // When the owner is a group, every member field here becomes null.
+                // When the owner is a group, every member field here becomes null, except the
+                // full name, which then holds the group name.
                 CurrentCalendarLinkedTaskDto.OwnerId = (int?)OwnerComboBoxSelection?.OfficeMember?.Id;
                 CurrentCalendarLinkedTaskDto.OwnerGroupId = (int?)OwnerComboBoxSelection?.OfficeMemberGroup?.Id;
                 CurrentCalendarLinkedTaskDto.OwnerFirstName = OwnerComboBoxSelection?.OfficeMember?.FirstName;
                 CurrentCalendarLinkedTaskDto.OwnerMiddleName = OwnerComboBoxSelection?.OfficeMember?.MiddleName;
                 CurrentCalendarLinkedTaskDto.OwnerLastName = OwnerComboBoxSelection?.OfficeMember?.LastName;
-                CurrentCalendarLinkedTaskDto.OwnerFullName = OwnerComboBoxSelection?.OfficeMember?.FullName;
+                CurrentCalendarLinkedTaskDto.OwnerFullName = OwnerComboBoxSelection?.OfficeMember?.FullName ?? OwnerComboBoxSelection?.OfficeMemberGroup?.Name;
                 CurrentCalendarLinkedTaskDto.OwnerColorHex = OwnerComboBoxSelection?.OfficeMember?.ColorHex;
                 CurrentCalendarLinkedTaskDto.TaskTypeId = SelectedType.Value.Id;
                 CurrentCalendarLinkedTaskDto.Reminder = (int)Reminder.Value;
