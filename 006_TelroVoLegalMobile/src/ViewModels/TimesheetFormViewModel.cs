@@ -1372,7 +1372,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 this.ManagedTimesheet.ForceCaseBudgetExceeds = isForce;
 
                 // The recording date is converted to the server's time zone before sending. The
-                // create-failure branches convert it back so the form keeps showing local time if
+                // failure branches convert it back so the form keeps showing local time if
                 // the user retries.
                 var convertTimesheetToKleosTimeZone = await ConvertTimesheetToKleosTimeZoneAsync();
 
@@ -1392,6 +1392,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     {
                         // Mostro modale con richiesta di conferma
                         this.IsCapOnHourOpened = true;
+                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
                         return false;
                     }
                     else if (response is not null && response.Success && response.Result != null && response.Result.Success)
@@ -1405,6 +1406,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     else
                     {
                         await this.ShowErrorAsync(string.IsNullOrWhiteSpace(response.Error?.Message) ? this.TranslationService.GetString("Timesheet.GenericSaveError") : response.Error?.Message, this.TranslationService.GetString("Generic.Warning"));
+                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
                     }
                 }
                 else

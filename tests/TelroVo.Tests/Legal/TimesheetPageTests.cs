@@ -139,6 +139,9 @@ namespace TelroVo.Tests
             await form.ConfirmCreateTimesheetCapOnHourExceed.ExecuteAsync(null);
 
             Assert.Contains("\"forceCaseBudgetExceeds\":true", Sent("TimesheetForm_UpdateTimesheet").Last());
+            // The confirmed save sends the recording date in the server's zone once, as the first did.
+            string Recorded(string body) => System.Text.RegularExpressions.Regex.Match(body, "\"recordingDateTime\":\"[^\"]*\"").Value;
+            Assert.Equal(Recorded(Sent("TimesheetForm_UpdateTimesheet").First()), Recorded(Sent("TimesheetForm_UpdateTimesheet").Last()));
         }
 
         [Fact]
