@@ -135,17 +135,24 @@ namespace TelroVo.Legal.Mobile.ViewModels
         }
 
         /// <summary>
-        /// This runs as async void, so callers continue before the save finishes and any exception
-        /// from the save is not caught here. NotificationSettings is read without a null check.
+        /// This runs as async void, so callers continue before the save finishes; any exception
+        /// from the save is shown here. Nothing is done while NotificationSettings is null.
         /// </summary>
         public async void CheckNotificationEnabled()
         {
-            if (platformService.registeredForNotifications() is false)
+            try
             {
-                NotificationSettings.SetAllFalse();
-                // Saving here also runs when the settings are already all off.
-                await notificationService.SaveNoticationSettingsAsync(NotificationSettings);
-                IsVisibleNotificationsIcon = false;
+                if (platformService.registeredForNotifications() is false && NotificationSettings != null)
+                {
+                    NotificationSettings.SetAllFalse();
+                    // Saving here also runs when the settings are already all off.
+                    await notificationService.SaveNoticationSettingsAsync(NotificationSettings);
+                    IsVisibleNotificationsIcon = false;
+                }
+            }
+            catch (Exception error)
+            {
+                await ShowErrorAsync(error);
             }
         }
 
@@ -191,7 +198,14 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             // Settings are loaded before the base entry logic runs; OnEntered is async void, so
             // the caller does not wait for either.
-            await ManagePushNotificationsSettingsAsync();
+            try
+            {
+                await ManagePushNotificationsSettingsAsync();
+            }
+            catch (Exception error)
+            {
+                await ShowErrorAsync(error);
+            }
             base.OnEntered(parameter);
         }
 
