@@ -202,6 +202,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         private Task HideMenuTasksAsync()
         {
             IsMenuSetAsCompletedTasksConfirmOpened = IsMenuDeleteTasksConfirmOpened = false;
+            IsMenuTasksOpened = false;
             IsTabBarVisible = true;
 
             return Task.CompletedTask;
@@ -335,6 +336,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     if (response.Success)
                     {
                         IsMenuDeleteTasksConfirmOpened = false;
+                        IsTabBarVisible = true;
 
                         // Both lists are reloaded with clear set, so the deleted item drops out of
                         // the search results and the recent list together, instead of being
