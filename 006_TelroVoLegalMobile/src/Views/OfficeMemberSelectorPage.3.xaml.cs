@@ -40,7 +40,6 @@ namespace TelroVo.Legal.Mobile.Views
         private void NameSearchBox_Focused(object sender, Xamarin.Forms.FocusEventArgs e)
         {
             searchBoxExtend.apn_NameSearchBox.SearchField.IsEditable = true;
-            searchBoxExtend.apn_NameSearchBox.SearchField.IsEditable = false;
         }
 
         #endregion
