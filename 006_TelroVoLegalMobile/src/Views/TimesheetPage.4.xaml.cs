@@ -83,10 +83,9 @@ namespace TelroVo.Legal.Mobile.Views
         {
             if (args.PropertyName != "RowHeight" && args.PropertyName != "ColumnSpacing") return;
             var cellSettings = self.Children[0] is PopupSettings popup ? popup.CellSettings as CalendarCellSettings : null;
-            // Pull-to-refresh is enabled only when five rows plus four spacings exactly fill the
-            // calendar height, so the cell grid is not taller than the view. The Epsilon
-            // comparison is effectively an exact equality on doubles.
-            SwipeRefresh.IsEnabled = cellSettings != null  && Math.Abs(cellSettings.RowHeight * 5 + cellSettings.ColumnSpacing * 4 - self.Height) < Double.Epsilon;
+            // Pull-to-refresh is enabled only when five rows plus four spacings fit within the
+            // calendar height, so the cell grid is not taller than the view.
+            SwipeRefresh.IsEnabled = cellSettings != null  && cellSettings.RowHeight * 5 + cellSettings.ColumnSpacing * 4 <= self.Height;
         }
     }
 }
