@@ -1382,7 +1382,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             HideMenuDocumentAsync();
 
-            OpenShowDeleteFollowUp(true);
+            ShowCompletedFollowUpModal(true);
 
             return Task.CompletedTask;
         }
