@@ -846,7 +846,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         await ShowErrorAsync(!string.IsNullOrWhiteSpace(result?.Error?.Message) ? result?.Error?.Message : TranslationService.GetString("Appointment.GenericSaveError"), TranslationService.GetString("Generic.Warning"));
                         // On a failed save the times are converted back to local time, so the form
                         // still holds local values if the user saves again.
-                        success = await ConvertAppointmentToLocalTimeZoneAsync();
+                        await ConvertAppointmentToLocalTimeZoneAsync();
                         return false;
                     }
                     catch (ApiException ex)
@@ -863,7 +863,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                             await ShowErrorAsync(ex);
                         }
 
-                        success = await ConvertAppointmentToLocalTimeZoneAsync();
+                        await ConvertAppointmentToLocalTimeZoneAsync();
                         return false;
                     }
                 }
@@ -877,7 +877,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     }
 
                     await ShowErrorAsync(!string.IsNullOrWhiteSpace(result?.Error?.Message) ? result?.Error?.Message : TranslationService.GetString("Appointment.GenericSaveError"), TranslationService.GetString("Generic.Warning"));
-                    success = await ConvertAppointmentToLocalTimeZoneAsync();
+                    await ConvertAppointmentToLocalTimeZoneAsync();
                     return false;
                 }
             }

@@ -364,7 +364,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 return Task.CompletedTask;
             foreach (CalendarLinkedTaskDto it in LinkedTasks)
             {
-                (it).DueDate = DueDate.Value.GetValueOrDefault().AddDays(-((double)it.Reminder.GetValueOrDefault()));
+                it.DueDate = DueDate.Value.GetValueOrDefault().AddDays(-it.Reminder.GetValueOrDefault());
             }
             // Refills the collection with its own items, so the view redraws the changed dates.
             LinkedTasks.UpdateWith(LinkedTasks.ToList(), true);
@@ -573,7 +573,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                                     it.OwnerId = null;
                                 }
                             }
-                            (it).DueDate = DueDate.Value.GetValueOrDefault().AddDays(-(double)it.Reminder.GetValueOrDefault());
+                            it.DueDate = DueDate.Value.GetValueOrDefault().AddDays(-it.Reminder.GetValueOrDefault());
                         }
 
                         // The type's defaults replace any linked tasks already on the list.

@@ -1392,7 +1392,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     {
                         // Mostro modale con richiesta di conferma
                         this.IsCapOnHourOpened = true;
-                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
+                        await ConvertTimesheetToLocalTimeZoneAsync();
                         return false;
                     }
                     else if (response is not null && response.Success && response.Result != null && response.Result.Success)
@@ -1400,13 +1400,13 @@ namespace TelroVo.Legal.Mobile.ViewModels
                         // Other screens are notified so they refresh after the save. The date is
                         // converted back to local time because the form stays open.
                         this.Messenger.Send(new SaveTimesheetMessage(null));
-                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
+                        await ConvertTimesheetToLocalTimeZoneAsync();
                         return true;
                     }
                     else
                     {
                         await this.ShowErrorAsync(string.IsNullOrWhiteSpace(response.Error?.Message) ? this.TranslationService.GetString("Timesheet.GenericSaveError") : response.Error?.Message, this.TranslationService.GetString("Generic.Warning"));
-                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
+                        await ConvertTimesheetToLocalTimeZoneAsync();
                     }
                 }
                 else
@@ -1417,7 +1417,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     {
                         // Mostro modale con richiesta di conferma
                         this.IsCapOnHourOpened = true;
-                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
+                        await ConvertTimesheetToLocalTimeZoneAsync();
 
                         return false;
                     }
@@ -1430,7 +1430,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
                     else
                     {
                         await this.ShowErrorAsync(string.IsNullOrWhiteSpace(response?.Result?.Error) ? this.TranslationService.GetString("Timesheet.GenericSaveError") : response?.Result?.Error, this.TranslationService.GetString("Generic.Warning"));
-                        var convertTimesheetToLocalTimeZone = await ConvertTimesheetToLocalTimeZoneAsync();
+                        await ConvertTimesheetToLocalTimeZoneAsync();
                         return false;
                     }
                 }
