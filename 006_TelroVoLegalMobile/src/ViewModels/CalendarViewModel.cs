@@ -909,9 +909,9 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
             // Case authorization is checked even when IsAppointmentCaseOpenOptionEnable is false.
             // The flag is only applied after the await.
-            Task<bool> isAuthorizedToViewCaseTask = authorizationService.CheckAuthorizationAsync(@case.Id, "Case", "View");
+            Task<bool> isNotAuthorizedToViewCaseTask = authorizationService.CheckAuthorizationAsync(@case.Id, "Case", "View");
 
-            return !await isAuthorizedToViewCaseTask && IsAppointmentCaseOpenOptionEnable;
+            return !await isNotAuthorizedToViewCaseTask && IsAppointmentCaseOpenOptionEnable;
         }
 
         protected override async Task OnOpenGlobalSearchAsync()

@@ -528,8 +528,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
         {
             await ExecuteAsync(async () =>
             {
-                var isAuthorized = await authorizationService.CheckAuthorizationAsync(selectedCase.Id, "Case", "View");
-                IsOpenedNotAuthorized = isAuthorized;
+                IsOpenedNotAuthorized = await authorizationService.CheckAuthorizationAsync(selectedCase.Id, "Case", "View");
                 if (IsOpenedNotAuthorized) return;
 
                 // Navegamos hacia la pantalla overview
@@ -544,8 +543,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             {
                 OpenShowMenu(false);
 
-                var isAuthorized = await authorizationService.CheckAuthorizationAsync(SelectedCase.Id, "Case", "View");
-                IsOpenedNotAuthorized = isAuthorized;
+                IsOpenedNotAuthorized = await authorizationService.CheckAuthorizationAsync(SelectedCase.Id, "Case", "View");
                 if (IsOpenedNotAuthorized) return;
 
                 // Navegmaos hacia la pantalla detalles
@@ -564,8 +562,7 @@ namespace TelroVo.Legal.Mobile.ViewModels
             {
                 OpenShowMenu(false);
 
-                var isAuthorized = await authorizationService.CheckAuthorizationAsync(SelectedCase.Id, "Case", "View");
-                IsOpenedNotAuthorized = isAuthorized;
+                IsOpenedNotAuthorized = await authorizationService.CheckAuthorizationAsync(SelectedCase.Id, "Case", "View");
                 if (IsOpenedNotAuthorized) return;
 
                 // Navegamos hacia la pantalla detalles
