@@ -137,7 +137,7 @@ namespace TelroVo.Legal.Mobile.Controls
             // The short pause lets bindings on IsSearchPageOpen update the view before navigation
             // starts.
             await Task.Delay(100);
-            //PEM-89: navigazione alla pagina per la selezione
+            //navigazione alla pagina per la selezione
             await NavigationService.NavigateToAsync("PartecipantsSelector", new Models.NavigationParameters.PartecipantsSelectorParameter(Value, IdSelector, CaseId, true));
 
             // Reset after navigation returns; if navigation throws, the flag stays true.
