@@ -230,8 +230,8 @@ namespace TelroVo.Legal.Mobile.Services
 
             using (await loadFoldersAndDocumentsLock.LockAsync())
             {
-                // This sort condition is built but never passed to the search parameters, so the
-                // ordering choice has no effect on the request.
+                // Sorting by name is ascending by title; any other choice sorts by
+                // "lastModifiedDate" with the newest first.
                 var sortCondition = propertyOrder.Value switch
                 {
                     SortPropertyOrder.Name => new SortCondition(nameof(FolderAndDocument.Title), SortOrder.Ascending, false),
@@ -241,7 +241,7 @@ namespace TelroVo.Legal.Mobile.Services
                 // The folder search shares its page counter and collection with the folders-only
                 // search below. Switching between the two without clearing continues the other
                 // one's paging.
-                var searchParameters = new SearchParameters(foldersAndDocumentCurrentPage++, foldersAndDocumentItemsForPage, caseId, virtualFolderId, searchText);
+                var searchParameters = new SearchParameters(foldersAndDocumentCurrentPage++, foldersAndDocumentItemsForPage, caseId, virtualFolderId, searchText) { SortConditions = new List<SortCondition> { sortCondition } };
                 // The extra argument is passed as true here; the folders-only search calls a
                 // different endpoint.
                 var response = await ApiClient.GetInstance().SearchFoldersAndDocumentsAsync(searchParameters, true);
@@ -268,15 +268,15 @@ namespace TelroVo.Legal.Mobile.Services
 
             using (await loadFoldersAndDocumentsLock.LockAsync())
             {
-                // This sort condition is built but never passed to the search parameters, so the
-                // ordering choice has no effect on the request.
+                // Sorting by name is ascending by title; any other choice sorts by
+                // "lastModifiedDate" with the newest first.
                 var sortCondition = propertyOrder.Value switch
                 {
                     SortPropertyOrder.Name => new SortCondition(nameof(FolderAndDocument.Title), SortOrder.Ascending, false),
                     _ => new SortCondition("lastModifiedDate", SortOrder.Descending, false),
                 };
 
-                var searchParameters = new SearchParameters(foldersAndDocumentCurrentPage++, foldersAndDocumentItemsForPage, caseId, virtualFolderId, searchText);
+                var searchParameters = new SearchParameters(foldersAndDocumentCurrentPage++, foldersAndDocumentItemsForPage, caseId, virtualFolderId, searchText) { SortConditions = new List<SortCondition> { sortCondition } };
                 var response = await ApiClient.GetInstance().SearchFoldersAsync(searchParameters);
                 var paginatedResult = response.GetPaginatedResult();
                 FoldersAndDocuments.UpdateWith(paginatedResult.Items, clear);

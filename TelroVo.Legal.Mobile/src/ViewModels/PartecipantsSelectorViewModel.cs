@@ -183,12 +183,12 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
         protected async override Task OnConfirmSelectionAsync()
         {
+            // Ignores a second confirm while one is still running, which prevents the message
+            // from being sent twice.
+            if (IsSpinnerVisible == true)
+                return;
             try
             {
-                // Ignores a second confirm while one is still running, which prevents the message
-                // from being sent twice.
-                if (IsSpinnerVisible == true)
-                    return;
                 IsSpinnerVisible = true;
                 await Task.Delay(100);
 
@@ -215,12 +215,12 @@ namespace TelroVo.Legal.Mobile.ViewModels
 
         public async override Task OnBackButtonPressedAsync()
         {
+            // Uses the same spinner guard as confirm, so back and confirm cannot run over each
+            // other.
+            if (IsSpinnerVisible == true)
+                return;
             try
             {
-                // Uses the same spinner guard as confirm, so back and confirm cannot run over each
-                // other.
-                if (IsSpinnerVisible == true)
-                    return;
                 IsSpinnerVisible = true;
                 await Task.Delay(100);
                 await NavigationService.GoBackAsync();

@@ -498,7 +498,6 @@ namespace TelroVo.Legal.Mobile.ViewModels
                 ButtonLoadingTitle = CalendarCategory == WKCalendarCategory.Task ? TranslationService.GetString("Task.Creating") : TranslationService.GetString("Deadline.Creating");
                 IdButtonConfirm = CalendarCategory == WKCalendarCategory.Task ? "TaskForm_Button_Create" : "DeadlineForm_Button_Create";
                 // Carico dati per l'appuntamento
-                OwnerComboBoxSelection.OfficeMember = new Identity(IdentityService.User, false);
                 await CreateTaskAsync();
             }
 

@@ -203,6 +203,19 @@ namespace TelroVo.Tests
         }
 
         [Fact]
+        public async Task ANewTaskWithoutACaseTakesTheOwnerGroupThatTheServerProposes()
+        {
+            AppFixture.Server.Answer("POST TaskModule/TaskForm_InitializeTaskForm", "{\"success\":true,\"result\":{\"task\":{\"id\":0,\"taskStatusID\":1}," +
+                "\"taskGroup\":{\"id\":5,\"name\":\"Team contenzioso\"},\"availableColors\":[{\"id\":1,\"hex\":\"#FF0000\"}],\"taskStatuses\":[{\"id\":1,\"name\":\"Open\"}]}}");
+            var form = ServiceHost.Services.Resolve<TaskFormViewModel>();
+
+            await EnterAsync(form, new TasksNavigationParameters(WKCalendarCategory.Task));
+
+            Assert.Null(form.OwnerComboBoxSelection.OfficeMember);
+            Assert.Equal(5, form.OwnerComboBoxSelection.OfficeMemberGroup.Id);
+        }
+
+        [Fact]
         public async Task DeferredOrCompletedTaskNeedsItsDate()
         {
             var form = await OpenTaskAsync(WKCalendarCategory.Task);

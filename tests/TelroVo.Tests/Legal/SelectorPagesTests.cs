@@ -1,12 +1,16 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Toolkit.Mvvm.Messaging;
 using TelroVo.Core.Mobile.Abstractions;
+using TelroVo.Core.Mobile.Abstractions.Services.Interfaces;
 using TelroVo.Core.Mobile.Abstractions.ViewModels;
 using TelroVo.Legal.Mobile.Messaging;
 using TelroVo.Legal.Mobile.Models;
 using TelroVo.Legal.Mobile.Models.NavigationParameters;
+using TelroVo.Legal.Mobile.Models.Participant;
+using TelroVo.Legal.Mobile.Services;
 using TelroVo.Legal.Mobile.ViewModels;
 using Xunit;
 
@@ -141,6 +145,55 @@ namespace TelroVo.Tests
             Assert.Equal(1, Requests("IdenititySelector_SearchGroups"));
             Assert.True(selector.IsVisibleIdentityGroups);
             Assert.False(selector.IsVisibleOfficeMembers);
+        }
+
+        [Fact]
+        public async Task ParticipantsSelectorSendsTheSelectionOnceHoweverOftenConfirmIsTapped()
+        {
+            var selector = ServiceHost.Services.Resolve<PartecipantsSelectorViewModel>();
+            await EnterAsync(selector, new PartecipantsSelectorParameter(new ObservableCollection<GeneralParticipant>(), "AppointmentForm_Partecipants", null));
+            var answers = 0;
+            WeakReferenceMessenger.Default.Register<PartecipantSelectorMessage>(this, (_, _) => answers++);
+            try
+            {
+                for (var tap = 0; tap < 3; tap++)
+                {
+                    selector.ConfirmSelectionCommand.Execute(null);
+                }
+                await Task.Delay(300);
+
+                Assert.Equal(1, answers);
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.UnregisterAll(this);
+            }
+        }
+
+        [Fact]
+        public async Task FolderSelectorAsksForTheLastEditedFirstInBothItsModes()
+        {
+            var authorization = (AuthorizationService)ServiceHost.Services.Resolve<IAuthorizationService>();
+            authorization.Claims = new[] { "Documents" };
+            AppFixture.Server.Answer("POST CommonModule/Search_SearchFolders", Empty);
+            AppFixture.Server.Answer("POST CommonModule/Search_SearchFoldersAndDocuments", Empty);
+            try
+            {
+                // The phone's platform service is not used by the search.
+                FolderAndDocumentSelectorViewModel Open() => new FolderAndDocumentSelectorViewModel(authorization, ServiceHost.Services.Resolve<DocumentService>(),
+                    ServiceHost.Services.Resolve<CaseService>(), ServiceHost.Services.Resolve<ITranslationService>(), null);
+                var @case = new Case { Id = 1, Name = "2024/001" };
+                await EnterAsync(Open(), new FolderAndDocumentSelectorNavigationParameters(@case, null, true, new FolderAndDocument { Id = 2, Name = "Atti" }, "DocumentForm_Path"));
+                await EnterAsync(Open(), new FolderAndDocumentSelectorNavigationParameters(@case, null));
+
+                Assert.Equal(1, Requests("Search_SearchFolders"));
+                Assert.Equal(1, Requests("Search_SearchFoldersAndDocuments"));
+                Assert.All(AppFixture.Server.Requests, r => Assert.Contains("\"sortConditions\":[{\"propertyName\":\"lastModifiedDate\",\"order\":\"DESC\"", r.Body));
+            }
+            finally
+            {
+                authorization.Claims = null;
+            }
         }
     }
 }
